@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Home menu panel that only supplies its title and panel type to the shared panel logic.
+/// </summary>
+public class HomeViewPanel_People : GeneralPanel {
+	
+    void Start() {
+
+    }
+	
+	public override string GetPanelTitle() {
+		
+		return "People";
+	}
+	
+	public override PanelType GetPanelType() {
+		
+		return PanelType.PanelTypeHomeView_People;
+	}	
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour all comes from GeneralTableWithArray.
+/// </summary>
+public class TableView_InvSentJoinCrew : GeneralTableWithArray {
+}

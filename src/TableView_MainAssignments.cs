@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base table behaviour unchanged.
+/// </summary>
+public class TableView_MainAssignments : GeneralTableWithArray
+{
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base table behaviour unchanged.
+/// </summary>
+public class TableView_TheWorldCartels : GeneralTableWithArray
+{
+}

@@ -1,0 +1,9 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Uses the base table behaviour unchanged.
+/// </summary>
+public class TableView_WeaponsMarket : GeneralTableWithArray
+{
+}
