@@ -83,7 +83,7 @@ public class PanelsManager : GeneralScript
 		// The loading view counts as the first active panel, so the first ShowPanel call has a
 		// panel to deactivate and a parent to hand it back to.
 		activePanel = FindPanel(PanelType.PanelTypeLoadingView);
-		activeParentTranform = activePanel.gameObject.transform;
+		activeParentTranform = activePanel.gameObject.transform.parent;
 		
 		oldPanels = new Stack<KeyValuePair<PanelType, System.Object>>();
 	}

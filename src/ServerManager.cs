@@ -131,7 +131,7 @@ public class ServerManager : GeneralScript, IPopup
 
 	#region REQUEST 
 	public void DoRequest(GameObject sender, string serverClass, string serverEvent, 
-	                      Dictionary<string, string> serverParameters, string callBackFunction="", bool showLoadingView = true)
+	                      Dictionary<string, string> serverParameters = null, string callBackFunction="", bool showLoadingView = true)
 	{
 		// Remembered before any check, so Retry always repeats the most recent call, including one
 		// made while offline.

@@ -1,0 +1,178 @@
+// The host's running game: the game server stand-in, the scene, the typed lines and the printed screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public class GameHost
+{
+	public GameServer server;
+	public GameObject root;
+	int logSeen;
+
+	/// <summary>Starts the server stand-in on loopback, points the game at it, builds the scene and runs it until idle.</summary>
+	public static GameHost Start(string answersDir)
+	{
+		var host = new GameHost();
+		EngineLoop.Reset();
+		host.server = new GameServer(answersDir, TORVONO.API.encodingStr);
+		host.server.Start();
+		GeneralScript.API_BASE_URL = host.server.Url;
+		host.root = Scene.Build();
+		EngineLoop.RunUntilIdle();
+		return host;
+	}
+
+	public void Stop()
+	{
+		server.Stop();
+	}
+
+	/// <summary>Runs one typed line, then frames until nothing is pending; returns an error text or null.</summary>
+	public string Do(string line)
+	{
+		string error;
+		try {
+			error = Run(Tokens(line));
+		} catch (TargetInvocationException e) {
+			error = e.InnerException.GetType().Name + ": " + e.InnerException.Message;
+			UnityEngine.Debug.LogException(e.InnerException);
+		}
+		EngineLoop.RunUntilIdle();
+		return error;
+	}
+
+	string Run(List<string> words)
+	{
+		switch (words[0]) {
+		case "call": {
+			string[] target = words[1].Split('.');
+			Component c = Find(target[0]);
+			if (c == null)
+				return "no active " + target[0];
+			List<string> args = words.Skip(2).ToList();
+			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == target[1] && Fits(x, args.Count));
+			if (m == null)
+				return "no method " + words[1] + " taking " + args.Count + " arguments";
+			ParameterInfo[] ps = m.GetParameters();
+			object[] values = ps.Select((p, i) => i < args.Count ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+			m.Invoke(c, values);
+			return null;
+		}
+		case "type": {
+			string[] target = words[1].Split('.');
+			Component c = Find(target[0]);
+			if (c == null)
+				return "no active " + target[0];
+			FieldInfo f = c.GetType().GetField(target[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null || !(f.GetValue(c) is UIInput input))
+				return "no input " + words[1];
+			input.value = string.Join(" ", words.Skip(2));
+			return null;
+		}
+		case "swipe":
+			Input.FeedMouse(true, new Vector3(100, 900));
+			EngineLoop.RunFrame();
+			Input.FeedMouse(false, new Vector3(100 + UnityEngine.Screen.width / 2, 900));
+			EngineLoop.RunFrame();
+			return null;
+		case "wait":
+			EngineLoop.Advance(float.Parse(words[1], CultureInfo.InvariantCulture));
+			return null;
+		}
+		return "unknown line: " + words[0];
+	}
+
+	static bool Fits(MethodInfo m, int count)
+	{
+		ParameterInfo[] ps = m.GetParameters();
+		return count <= ps.Length && ps.Count(p => !p.IsOptional) <= count;
+	}
+
+	static object Convert(string text, System.Type type)
+	{
+		if (type == typeof(string))
+			return text;
+		if (type.IsEnum)
+			return Enum.Parse(type, text.Substring(text.LastIndexOf('.') + 1));
+		if (type == typeof(GameObject))
+			return null;
+		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+
+	static List<string> Tokens(string line)
+	{
+		var words = new List<string>();
+		var word = new StringBuilder();
+		bool quoted = false, any = false;
+		foreach (char ch in line) {
+			if (ch == '"') {
+				quoted = !quoted;
+				any = true;
+			} else if (ch == ' ' && !quoted) {
+				if (any)
+					words.Add(word.ToString());
+				word.Clear();
+				any = false;
+			} else {
+				word.Append(ch);
+				any = true;
+			}
+		}
+		if (any)
+			words.Add(word.ToString());
+		return words;
+	}
+
+	/// <summary>The active component of that type; "Type#n" picks the n-th active one.</summary>
+	public Component Find(string name)
+	{
+		int n = 1;
+		int hash = name.IndexOf('#');
+		if (hash >= 0) {
+			n = int.Parse(name.Substring(hash + 1));
+			name = name.Substring(0, hash);
+		}
+		return root.GetComponentsInChildren<Component>().Where(c => c.GetType().Name == name || Is(c.GetType(), name)).Skip(n - 1).FirstOrDefault();
+	}
+
+	static bool Is(System.Type t, string name)
+	{
+		for (; t != null; t = t.BaseType)
+			if (t.Name == name)
+				return true;
+		return false;
+	}
+
+	/// <summary>The header's labels, the visible panel's title and its active labels, the open popups' labels, and new log lines worth seeing.</summary>
+	public string Screen()
+	{
+		var s = new StringBuilder();
+		if (GameManager.instance && GameManager.instance.headerPanel)
+			s.AppendLine("[header] " + Labels(GameManager.instance.headerPanel.gameObject, " | "));
+		GameObject panel = PanelsManager.instance ? PanelsManager.instance.GetActivePanelObject() : null;
+		if (panel && panel.activeInHierarchy) {
+			s.AppendLine("[panel " + panel.name + "] " + panel.GetComponent<GeneralPanel>().GetPanelTitle());
+			s.AppendLine("  " + Labels(panel, "\n  "));
+		}
+		if (PanelsManager.instance)
+			foreach (GeneralPopup popup in PanelsManager.instance.popupsParent.GetComponentsInChildren<GeneralPopup>())
+				s.AppendLine("[popup " + popup.name + "]\n  " + Labels(popup.gameObject, "\n  "));
+		List<string> log;
+		lock (UnityEngine.Debug.messages)
+			log = UnityEngine.Debug.messages.Skip(logSeen).ToList();
+		logSeen += log.Count;
+		foreach (string line in log)
+			if (line.StartsWith("OpenURL") || line.StartsWith("Error") || line.StartsWith("Exception"))
+				s.AppendLine("[log] " + line.Split('\n')[0]);
+		return s.ToString().TrimEnd();
+	}
+
+	static string Labels(GameObject go, string separator)
+	{
+		return string.Join(separator, go.GetComponentsInChildren<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text.Replace("\n", " ")));
+	}
+}

@@ -1,0 +1,110 @@
+// The objects a Unity scene holds for this game, in plain code. One rule fills every NGUI widget field (and
+// UnityEngine.UI Text) with a child object holding that widget, and every GameObject field with a child object;
+// every other link is written out below, one line each, only where the code looks it up.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scene
+{
+	/// <summary>Builds the scene under one root, inactive while it is wired, then activates it (Awake, OnEnable).</summary>
+	public static GameObject Build()
+	{
+		var root = new GameObject("Scene");
+		root.SetActive(false);
+
+		// managers
+		GameManager game = Add<GameManager>(root, "GameManager");
+		ServerManager server = Add<ServerManager>(root, "ServerManager");
+		Add<UserManager>(root, "UserManager");
+		Add<SoundManager>(root, "SoundManager");
+		Add<TutorialManager>(root, "TutorialManager");
+		Link(server, "newsNotification", Add<NotificationsNo>(root, "newsNotification"));
+		Link(server, "chatNotification", Add<NotificationsNo>(root, "chatNotification"));
+		Link(server, "crewNotification", Add<NotificationsNo>(root, "crewNotification"));
+
+		// header and footer
+		Link(game, "headerPanel", Add<HeaderPanel>(root, "Header"));
+		Add<FooterPanel>(root, "Footer");
+
+		// main view, panels and popups
+		PanelsManager panels = Add<PanelsManager>(root, "PanelsManager");
+		panels.mainScrollView.transform.SetParent(panels.mainView.transform, false);
+		panels.mainScrollView.AddComponent<UIScrollView>();
+		Link(panels, "annoucementPanel", Add<AnnoucementPanel>(panels.mainView, "AnnoucementPanel"));
+		GameObject p = panels.panelsParent;
+		Add<LoadingViewPanel>(p, "LoadingView");
+		Add<CreateAccountScript>(p, "CreateAccount");
+		Add<TransferAccountPanel>(p, "TransferAccount");
+		Add<AuthenticateAccountPanel>(p, "AuthenticateAccount");
+		Add<HomeViewPanel>(p, "HomeView");
+		Add<HomeViewPanel_Economy>(p, "HomeView_Economy");
+		Add<HomeViewPanel_Casino>(p, "HomeView_Casino");
+		Add<HomeViewPanel_People>(p, "HomeView_People");
+		Add<HomeViewPanel_Services>(p, "HomeView_Services");
+		Add<HomeViewPanel_InfoLinks>(p, "HomeView_InfoLinks");
+		Add<HomeViewPanel_CartelWars>(p, "HomeView_CartelWars");
+		Add<HomeViewPanel_Assignments>(p, "HomeView_Assignments");
+		GameObject q = panels.popupsParent;
+		Add<SimplePopup>(q, "SimplePopup");
+		Add<SimpleWithTitlePopup>(q, "SimpleWithTitlePopup");
+		Add<SimpleWithTimerPopup>(q, "SimpleWithTimerPopup");
+		Add<ConfirmPopup>(q, "ConfirmPopup");
+		Add<CustomPopup>(q, "CustomPopup");
+		Add<CaptchaPopup>(q, "CaptchaPopup");
+		Add<TutorialPopup>(q, "TutorialPopup");
+		Add<WebViewPopup>(q, "WebViewPopup");
+		Add<RateUsPopup>(q, "RateUsPopup");
+		Add<TextFieldPopup>(q, "TextFieldPopup");
+		Add<TextFieldType2Popup>(q, "TextFieldType2Popup");
+		Add<TextFieldType3Popup>(q, "TextFieldType3Popup");
+		Add<TextFieldType4Popup>(q, "TextFieldType4Popup");
+		Add<HeaderHealthPopup>(q, "HeaderHealthPopup");
+		Add<HeaderHeatPopup>(q, "HeaderHeatPopup");
+		Add<HeaderStaminaPopup>(q, "HeaderStaminaPopup");
+
+		root.SetActive(true);
+		return root;
+	}
+
+	/// <summary>A child object holding T, its widget and GameObject fields filled by the rule.</summary>
+	public static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		T c = go.AddComponent<T>();
+		Fill(c);
+		return c;
+	}
+
+	/// <summary>A prefab (an asset: no lifecycle until cloned) holding T, filled by the rule.</summary>
+	public static GameObject Prefab<T>(string name) where T : Component
+	{
+		var go = EngineLoop.AsPrefab(new GameObject(name));
+		Fill(go.AddComponent<T>());
+		return go;
+	}
+
+	public static void Link(Component owner, string field, object value)
+	{
+		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
+	}
+
+	static void Fill(Component c)
+	{
+		for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null)
+					continue;
+				if (f.FieldType == typeof(GameObject)) {
+					var child = new GameObject(f.Name);
+					child.transform.SetParent(c.transform, false);
+					f.SetValue(c, child);
+				} else if (typeof(Component).IsAssignableFrom(f.FieldType) && (f.FieldType.Assembly == typeof(UILabel).Assembly && f.FieldType.Namespace == null || f.FieldType == typeof(UnityEngine.UI.Text))) {
+					var child = new GameObject(f.Name);
+					child.transform.SetParent(c.transform, false);
+					f.SetValue(c, child.AddComponent(f.FieldType));
+				}
+			}
+	}
+}

@@ -1,0 +1,7 @@
+// Whose avatar an upload replaces.
+public enum AvatarType
+{
+	AvatarTypePlayer,
+	AvatarTypeCrew,
+	AvatarTypeCartel
+}

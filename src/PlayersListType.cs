@@ -1,0 +1,6 @@
+// Which players a trade lists.
+public enum PlayersListType
+{
+	PlayersListTypeTheWorld,
+	PlayersListTypeFriends
+}

@@ -1,0 +1,4 @@
+// Stands in for DOTween: src only imports the namespace and calls nothing.
+namespace DG.Tweening {
+	internal static class DOTweenPlaceholder {}
+}
