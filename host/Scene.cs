@@ -5,7 +5,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
 	/// <summary>Builds the scene under one root, inactive while it is wired, then activates it (Awake, OnEnable).</summary>
 	public static GameObject Build()
@@ -63,9 +63,50 @@ public static class Scene
 		Add<HeaderHeatPopup>(q, "HeaderHeatPopup");
 		Add<HeaderStaminaPopup>(q, "HeaderStaminaPopup");
 
+		// each area's panels, popups and links (Scene.<Area>.cs)
+		AddSettings(p, q);
+		AddServices(p, q);
+		AddDiamonds(p, q);
+		AddStorage(p, q);
+		AddMarketplace(p, q);
+		AddItems(p, q);
+		AddTrades(p, q);
+		AddBling(p, q);
+		AddActions(p, q);
+		AddAssignments(p, q);
+		AddProfiles(p, q);
+		AddPeople(p, q);
+		AddMessages(p, q);
+		AddForum(p, q);
+		AddCrew(p, q);
+		AddCartel(p, q);
+		AddCasino(p, q);
+		AddCartelWars(p, q);
+		AddPvp(p, q);
+
 		root.SetActive(true);
 		return root;
 	}
+
+	static partial void AddSettings(GameObject panels, GameObject popups);
+	static partial void AddServices(GameObject panels, GameObject popups);
+	static partial void AddDiamonds(GameObject panels, GameObject popups);
+	static partial void AddStorage(GameObject panels, GameObject popups);
+	static partial void AddMarketplace(GameObject panels, GameObject popups);
+	static partial void AddItems(GameObject panels, GameObject popups);
+	static partial void AddTrades(GameObject panels, GameObject popups);
+	static partial void AddBling(GameObject panels, GameObject popups);
+	static partial void AddActions(GameObject panels, GameObject popups);
+	static partial void AddAssignments(GameObject panels, GameObject popups);
+	static partial void AddProfiles(GameObject panels, GameObject popups);
+	static partial void AddPeople(GameObject panels, GameObject popups);
+	static partial void AddMessages(GameObject panels, GameObject popups);
+	static partial void AddForum(GameObject panels, GameObject popups);
+	static partial void AddCrew(GameObject panels, GameObject popups);
+	static partial void AddCartel(GameObject panels, GameObject popups);
+	static partial void AddCasino(GameObject panels, GameObject popups);
+	static partial void AddCartelWars(GameObject panels, GameObject popups);
+	static partial void AddPvp(GameObject panels, GameObject popups);
 
 	/// <summary>A child object holding T, its widget and GameObject fields filled by the rule.</summary>
 	public static T Add<T>(GameObject parent, string name) where T : Component
