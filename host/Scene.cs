@@ -126,12 +126,21 @@ public static partial class Scene
 		return go;
 	}
 
+	/// <summary>Puts a table view on the object, its widgets filled by the rule, with these cell prefabs.</summary>
+	public static T Table<T>(GameObject go, params GameObject[] cellPrefabs) where T : GeneralTableView
+	{
+		T table = go.AddComponent<T>();
+		Fill(table);
+		table.m_cellPrefabs = cellPrefabs;
+		return table;
+	}
+
 	public static void Link(Component owner, string field, object value)
 	{
 		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
 	}
 
-	static void Fill(Component c)
+	public static void Fill(Component c)
 	{
 		for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
