@@ -100,6 +100,8 @@ public class GameHost
 			return Enum.Parse(type, text.Substring(text.LastIndexOf('.') + 1));
 		if (type == typeof(GameObject))
 			return null;
+		if (type == typeof(JSONObject))
+			return new JSONObject(text.Replace('\'', '"'));
 		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 

@@ -24,7 +24,10 @@ public static partial class Scene
 		Link(server, "crewNotification", Add<NotificationsNo>(root, "crewNotification"));
 
 		// header and footer
-		Link(game, "headerPanel", Add<HeaderPanel>(root, "Header"));
+		HeaderPanel header = Add<HeaderPanel>(root, "Header");
+		Link(game, "headerPanel", header);
+		header.bustedLabel.text = "BUSTED";
+		Add<UILabel>(header.backButton.gameObject, "label").text = "Back";
 		Add<FooterPanel>(root, "Footer");
 
 		// main view, panels and popups
@@ -41,7 +44,9 @@ public static partial class Scene
 		Add<HomeViewPanel_Economy>(p, "HomeView_Economy");
 		Add<HomeViewPanel_Casino>(p, "HomeView_Casino");
 		Add<HomeViewPanel_People>(p, "HomeView_People");
-		Add<HomeViewPanel_Services>(p, "HomeView_Services");
+		HomeViewPanel_Services services = Add<HomeViewPanel_Services>(p, "HomeView_Services");
+		Add<UILabel>(services.capoFotumBtn.gameObject, "label").text = "Capo forum";
+		Add<UILabel>(services.moderatorsForumBtn.gameObject, "label").text = "Moderators forum";
 		Add<HomeViewPanel_InfoLinks>(p, "HomeView_InfoLinks");
 		Add<HomeViewPanel_CartelWars>(p, "HomeView_CartelWars");
 		Add<HomeViewPanel_Assignments>(p, "HomeView_Assignments");
@@ -62,6 +67,22 @@ public static partial class Scene
 		Add<HeaderHealthPopup>(q, "HeaderHealthPopup");
 		Add<HeaderHeatPopup>(q, "HeaderHeatPopup");
 		Add<HeaderStaminaPopup>(q, "HeaderStaminaPopup");
+		foreach (ConfirmPopup confirm in q.GetComponentsInChildren<ConfirmPopup>(true)) {
+			Link(confirm, "titleLbl", confirm.titleLabel.gameObject);
+			Link(confirm, "textLbl", confirm.bodyTextLabel.gameObject);
+		}
+		foreach (GeneralPopup popup in q.GetComponentsInChildren<GeneralPopup>(true))
+			Labels(popup, "titleLbl", "textLbl", "OKButton", "CancelButton");
+		CustomPopup custom = q.GetComponentInChildren<CustomPopup>(true);
+		custom.OKButton.AddComponent<GeneralButton>();
+		custom.CancelButton.AddComponent<GeneralButton>();
+		TutorialPopup tutorial = q.GetComponentInChildren<TutorialPopup>(true);
+		tutorial.gameObject.AddComponent<TweenPosition>();
+		tutorial.textLbl.AddComponent<BoxCollider2D>();
+		RateUsPopup rate = q.GetComponentInChildren<RateUsPopup>(true);
+		rate.allStars = new UISprite[5];
+		for (int i = 0; i < 5; i++)
+			rate.allStars[i] = Add<UISprite>(rate.gameObject, "star" + (i + 1));
 
 		// each area's panels, popups and links (Scene.<Area>.cs)
 		AddSettings(p, q);
@@ -133,6 +154,18 @@ public static partial class Scene
 		Fill(table);
 		table.m_cellPrefabs = cellPrefabs;
 		return table;
+	}
+
+	/// <summary>A UILabel on each named GameObject field of the popup that has none (on a child, for a button).</summary>
+	static void Labels(Component c, params string[] fields)
+	{
+		foreach (string f in fields)
+			if (c.GetType().GetField(f)?.GetValue(c) is GameObject go && go.GetComponentInChildren<UILabel>(true) == null) {
+				if (f.EndsWith("Button"))
+					Add<UILabel>(go, f);
+				else
+					go.AddComponent<UILabel>();
+			}
 	}
 
 	public static void Link(Component owner, string field, object value)

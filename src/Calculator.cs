@@ -44,12 +44,12 @@ public class Calculator : GeneralPanel {
 
     private void AddCharToActiveLabel(string str, bool specialChar = false) {
 
-        // Up to 14 characters per number; an operator may take the first row to 15 so it still
-        // fits after a full number.
+        // Up to 14 characters per number; an operator is always added, as a result may already
+        // be longer than a typed number and "=" cuts the row's last character.
         int maxFieldSize = 14;
 
         if (specialChar) {
-            maxFieldSize = 15;
+            maxFieldSize = int.MaxValue;
         }
 
         // Input beyond the limit is dropped silently.
@@ -116,7 +116,7 @@ public class Calculator : GeneralPanel {
 
             // Toggles a leading minus; Substring(1) drops the first character, which is the minus
             // added here.
-            if (activeString.Contains("-")) {
+            if (activeString.StartsWith("-")) {
                 activeString = activeString.Substring(1);
             } else {
                 activeString = "-" + activeString;

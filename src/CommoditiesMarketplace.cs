@@ -76,6 +76,7 @@ public class CommoditiesMarketplace : GeneralPanel, IPopup {
 		// Returning by the back button keeps the current list and filter.
 		if (isBackBtn == false) {
 
+			currentPage = 1;
 			GetSelectionItemsList();
 		}			
 	}

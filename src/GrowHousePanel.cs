@@ -141,14 +141,14 @@ public class GrowHousePanel : GeneralPanel, IPopup
 		// Level 0 means no grow house is owned; only the buy button is shown.
 		if(currentLevel == 0)
 		{
-			upgradeGrowHouseButton.gameObject.GetComponentInChildren<UILabel>().text = "Buy Grow House";
+			upgradeGrowHouseButton.gameObject.GetComponentInChildren<UILabel>(true).text = "Buy Grow House";
 			growHouseHelpText.text = "You don't have an active Grow House.";
 			upgradeGrowHouseButton.gameObject.SetActive(true);
 			return;
 		}
 		
 		
-		upgradeGrowHouseButton.gameObject.GetComponentInChildren<UILabel>().text = "Upgrade";
+		upgradeGrowHouseButton.gameObject.GetComponentInChildren<UILabel>(true).text = "Upgrade";
 		
 		stopStartProductionButton.gameObject.SetActive(true);
 		abandonGrowHouseButton.gameObject.SetActive(true);

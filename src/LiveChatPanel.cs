@@ -155,10 +155,9 @@ public class LiveChatPanel : GeneralPanel {
 						gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.list);
 				}
 				
-				if(serverData != null) {
+				if(serverData.list.Count > 0) {
 
-						// Stores the newest message's date for the next poll; an empty list would
-						// throw here.
+						// Stores the newest message's date for the next poll; an empty room keeps the last one.
 						lastMsg = GetStringForKey(serverData.list[serverData.list.Count - 1], "sent_date");
 				}
 		}

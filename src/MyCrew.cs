@@ -137,7 +137,9 @@ public class MyCrew : GeneralPanel, IUserManager
 			ButtonClicked( "0" );
 		}
 
-		topMenuButtonsList = theTopMenuButtonData.Copy();
+		// Kept only once a tab is active: a redirect away leaves none, and the next entry rebuilds.
+		if( !activeMenuID.Equals( "-1" ) )
+			topMenuButtonsList = theTopMenuButtonData.Copy();
 	}
 	
 	

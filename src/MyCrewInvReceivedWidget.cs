@@ -128,7 +128,7 @@ public class MyCrewInvReceivedWidget : GeneralScript
 			var headerCell = new JSONObject (JSONObject.Type.OBJECT);
 			var cellType = 0;
 			headerCell.AddField ("cell_type", cellType.ToString ());
-			headerCell.AddField ("title", "Cartels - invitations sent");
+			headerCell.AddField ("title", "Cartels - invitations received");
 			tableDataList.Add (headerCell);
 
 			for (int i = 0; i < cartelsTableDataList.Count; i++) {

@@ -94,8 +94,7 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 	public void MCrew_Unity_disband_crew (JSONObject serverData)
 	{
 		var successStatus = GetStringForKey (serverData, "success");
-		// The panel is opened only when success is not "YES".
-		if (!successStatus.Equals ("YES")) {
+		if (successStatus.Equals ("YES")) {
 			// show join crew panel to crew leader
 			PanelsManager.instance.ShowPanel (PanelType.PanelTypeCrewJoinOrForm, "1");
 		}
@@ -264,7 +263,7 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 	{
 		Log ("Image uploaded: " + result);
 		var newAvatarPath = GetStringForKey (result, "Avatar Path");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage (newAvatarPath, this);
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage (newAvatarPath, this, true);
 	}
 
 	// MARK:	- IPopup interface delegate

@@ -233,6 +233,7 @@ public class PanelsManager : GeneralScript
 			}else {
 				mainView.SetActive(false);
 				activePanel = panel;
+				activePanelType = panelType;
 			}
 			
 			activePanel.SetActive(true);

@@ -55,15 +55,14 @@ public class People_UsersMentored_Panel : GeneralPanel
 	
 	public void MUserMentor_list_mentored_users_unity(JSONObject serverData)
 	{
-		// The table is filled from the reply itself as an array, while rowsCount reads a "list"
-		// field.
+		// Rows and rowsCount both come from the reply's "list" field.
 		if(currentPage == 1)
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
 		}
 		else
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.GetField("list").list);
 		}
 		isLoading = false;
 		if(serverData.HasField("list") && serverData.GetField("list").list != null)

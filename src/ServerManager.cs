@@ -133,14 +133,18 @@ public class ServerManager : GeneralScript, IPopup
 	public void DoRequest(GameObject sender, string serverClass, string serverEvent, 
 	                      Dictionary<string, string> serverParameters = null, string callBackFunction="", bool showLoadingView = true)
 	{
-		// Remembered before any check, so Retry always repeats the most recent call, including one
-		// made while offline.
+		// Remembered unless a request is in flight (a queued one is remembered when it goes out), so
+		// Retry repeats the most recent call sent, including one made while offline.
+		if (!requestInProgress) {
 		lastRequest = new Dictionary<string, object>();
 		lastRequest.Add ("class", serverClass);
 		lastRequest.Add ("event", serverEvent);
 		lastRequest.Add ("parameters", serverParameters);
+		lastRequest.Add ("callback", callBackFunction);
+		lastRequest.Add ("loading", showLoadingView);
 		
 		gameObjectSender = sender;
+		}
 		
 		// When offline, the request is neither sent nor queued. Only the Retry popup can bring it
 		// back.
@@ -157,8 +161,6 @@ public class ServerManager : GeneralScript, IPopup
 			Invoke ("ShowLoadingView", 0);
 		}
 		
-		// Queued requests do not keep their callback name. When they are replayed, the default
-		// "class_event" callback is used.
 		if (requestInProgress) {
 			Log("Request In Progress... Save request: "+serverClass+" / "+serverEvent);
 			Dictionary<string, object> waitingRequest = new Dictionary<string, object>();
@@ -166,6 +168,8 @@ public class ServerManager : GeneralScript, IPopup
 			waitingRequest.Add ("event", serverEvent);
 			waitingRequest.Add ("parameters", serverParameters);
 			waitingRequest.Add ("sender", sender);
+			waitingRequest.Add ("callback", callBackFunction);
+			waitingRequest.Add ("loading", showLoadingView);
 			requestsQueue.Enqueue(waitingRequest);
 			Log("Requests Queue has " + requestsQueue.Count + " requests in waiting...");
 		}else {
@@ -283,6 +287,7 @@ public class ServerManager : GeneralScript, IPopup
 	private void WWWError(string errorTxt)
 	{
 		LogWarning ("Server error: "+errorTxt);
+		requestInProgress = false;
 		SimplePopup popup = (SimplePopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeSimple, "Server network error. Please check your connection and press Retry.", "retry", "Retry", "Cancel", "Result");
 		popup.popupInterface = this;
 	}
@@ -441,7 +446,7 @@ public class ServerManager : GeneralScript, IPopup
 			Log ("REQUEST IN WAITING...");
 			Dictionary<string, object> waitingRequest = requestsQueue.Dequeue();
 			if (waitingRequest != null) {
-				DoRequest((GameObject)waitingRequest["sender"],(string)waitingRequest["class"], (string)waitingRequest["event"], (Dictionary<string, string>)waitingRequest["parameters"]);
+				DoRequest((GameObject)waitingRequest["sender"],(string)waitingRequest["class"], (string)waitingRequest["event"], (Dictionary<string, string>)waitingRequest["parameters"], (string)waitingRequest["callback"], (bool)waitingRequest["loading"]);
 			}
 		}
 
@@ -453,7 +458,7 @@ public class ServerManager : GeneralScript, IPopup
 	{
 		Log ("Retry Last Request");
 		DoRequest (gameObjectSender, (string)lastRequest ["class"], (string)lastRequest ["event"],
-		          (Dictionary<string, string>)lastRequest ["parameters"]);
+		          (Dictionary<string, string>)lastRequest ["parameters"], (string)lastRequest ["callback"], (bool)lastRequest ["loading"]);
 	}
 
 	public void ConfirmButtonClicked(GeneralPopup sender, bool okClicked,Dictionary<string, string> paramsDict)

@@ -76,7 +76,7 @@ public class StoragePanel : GeneralPanel, IPopup
 			List<JSONObject> listOfData = serverData[0].list;
 			if(listOfData.Count > 0)
 			{
-				PanelsManager.instance.ShowPopup(PopupType.PopupTypeHiredHustlersList, serverData[0],"default");
+				((HiredHustlersListPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeHiredHustlersList, serverData[0],"default")).popupInterface = this;
 			}
 		}
 	}

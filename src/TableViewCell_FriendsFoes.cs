@@ -29,6 +29,6 @@ public class TableViewCell_FriendsFoes : TableViewCell_Top
 	public override void CellClicked()
 	{
 		// Passes this row's object so the profile panel can report back to it.
-		PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "id"), sendingGameObj: this.gameObject);
+		PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "id"), sender: this.gameObject);
 	}
 }

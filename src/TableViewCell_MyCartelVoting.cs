@@ -58,9 +58,8 @@ public class TableViewCell_MyCartelVoting : TableViewCell_General, IDownloadImag
 	public void GoToProfileButtonPushed()
 	{
 		double num = StringToDouble(cellID);
-		double userID = UserManager.instance.GetUserID();
-		// The crew id is compared with the user id, so the own row is skipped only when they
-		// match.
+		double userID = StringToDouble(UserManager.instance.crewID);
+		// The player's own crew is skipped.
 		if (num > 0.0 && num != userID)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, cellID);

@@ -27,7 +27,8 @@ public class TradeType1Popup : GeneralPopup {
 	PlayersListType playersListType = PlayersListType.PlayersListTypeTheWorld;
 
 	public void OKClicked() {
-		fh.ConfirmButtonClicked(this, true, popupResponseDict);
+		popupInterface.ConfirmButtonClicked(this, true, popupResponseDict);
+		HidePopup();
 	}
 
 	/// <summary>

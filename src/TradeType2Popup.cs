@@ -24,7 +24,8 @@ public class TradeType2Popup : GeneralPopup
 
     public void OKClicked()
     {
-        fh.ConfirmButtonClicked(this, true, popupResponseDict);
+        popupInterface.ConfirmButtonClicked(this, true, popupResponseDict);
+        HidePopup();
     }
     
     void Start()
@@ -186,19 +187,20 @@ public class TradeType2Popup : GeneralPopup
     }
 
     /// <summary>
-    /// Hides the list while the no-results label shows so the two never overlap.
+    /// Hides the list while the no-results label shows so the two never overlap. Only the list is hidden: the
+    /// controller must stay active to receive the next search's reply.
     /// </summary>
     public void ShowNoResultsOutputLabel(bool showFlag)
     {
         if (showFlag)
         {
             noResultsOutputLabel.gameObject.SetActive(true);
-			tradePlayersListTableController.gameObject.SetActive(false);
+			tradePlayersListTableController.playersTableScrollView.gameObject.SetActive(false);
         }
         else
         {
             noResultsOutputLabel.gameObject.SetActive(false);
-			tradePlayersListTableController.gameObject.SetActive(true);
+			tradePlayersListTableController.playersTableScrollView.gameObject.SetActive(true);
         }
     }
 }

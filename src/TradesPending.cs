@@ -98,7 +98,7 @@ public class TradesPending : GeneralPanel {
     }
 
     /// <summary>
-    /// An empty or null list shows the no-data label and hides both the table and the pages menu.
+    /// An empty or null list on page 1 shows the no-data label and hides both the table and the pages menu.
     /// </summary>
     private void UpdateUIForData (JSONObject serverData)
     {
@@ -128,6 +128,13 @@ public class TradesPending : GeneralPanel {
                     pagesMenuReset = false;
                 }
             }
+        }
+        else if (currentPage > 1)
+        {
+            // The last row of a later page went: show the page before, with the pager rebuilt.
+            currentPage--;
+            pagesMenuReset = true;
+            MakeServerRequestForActiveMenuID();
         }
         else
         {

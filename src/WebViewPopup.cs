@@ -49,7 +49,7 @@ public class WebViewPopup : GeneralPopup {
 
 	void UpdateText(string mainText) {
 		// Double backslashes are collapsed first so the later escape replacements see single ones.
-		mainText = mainText.Replace("\\\\", "\\").Replace("\\n", "\n").Replace("\\t", "").Replace("\\/", "");
+		mainText = mainText.Replace("\\\\", "\\").Replace("\\n", "\n").Replace("\\t", "").Replace("\\/", "/");
 		mainLabel.text = mainText;
 
 		mainScrollView.transform.position = new Vector3(mainScrollView.transform.position.x, 0f, mainScrollView.transform.position.z);
@@ -79,6 +79,6 @@ public class WebViewPopup : GeneralPopup {
 	}
 
 	public override void UpdatePopup(string textStr) {
-		mainLabel.text = textStr.Replace("\\n", "\n").Replace("\\t", "").Replace("\\/", "");
+		mainLabel.text = textStr.Replace("\\n", "\n").Replace("\\t", "").Replace("\\/", "/");
 	}
 }

@@ -7,7 +7,7 @@
 // GAME_SERVER_MEMORY names (else server_memory.json beside the program), so a second start finds them.
 // A file whose top level is an object with the key "data" is the whole reply instead: its keys
 // (data, header_stats, alerts, response, tutorial_info, ...) are sent as written, and "response" ("OK"),
-// "alerts" ([]) and "header_stats" (answers/header_stats.json) are added when missing.
+// "alerts" ([]) and "header_stats" (answers/header_stats.json, filled likewise) are added when missing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -195,7 +195,7 @@ public class GameServer
 		parts.TryAdd("alerts", "[]");
 		if (!parts.ContainsKey("header_stats")) {
 			string stats = Path.Combine(answersDir, "header_stats.json");
-			parts["header_stats"] = File.Exists(stats) ? File.ReadAllText(stats).Trim() : "{}";
+			parts["header_stats"] = File.Exists(stats) ? Fill(File.ReadAllText(stats).Trim(), r, ref missing) : "{}";
 		}
 		return "{" + string.Join(",", parts.Select(kv => JsonSerializer.Serialize(kv.Key) + ":" + kv.Value)) + "}";
 	}

@@ -86,6 +86,9 @@ namespace UnityEngine
 
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
 
+		// A new texture loaded from the bytes.
+		public Texture2D texture { get { var tex = new Texture2D(2, 2); tex.LoadImage(bytes); return tex; } }
+
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 
 		public void Dispose() { }

@@ -1,0 +1,51 @@
+// The cartel wars area in the scene: the map (hoods, blocks, my hoods, my blocks, my gang), the details popup,
+// the attacks log and the tops.
+using UnityEngine;
+
+public static partial class Scene
+{
+	static partial void AddCartelWars(GameObject panels, GameObject popups)
+	{
+		MapPanel map = Add<MapPanel>(panels, "CartelWarsMap");
+		foreach (string key in new[] { "hoods_owned", "blocks_owned", "hoodlums", "total_bonus" })
+			Add<UILabel>(map.gameObject, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
+		GameObject hoodTile = Prefab<HoodTile>("HoodTile");
+		Add<UILabel>(hoodTile.GetComponent<HoodTile>().attackBuyButton.gameObject, "label");
+		Link(map, "hoodTilePrefab", hoodTile);
+		GameObject blockTile = Prefab<BlockTile>("BlockTile");
+		Add<UILabel>(blockTile.GetComponent<BlockTile>().attackBuyButton.gameObject, "label");
+		Link(map, "blockTilePrefab", blockTile);
+		map.blocksTitleLbl.transform.SetParent(map.blocksGroup.transform, false);
+
+		MyHoodsPanel myHoods = Add<MyHoodsPanel>(map.gameObject, "MyHoods");
+		Link(map, "myHoodsPanel", myHoods);
+		GameObject hoodRow = SocCell<TableViewCell_MyHoods>();
+		hoodRow.GetComponent<TableViewCell_MyHoods>().myHoodsPanel = myHoods;
+		SocTable<TableView_MyHoods>(myHoods.gameObject, hoodRow);
+
+		MyBlocksPanel myBlocks = Add<MyBlocksPanel>(map.gameObject, "MyBlocks");
+		Link(map, "myBlocksPanel", myBlocks);
+		GameObject blockRow = SocCell<TableViewCell_MyBlocks>();
+		blockRow.GetComponent<TableViewCell_MyBlocks>().myBlocksPanel = myBlocks;
+		SocTable<TableView_MyBlocks>(myBlocks.gameObject, blockRow);
+
+		MyGang myGang = Add<MyGang>(map.gameObject, "MyGang");
+		Link(map, "myGang", myGang);
+		myGang.gameObject.AddComponent<UIScrollView>();
+		GameObject gangRow = SocCell<TableViewCell_MyGang>();
+		TableViewCell_MyGang gang = gangRow.GetComponent<TableViewCell_MyGang>();
+		gang.myGangPanel = myGang;
+		Table<TableView_MyGang>(myGang.gameObject, gangRow);
+
+		HoodDetailsPopup details = Add<HoodDetailsPopup>(popups, "HoodDetailsPopup");
+		foreach (string key in new[] { "cash_bonus", "nickname", "resistance", "hoodlums" })
+			Add<UILabel>(details.valuesGroup, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
+
+		AttacksLogPanel log = Add<AttacksLogPanel>(panels, "CartelWarsAttacksLog");
+		SocTable<GeneralTableWithArray>(log.gameObject, SocCell<TableViewCell_AttacksLog>("text", "date"));
+
+		CartelWars_Tops tops = Add<CartelWars_Tops>(panels, "CartelWarsTops");
+		SocTopMenu(tops.TopMenu);
+		SocTable<TableView_People>(tops.gameObject, SocTop<TableViewCell_Top>());
+	}
+}

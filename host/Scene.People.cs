@@ -1,0 +1,121 @@
+// The people area in the scene: all-time and weekly tops, friends and foes, blocked and mentored users, and The World.
+using UnityEngine;
+
+public static partial class Scene
+{
+	static partial void AddPeople(GameObject panels, GameObject popups)
+	{
+		People_AllTimeTops_Panel allTime = Add<People_AllTimeTops_Panel>(panels, "AllTimeTops");
+		SocTopMenu(allTime.TopMenu);
+		SocTable<TableView_People>(allTime.gameObject, SocTop<TableViewCell_Top>());
+
+		People_WeeklyTops_Panel weekly = Add<People_WeeklyTops_Panel>(panels, "WeeklyTops");
+		SocTopMenu(weekly.TopMenu);
+		SocTable<TableView_People>(weekly.gameObject, SocTop<TableViewCell_Top>());
+
+		// friends and foes: the jail filter sits in its menu; a row's checkbox adds or removes its id
+		People_FriendsFoes_Panel friends = Add<People_FriendsFoes_Panel>(panels, "FriendsFoes");
+		SocTopMenu(friends.TopMenu);
+		SocTopMenu(friends.pagesScrolableMenu);
+		friends.inJailCheckBox.transform.SetParent(friends.InJailMenu.transform, false);
+		friends.outOfJailCheckBox.transform.SetParent(friends.InJailMenu.transform, false);
+		friends.inJailCheckBox.onChange.Add(new EventDelegate(() => friends.InjailCheckBoxChanged(friends.inJailCheckBox.value)));
+		friends.outOfJailCheckBox.onChange.Add(new EventDelegate(() => friends.OutOfJailCheckBoxChanged(friends.outOfJailCheckBox.value)));
+		friends.noDataLabel.text = "No players";
+		GameObject friendCell = SocTop<TableViewCell_FriendsFoes>();
+		TableViewCell_FriendsFoes friendRow = friendCell.GetComponent<TableViewCell_FriendsFoes>();
+		friendRow.parentPanel = friends;
+		friendRow.checkBox.onChange.Add(new EventDelegate(friendRow, "CheckBoxClicked"));
+		Link(friends, "friendsAndFoesTable", SocTable<TableView_People>(friends.gameObject, friendCell).transform);
+
+		People_BlockedUsers_Panel blocked = Add<People_BlockedUsers_Panel>(panels, "BlockedUsers");
+		blocked.noDataLabel.text = "No blocked users";
+		GameObject blockedCell = SocTop<TableViewCell_BlockedUsers>();
+		blockedCell.GetComponent<TableViewCell_BlockedUsers>().parentPanel = blocked;
+		SocTable<TableView_People>(blocked.gameObject, blockedCell);
+
+		People_UsersMentored_Panel mentored = Add<People_UsersMentored_Panel>(panels, "UsersMentored");
+		mentored.noDataLabel.text = "No users mentored";
+		SocTable<TableView_People>(mentored.gameObject, SocTop<TableViewCell_Top>());
+
+		// The World: its subpanels are chosen by its top menu, the filter by a button
+		TheWorldPanel world = Add<TheWorldPanel>(panels, "TheWorld");
+		SocTopMenu(world.topMenu);
+		TheWorldPanelPlayers players = SocSub<TheWorldPanelPlayers>(world.playersPanel);
+		//PLAYERCELL
+		TheWorldPanelCrews crews = SocSub<TheWorldPanelCrews>(world.crewsPanel);
+		Add<UILabel>(crews.crewSearchButton.gameObject, "label").text = "Show All";
+		crews.crewSearchTextField.onChange.Add(new EventDelegate(() => crews.CrewSearchTextFieldChanged(crews.crewSearchTextField.value)));
+		SocTable<TableView_TheWorldCrews>(crews.gameObject, SocCell<TableViewCell_TheWorldCrews>("name", "members"));
+		TheWorldPanelCartels cartels = SocSub<TheWorldPanelCartels>(world.cartelsPanel);
+		SocTable<TableView_TheWorldCartels>(cartels.gameObject, SocCell<TableViewCell_TheWorldCartels>("name", "crews"));
+		TheWorldPanelPlayersFilter filter = SocSub<TheWorldPanelPlayersFilter>(world.playersFilterPanel);
+		filter.parentReference = world.gameObject;
+		filter.oppositeCheckboxGroupObjects = new[] { SocPair(filter, "online", "1", "2"), SocPair(filter, "in_jail", "1", "2") };
+	}
+
+	/// <summary>The component on an object that a panel field already holds (filled by the rule).</summary>
+	static T SocSub<T>(GameObject go) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		Fill(c);
+		return c;
+	}
+
+	/// <summary>A pair of exclusive filter checkboxes giving the key's left or right value, or "0".</summary>
+	static TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects SocPair(TheWorldPanelPlayersFilter filter, string key, string left, string right)
+	{
+		var pair = new TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects { requestKey = key, leftCheckboxValue = left, rightCheckboxValue = right };
+		pair.leftCheckboxGO = Add<UIToggle>(filter.gameObject, key + left);
+		pair.rightCheckboxGO = Add<UIToggle>(filter.gameObject, key + right);
+		foreach (UIToggle t in new[] { pair.leftCheckboxGO, pair.rightCheckboxGO })
+			t.onChange.Add(new EventDelegate(filter, "CheckboxSelected") { parameters = new object[] { t } });
+		return pair;
+	}
+
+	/// <summary>A ranked-player row prefab; its busted mark shows on busted players.</summary>
+	static GameObject SocTop<T>() where T : TableViewCell_Top
+	{
+		GameObject prefab = SocCell<T>();
+		prefab.GetComponent<T>().textBusted.text = "BUSTED";
+		return prefab;
+	}
+
+	/// <summary>A table view on its own scroll view object (with the UIPanel the rows measure) under the parent.</summary>
+	public static T SocTable<T>(GameObject parent, params GameObject[] cells) where T : GeneralTableView
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.SetParent(parent.transform, false);
+		go.AddComponent<UIPanel>();
+		T table = go.AddComponent<T>();
+		if (table is GeneralTableWithArray withArray)
+			withArray.scrollView = go.AddComponent<UIScrollView>();
+		Fill(table);
+		table.m_cellPrefabs = cells;
+		return table;
+	}
+
+	/// <summary>A row prefab: the cell and its widget, filled by the rule, with a label for each reply field named.</summary>
+	public static GameObject SocCell<T>(params string[] keys) where T : Component
+	{
+		GameObject prefab = Prefab<T>(typeof(T).Name);
+		prefab.AddComponent<UIWidget>();
+		foreach (string key in keys)
+			Add<UILabel>(prefab, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
+		return prefab;
+	}
+
+	/// <summary>A GeneralTopMenu on the object (with its UIPanel and scroll view) and its button prefabs.</summary>
+	public static GeneralTopMenu SocTopMenu(GameObject go)
+	{
+		go.AddComponent<UIPanel>();
+		go.AddComponent<UIScrollView>();
+		GeneralTopMenu menu = SocSub<GeneralTopMenu>(go);
+		GameObject button = Prefab<GeneralTopMenuButton>("MenuButton");
+		button.AddComponent<UIWidget>();
+		button.AddComponent<UIButton>().onClick.Add(new EventDelegate(button.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
+		Add<UILabel>(button, "title");
+		menu.leftButtonPref = menu.centerButtonPref = menu.rightButtonPref = button;
+		return menu;
+	}
+}

@@ -1,0 +1,50 @@
+using Xunit;
+
+public class AssignmentsTests
+{
+	const string Start = "call CreateAccountScript.CreateAccountPushed Tony";
+
+	[Fact]
+	public void MainAssignmentsListPendingAndFinished()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments");
+			Assert.Contains("[panel MainAssignments] Main Assignments", screen);
+			Assert.Contains("descriptionTextLabel: Earn $10,000 from actions.\n  statusLabel: In progress\n  name: Money maker", screen);
+			screen = game.Do("call GeneralTopMenuButton#2.ButtonClicked");
+			Assert.Contains("name: Welcome to the streets", screen);
+			Assert.DoesNotContain("Money maker", screen);
+			Assert.NotNull(game.Sent("MQuests/finished"));
+		}
+	}
+
+	[Fact]
+	public void DetailsShowTheQuestAndItsButtonAdvancesIt()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments", "call TableViewCell_MainAssignments#1.CellClicked");
+			Assert.Equal("101", game.Sent("MQuests/view").Parameters["qid"]);
+			Assert.Contains("tasksInfoLabel: Win 1 fight\n  rewardInfoLabel: $5,000 and 2 diamonds\n  progressInfoLabel: 0 / 1", screen);
+			Assert.Contains("actionButtonLabel: Start", screen);
+			screen = game.Do("call AssignmentDetails.ActionButtonPushed");
+			Assert.Equal("101", game.Sent("MQuests/start").Parameters["qid"]);
+			Assert.Contains("statusLabel: In progress", screen);
+			Assert.Contains("actionButtonLabel: Abandon", screen);
+		}
+	}
+
+	[Fact]
+	public void NewAssignmentsUseTheirOwnServerClass()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNewAssignments", "call GeneralTopMenuButton#2.ButtonClicked");
+			Assert.Contains("noAssignmentsLabel: No assignments.", screen);
+			screen = game.Do("call GeneralTopMenuButton#1.ButtonClicked", "call TableViewCell_NewAssignments.CellClicked");
+			Assert.Equal("501", game.Sent("MQuestsNew/view").Parameters["qid_new"]);
+			Assert.DoesNotContain("progressInfoLabel", screen);
+			screen = game.Do("call AssignmentDetailsNew.ActionButtonPushed");
+			Assert.Equal("501", game.Sent("MQuestsNew/accept").Parameters["qid_new"]);
+			Assert.Contains("actionButtonLabel: Collect reward", screen);
+		}
+	}
+}
