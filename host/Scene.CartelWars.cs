@@ -15,7 +15,6 @@ public static partial class Scene
 		GameObject blockTile = Prefab<BlockTile>("BlockTile");
 		Add<UILabel>(blockTile.GetComponent<BlockTile>().attackBuyButton.gameObject, "label");
 		Link(map, "blockTilePrefab", blockTile);
-		map.blocksTitleLbl.transform.SetParent(map.blocksGroup.transform, false);
 
 		MyHoodsPanel myHoods = Add<MyHoodsPanel>(map.gameObject, "MyHoods");
 		Link(map, "myHoodsPanel", myHoods);

@@ -42,7 +42,9 @@ public static partial class Scene
 		TheWorldPanel world = Add<TheWorldPanel>(panels, "TheWorld");
 		SocTopMenu(world.topMenu);
 		TheWorldPanelPlayers players = SocSub<TheWorldPanelPlayers>(world.playersPanel);
-		//PLAYERCELL
+		GameObject playerCell = SocCell<TableViewCell_TheWorldPlayers>("nickname");
+		playerCell.GetComponent<TableViewCell_TheWorldPlayers>().accoladesPanel = Add<AccoladesPanel>(playerCell, "accoladesPanel");
+		SocTable<TableView_TheWorldPlayers>(players.gameObject, playerCell);
 		TheWorldPanelCrews crews = SocSub<TheWorldPanelCrews>(world.crewsPanel);
 		Add<UILabel>(crews.crewSearchButton.gameObject, "label").text = "Show All";
 		crews.crewSearchTextField.onChange.Add(new EventDelegate(() => crews.CrewSearchTextFieldChanged(crews.crewSearchTextField.value)));

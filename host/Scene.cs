@@ -60,9 +60,11 @@ public static partial class Scene
 		Add<TutorialPopup>(q, "TutorialPopup");
 		Add<WebViewPopup>(q, "WebViewPopup");
 		Add<RateUsPopup>(q, "RateUsPopup");
-		Add<TextFieldPopup>(q, "TextFieldPopup");
+		TextFieldPopup field = Add<TextFieldPopup>(q, "TextFieldPopup");
+		field.mainTextField.onChange.Add(new EventDelegate(() => field.TextFieldChanged(field.mainTextField.value)));
 		Add<TextFieldType2Popup>(q, "TextFieldType2Popup");
-		Add<TextFieldType3Popup>(q, "TextFieldType3Popup");
+		TextFieldType3Popup field3 = Add<TextFieldType3Popup>(q, "TextFieldType3Popup");
+		field3.valueTextField.onChange.Add(new EventDelegate(() => field3.TextFieldValueChanged(field3.valueTextField.value)));
 		Add<TextFieldType4Popup>(q, "TextFieldType4Popup");
 		Add<HeaderHealthPopup>(q, "HeaderHealthPopup");
 		Add<HeaderHeatPopup>(q, "HeaderHeatPopup");

@@ -29,11 +29,11 @@ public class HoodsBlocks : GeneralPanel {
 			JSONObject outerJSON = new JSONObject(JSONObject.Type.ARRAY);
 			JSONObject hoodsJSON = new JSONObject();
 			hoodsJSON.AddField("id", "1");
-			hoodsJSON.AddField("name", "Hoods");
+			hoodsJSON.AddField("title", "Hoods");
 			outerJSON.Add(hoodsJSON);
 			JSONObject blocksJSON = new JSONObject();
 			blocksJSON.AddField("id", "2");
-			blocksJSON.AddField("name", "Blocks");
+			blocksJSON.AddField("title", "Blocks");
 			outerJSON.Add(blocksJSON);
 			topMenu.GetComponent<GeneralTopMenu>().UpdateTopMenu(outerJSON, gameObject);
 			topMenu.GetComponent<GeneralTopMenu>().PressButton(0);

@@ -276,6 +276,8 @@ public class MyProfilePanel : GeneralPanel, IUserManager, IPopup, IUploadImage, 
 	public void ImageUploaded(JSONObject result)
 	{
 		GeneralScript.Log("Image uploaded: " + result);
+		if (result == null)	// the pick was cancelled: the avatar stays
+			return;
 		// Stores the new path locally and redraws at once rather than waiting for a full user
 		// refresh.
 		UserManager.instance.avatarURL = GetStringForKey(result, "Avatar Path");

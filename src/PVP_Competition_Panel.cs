@@ -126,7 +126,7 @@ public class PVP_Competition_Panel : GeneralPanel
 		PVPPlayers.gameObject.SetActive(true);
 		// Uses the competition_users list from the last reply, so this is only valid after a
 		// refresh has completed.
-		PVPPlayers.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverInfo.GetField("competition_users").list);
+		PVPPlayers.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(serverInfo.GetField("competition_users").list, this.gameObject);
 	}
 
 	public void ClosePlayersRegisteredButton()

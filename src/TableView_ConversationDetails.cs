@@ -7,10 +7,14 @@ using UnityEngine;
 /// </summary>
 public class TableView_ConversationDetails : GeneralTableWithArray
 {
+	// The date of the last row shown, so rows added by a poll get a header only when the date changes.
+	string tmpStr = string.Empty;
+
 	public override void TableView_CreateCells (System.Collections.Generic.List<JSONObject> serverData)
 	{
 		if (serverData.Count > 0) {
-			string tmpStr = string.Empty;
+			if (m_tableView.transform.childCount == 0)
+				tmpStr = string.Empty;
 			for (int i = 0; i < serverData.Count; i++) {
 				JSONObject tmpObj = serverData [i];
 				int typeCodePos = 1;

@@ -60,11 +60,11 @@ public class ActionsTests
 			Assert.Contains("[panel Actions] Jail Actions", screen);
 			Assert.DoesNotContain("Earn Cash", screen);
 			Assert.Contains("action_name: Bribe a guard", screen);
-			Assert.Contains("You need 3 Weeds to perform the action but you have in storage only 1.", game.Do("call UIButton#3.DoClick"));
-			game.Do("call GoToMarketplaceType1Popup.OKClicked");
 			screen = game.Do("call TableViewCell_JailActionsEarnCash.DoActionButtonPushed");
 			Assert.Equal("21", game.Sent("MUsers/jail_take_actions").Parameters["actions_id"]);
 			Assert.Contains("textLbl: Action 21 done: you earned $180.", screen);
+			Assert.Contains("You need 3 Weeds to perform the action but you have in storage only 1.", game.Do("call SimplePopup.OKClicked", "call UIButton#3.DoClick"));
+			Assert.Contains("[panel CommoditiesMarketplace]", game.Do("call GoToMarketplaceType1Popup.OKClicked"));
 		}
 	}
 }

@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -92,20 +93,15 @@ public class BlingTests
 	}
 
 	[Fact]
-	public void SpecialAttributesCountDown()
+	public void SpecialAttributesOnTheProfileCountDown()
 	{
-		using (var game = new TestGame()) {
-			game.Do(Start);
-			// the table that the profile panels hold
-			var go = new GameObject("specialAttributesTable");
-			go.transform.SetParent(game.host.root.transform, false);
-			TableView_SpecialAttributes table = Scene.SpecialAttributesTable(go);
-			var rows = new List<JSONObject> { new JSONObject("{\"name\": \"Double cash\", \"server_date_now\": \"2026-12-13 10:00:00\", \"end_date\": \"2026-12-13 11:30:00\"}") };
-			table.TableView_UpdatTableWithOwnerRef(rows, go);
-			var row = go.GetComponentInChildren<TableViewCell_SpecialAttributes>();
-			Assert.Equal("01:30:00", row.timerLabel.text);
-			game.Do("wait 1", "wait 1");
-			Assert.Equal("01:29:58", row.timerLabel.text);
+		string profile = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", "MUsers.list_basic_info_unity.json")).Replace("\"special_attributes\": []",
+			"\"special_attributes\": [{\"name\": \"Double cash\", \"server_date_now\": \"2026-12-13 10:00:00\", \"end_date\": \"2026-12-13 11:30:00\"}]");
+		using (var game = new TestGame(("MUsers.list_basic_info_unity", profile))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeOtherPlayerProfile 44");
+			Assert.Contains("name: Double cash", screen);
+			Assert.Contains("timerLabel: 01:30:00", screen);
+			Assert.Contains("timerLabel: 01:29:58", game.Do("wait 1", "wait 1"));
 		}
 	}
 }

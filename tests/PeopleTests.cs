@@ -20,6 +20,9 @@ public class PeopleTests
 			screen = game.Do("call PanelsManager.ShowPanel PanelTypePeopleWeeklyTops");
 			Assert.NotNull(game.Sent("MAccolades/weekly_top_earners"));
 			Assert.Contains("subTitleText: Earned this week: $240,000", screen);
+			screen = game.Do("call TableViewCell_Top#2.CellClicked");
+			Assert.Equal("58", game.Sent("MUsers/list_basic_info_unity").Parameters["id"]);
+			Assert.Contains("[panel OtherPlayerProfile]", screen);
 		}
 	}
 
@@ -83,6 +86,25 @@ public class PeopleTests
 			game.Do("wait 0.1");
 			Assert.Equal("2", game.Sent("MUserMentor/list_mentored_users_unity").Parameters["pages"]);
 			Assert.Equal(50, panel.GetComponentsInChildren<TableViewCell_Top>().Length);
+		}
+	}
+
+	[Fact]
+	public void TheWorldSearchesPlayersWithTheFilterAndAttacks()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeTheWorld");
+			Assert.Equal("1", game.Sent("MUsers/list_users").Parameters["pages"]);
+			Assert.Contains("nickname: Vito", screen);
+			Assert.Contains("accoladesLabel: Top Fighter x2", screen);
+			Assert.False(game.host.Find("TableViewCell_TheWorldPlayers#2").GetComponent<TableViewCell_TheWorldPlayers>().attackButton.isEnabled);
+			game.Do("call TheWorldPanel.ShowPanelByIDWithoutUpdate 3", "type TheWorldPanelPlayersFilter.nameTextField Vito", "call UIToggle#1.set_value True", "call TheWorldPanelPlayersFilter.SearchButtonPushed");
+			GameServer.Request search = game.Sent("MUsers/list_users");
+			Assert.Equal("Vito", search.Parameters["searchString"]);
+			Assert.Equal("1", search.Parameters["online"]);
+			Assert.Equal("0", search.Parameters["in_jail"]);
+			game.Do("call TableViewCell_TheWorldPlayers.AttackButtonPushed");
+			Assert.Equal("7", game.Sent("MUsers/attack_player_new").Parameters["player_def_id"]);
 		}
 	}
 

@@ -110,15 +110,14 @@ public class TradesTests
 	public void SendItemsToAPlayer()
 	{
 		using (var game = new TestGame()) {
-			// the popup that a player's profile opens
-			string screen = game.Do(Start, "call PanelsManager.ShowPopup PopupTypeTradeItems {'other_player_id':'7','nickname':'Vito'}");
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeOtherPlayerProfile 44", "call OtherPlayerProfilePanel.OnTradeItemPressed");
 			Assert.NotNull(game.Sent("MUtils/list_item_types_trade"));
 			Assert.Equal("1", game.Sent("MUsers/user_items_by_types").Parameters["item_types_id"]);
 			Assert.Contains("titleText: Glock", screen);
 			Assert.Contains("availableLbl: Available: 9", screen);
 			game.Do("type TableViewCell_Item_Trade#1.priceTextfield 500", "call TableViewCell_Item_Trade#1.MainButtonClicked");
 			GameServer.Request trade = game.Sent("MUsers/trade_item");
-			Assert.Equal("7", trade.Parameters["receiver_users_id"]);
+			Assert.Equal("44", trade.Parameters["receiver_users_id"]);
 			Assert.Equal("11", trade.Parameters["items_id"]);
 			Assert.Equal("500", trade.Parameters["price_requested"]);
 			Assert.Equal("1", trade.Parameters["amount"]);

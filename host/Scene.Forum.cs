@@ -1,0 +1,41 @@
+// The forum area in the scene: the forum panel with its topics, threads and posts subpanels, and the posting popups.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scene
+{
+	static partial void AddForum(GameObject panels, GameObject popups)
+	{
+		GameGeneralForum forum = Add<GameGeneralForum>(panels, "Forum");
+		SocTopMenu(forum.forumTopMenu);
+
+		ForumTopics topics = Add<ForumTopics>(forum.gameObject, "Topics");
+		Add<UILabel>(topics.noDataFoundLabelGO, "label").text = "No topics";
+		SocTable<TableView_ForumTopics>(topics.topicsTableGO, SocCell<TableViewCell_ForumTopic>("name", "description"));
+
+		ForumThreads threads = Add<ForumThreads>(forum.gameObject, "Threads");
+		SocTopMenu(threads.pagesScrolableMenu);
+		Add<UILabel>(threads.noDataFoundLabelGO, "label").text = "No threads";
+		GameObject thread = SocCell<TableViewCell_ForumThread>("title", "nickname");
+		Add<UILabel>(thread.GetComponent<TableViewCell_ForumThread>().deleteThreadButton, "label").text = "Delete";
+		SocTable<TableView_ForumThreads>(threads.threadsTableGO, thread);
+
+		ForumPosts posts = Add<ForumPosts>(forum.gameObject, "Posts");
+		SocTopMenu(posts.pagesScrolableMenu);
+		Add<UILabel>(posts.noDataFoundLabelGO, "label").text = "No posts";
+		GameObject post = SocCell<TableViewCell_ForumPost>("nickname");
+		post.GetComponent<TableViewCell_ForumPost>().messageTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "body";
+		SocTable<TableView_ForumPosts>(posts.postsTableGO, post);
+
+		forum.subpanesGOList = new List<GameGeneralForum.SubpanelObject>();
+		foreach (Component sub in new Component[] { topics, threads, posts })
+			forum.subpanesGOList.Add(new GameGeneralForum.SubpanelObject { subpanelWidgetGO = sub.gameObject, subpanelID = forum.subpanesGOList.Count.ToString() });
+
+		ForumPostThreadPopup newThread = Add<ForumPostThreadPopup>(popups, "ForumPostThreadPopup");
+		ForumPostMessagePopup reply = Add<ForumPostMessagePopup>(popups, "ForumPostMessagePopup");
+		foreach (UIInput field in new[] { newThread.titleTextField, newThread.messageTextField, reply.messageTextField }) {
+			Add<UILabel>(field.gameObject, "text");
+			field.onChange.Add(new EventDelegate(field.transform.parent.GetComponent<GeneralPopup>(), "TextFieldValueModified"));
+		}
+	}
+}

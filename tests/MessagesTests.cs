@@ -1,0 +1,81 @@
+using Xunit;
+
+public class MessagesTests
+{
+	const string Start = "call CreateAccountScript.CreateAccountPushed Tony";
+
+	[Fact]
+	public void NewsShowByTabAndTheListedOnesAreDeletedAfterAConfirm()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNews");
+			Assert.Equal("0", game.Sent("MUtils/get_news").Parameters["news_type"]);
+			Assert.Contains("title: Properties", screen);
+			Assert.Contains("newsTextLabel: BigTony attacked you and lost.", screen);
+			game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call NewsPanel.DeleteAllListedNewsButtonPushed");
+			Assert.Equal("2", game.Sent("MUtils/get_news").Parameters["news_type"]);
+			Assert.Null(game.Sent("MUtils/delete_news_type"));
+			game.Do("call ConfirmPopup.OKClicked");
+			Assert.Equal("fight", game.Sent("MUtils/delete_news_type").Parameters["news_type"]);
+		}
+	}
+
+	[Fact]
+	public void NoNewsShowsTheLabel()
+	{
+		using (var game = new TestGame(("MUtils.get_news", "null"))) {
+			Assert.Contains("label: No news", game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNews"));
+		}
+	}
+
+	[Fact]
+	public void TickedConversationsAreDeleted()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations");
+			Assert.Contains("nickname: Maria", screen);
+			game.Do("call GeneralTopMenuButton#2.ButtonClicked");
+			Assert.Equal("2", game.Sent("MPMSystem/list_chats_unity").Parameters["pages"]);
+			Assert.False(game.Active<ConversationsPanel>().deleteButton.isEnabled);
+			game.Do("call UIToggle#1.set_value True", "call UIToggle#2.set_value True", "call ConversationsPanel.DeleteButtonPushed");
+			GameServer.Request delete = game.Sent("MPMSystem/delete_conversation_all");
+			Assert.Equal("12,31", delete.Parameters["receiver_users_ids"]);
+			Assert.Equal("5", delete.Parameters["sender_users_id"]);
+		}
+	}
+
+	[Fact]
+	public void AConversationPollsAndSends()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations", "call TableViewCell_ConversationsList.ShowConversationDetails");
+			Assert.Equal("12", game.Sent("MPMSystem/list_chat_4users").Parameters["users_id2"]);
+			Assert.Contains("text: 2024-05-01\n  messageTextLabel: Got the goods?\n  playerNameLabel: BigTony\n  messageTextLabel: Tomorrow.\n  playerNameLabel: Tony\n  text: 2024-05-02", screen);
+			screen = game.Do("wait 5");
+			Assert.Equal("21:05:00", game.Sent("MPMSystem/chat_4users_new_msgs").Parameters["last_msg_time"]);
+			Assert.Contains("messageTextLabel: You there?", screen);
+			screen = game.Do("type ConversationDetailsPopup.messageTextField Meet at nine", "call ConversationDetailsPopup.SendButtonPushed \"Meet at nine\"");
+			Assert.Equal("Meet at nine", game.Sent("MPMSystem/send_chat").Parameters["chat_txt"]);
+			Assert.Equal("12", game.Sent("MPMSystem/send_chat").Parameters["receiver_users_id"]);
+			Assert.Contains("messageTextLabel: You there?\n  playerNameLabel: BigTony\n  messageTextLabel: Meet at nine", screen);
+		}
+	}
+
+	[Fact]
+	public void LiveChatPostsAndKeepsPollingAnEmptyRoom()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeLiveChat");
+			Assert.Contains("subTitleText: Ask the docks.", screen);
+			screen = game.Do("call LiveChatPanel.SendMsgPressed \"hi all\"");
+			Assert.Equal("hi all", game.Sent("MChat/post_message_global").Parameters["chat_txt"]);
+			Assert.Contains("titleText: Tony\n  subTitleText: hi all", screen);
+
+			game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call LiveChatPanel.SendMsgPressed yo");
+			Assert.Equal("yo", game.Sent("MChat/post_message_crew").Parameters["chat_txt"]);
+			int polls = game.host.server.Requests.FindAll(r => r.Event == "get_crew_chat").Count;
+			game.Do("wait 4");
+			Assert.True(game.host.server.Requests.FindAll(r => r.Event == "get_crew_chat").Count > polls);
+		}
+	}
+}
