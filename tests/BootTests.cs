@@ -200,7 +200,7 @@ public class BootTests
 	[Fact]
 	public void ResumeLeavesThePasswordScreenLocked()
 	{
-		using (var game = new TestGame(("MGame.transfer_account_reloaded", "{\"data\": {\"transfer\": \"Yes\"}, \"remember\": {\"nickname\": \"Tony\", \"ask_for_pass\": \"1\"}}"))) {
+		using (var game = new TestGame(("MGame.transfer_account_reloaded", "{\"data\": {\"transfer\": \"Yes\"}, \"remember\": {\"nickname\": \"Tony\", \"auth_ask\": \"1\"}}"))) {
 			game.Do("call PanelsManager.ShowPanel PanelTypeTransferAccount", "call TransferAccountPanel.TransferAccountPushed tony@example.com secret");
 			Assert.Contains("[panel AuthenticateAccount]", game.host.Screen());
 			game.host.server.Clear();

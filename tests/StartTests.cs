@@ -49,3 +49,53 @@ public class StartTests
 		}
 	}
 }
+
+public class AccountTests
+{
+	[Fact]
+	public void TransferStartsTheGameAsThatPlayerOnYes()
+	{
+		using (var game = new TestGame()) {
+			game.Do("call CreateAccountScript.TransferAccountPushed", "call TransferAccountPanel.ForgotPasswordPushed tony@example.com");
+			Assert.Equal("tony@example.com", game.Sent("MUsers/retrieve_password_for_transfer").Parameters["email"]);
+			string screen = game.Do("call TransferAccountPanel.TransferAccountPushed tony@example.com secret");
+			GameServer.Request transfer = game.Sent("MGame/transfer_account_reloaded");
+			Assert.Equal(PlayerPrefs.GetString("uniqID"), transfer.Parameters["uniqID"]);
+			Assert.Equal("5ebe2294ecd0e0f08eab7690d2a6ee69", transfer.Parameters["password"]);
+			Assert.Contains("[panel HomeView] Home", screen);
+			Assert.Equal("tony@example.com", UserManager.instance.nickname);
+		}
+	}
+
+	[Fact]
+	public void TransferStaysWhenTheServerSaysNo()
+	{
+		using (var game = new TestGame(("MGame.transfer_account_reloaded", "{\"transfer\": \"No\"}"))) {
+			string screen = game.Do("call CreateAccountScript.TransferAccountPushed", "call TransferAccountPanel.TransferAccountPushed tony@example.com wrong");
+			Assert.Contains("[panel TransferAccount]", screen);
+			Assert.Null(game.Sent("MUsers/show_home"));
+		}
+	}
+
+	[Fact]
+	public void PasswordAtLaunchLocksTheGameUntilTheRightPassword()
+	{
+		using (var game = new TestGame()) {
+			game.Do("call CreateAccountScript.CreateAccountPushed Tony", "call PanelsManager.ShowPanel PanelTypeAuthentication",
+				"call AutenticationPanel.Save tony@example.com secret true true");
+			game.Restart();
+			Assert.Contains("[panel AuthenticateAccount] Authenticate", game.host.Screen());
+			Assert.Null(game.Sent("MUsers/show_home"));
+
+			string screen = game.Do("call AuthenticateAccountPanel.SubmitButtonPushed abc secret");
+			Assert.Contains("Please enter a valid email!", screen);
+			Assert.Null(game.Sent("MUsers/check_password"));
+
+			game.Do("call AuthenticateAccountPanel.ForgotPasswordButtonPushed tony@example.com");
+			Assert.Equal("tony@example.com", game.Sent("MUsers/retrieve_password_for_transfer").Parameters["email"]);
+			screen = game.Do("call SimpleWithTitlePopup.OKClicked", "call AuthenticateAccountPanel.SubmitButtonPushed tony@example.com secret");
+			Assert.Equal("5ebe2294ecd0e0f08eab7690d2a6ee69", game.Sent("MUsers/check_password").Parameters["password"]);
+			Assert.Contains("[panel HomeView] Home", screen);
+		}
+	}
+}

@@ -75,15 +75,6 @@ namespace UnityEngine
 			});
 		}
 
-		/// <summary>Blocks until the answer is in, or the time is up.</summary>
-		public bool WaitUntilDone(int milliseconds)
-		{
-			DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
-			while (!done && DateTime.Now < until)
-				Thread.Sleep(2);
-			return done;
-		}
-
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
 
 		// A new texture loaded from the bytes.
