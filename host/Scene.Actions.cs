@@ -9,38 +9,30 @@ public static partial class Scene
 	static partial void AddActions(GameObject panels, GameObject popups)
 	{
 		TheActionsPanel actions = Add<TheActionsPanel>(panels, "Actions");
-		ActTopMenu(actions.topMenu);
+		TopMenu(actions.topMenu);
 
-		TheActionPanelEarnCash cash = ActSub<TheActionPanelEarnCash>(actions.theActionEarnCashPanel);
+		TheActionPanelEarnCash cash = On<TheActionPanelEarnCash>(actions.theActionEarnCashPanel);
 		GameObject cashCell = Prefab<TableViewCell_TheActionsEarnCash>("CashActionCell");
 		ActGroups(cashCell.GetComponent<TableViewCell_TheActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
-		ActLabel(cashCell, "action_name");
-		ActLabel(cashCell, "action_stamina");
+		ServerLabel(cashCell, "action_name");
+		ServerLabel(cashCell, "action_stamina");
 		Table<TableView_TheActionsEarnCash>(ActScrollTable(cash.gameObject), ActCell(cashCell));
 
-		TheActionPanelEarnReputation rep = ActSub<TheActionPanelEarnReputation>(actions.theActionEarnReputationPanel);
+		TheActionPanelEarnReputation rep = On<TheActionPanelEarnReputation>(actions.theActionEarnReputationPanel);
 		Link(rep, "actionsEarnRepStatusPanel", Add<ActionsEarnRepStatusPanel>(rep.gameObject, "actionsEarnRepStatusPanel"));
 		GameObject repCell = Prefab<TableViewCell_TheActionsEarnRep>("RepActionCell");
 		ActGroups(repCell.GetComponent<TableViewCell_TheActionsEarnRep>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
-		ActLabel(repCell, "action_name");
+		ServerLabel(repCell, "action_name");
 		GameObject repTable = ActScrollTable(rep.gameObject);
 		Link(Table<TableView_TheActionsEarnReputation>(repTable, ActCell(repCell), ActCell(Prefab<TableViewCell_TheActionsEarnRepHeader>("RepHeaderCell"))), "scrollView", repTable.GetComponent<UIScrollView>());
 
-		JailActionsPanelEarnCash jail = ActSub<JailActionsPanelEarnCash>(actions.jailActionsEarnCashPanel);
+		JailActionsPanelEarnCash jail = On<JailActionsPanelEarnCash>(actions.jailActionsEarnCashPanel);
 		GameObject jailCell = Prefab<TableViewCell_JailActionsEarnCash>("JailActionCell");
 		ActGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
 		ActGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionCommoditiesGroupList", "ActionCommoditiesGroupOverlayButtonPushed", 2);
-		ActLabel(jailCell, "action_name");
+		ServerLabel(jailCell, "action_name");
 		GameObject jailTable = ActScrollTable(jail.gameObject);
 		Link(Table<TableView_JailActionsEarnCash>(jailTable, ActCell(jailCell)), "scrollView", jailTable.GetComponent<UIScrollView>());
-	}
-
-	/// <summary>A sub-panel's component on the object its panel holds, filled by the rule.</summary>
-	static T ActSub<T>(GameObject go) where T : Component
-	{
-		T c = go.AddComponent<T>();
-		Fill(c);
-		return c;
 	}
 
 	/// <summary>A child "Table" with a scroll view and a panel (the cells' parentTable is read from it).</summary>
@@ -73,9 +65,9 @@ public static partial class Scene
 			box.transform.SetParent(cell.transform, false);
 			foreach (FieldInfo f in type.GetFields())
 				if (f.FieldType == typeof(GameObject))
-					f.SetValue(g, f.Name == "groupContainerGO" ? box : ActChild(box, f.Name));
+					f.SetValue(g, f.Name == "groupContainerGO" ? box : Child(box, f.Name));
 				else if (typeof(Component).IsAssignableFrom(f.FieldType)) {
-					Component w = ActChild(box, f.Name).AddComponent(f.FieldType);
+					Component w = Child(box, f.Name).AddComponent(f.FieldType);
 					f.SetValue(g, w);
 					if (w is UIButton b)
 						b.onClick.Add(new EventDelegate((MonoBehaviour)cell, method) { parameters = new object[] { b } });
@@ -83,45 +75,5 @@ public static partial class Scene
 			list.Add(g);
 		}
 		lf.SetValue(cell, list);
-	}
-
-	static GameObject ActChild(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
-	/// <summary>Makes the object a top menu: GeneralTopMenu on a panel and scroll view over its grid, with button
-	/// prefabs whose tap runs GeneralTopMenuButton.ButtonClicked and whose label shows the title.</summary>
-	static GeneralTopMenu ActTopMenu(GameObject go)
-	{
-		go.AddComponent<UIPanel>();
-		go.AddComponent<UIScrollView>();
-		GeneralTopMenu menu = ActSub<GeneralTopMenu>(go);
-		menu.leftButtonPref = ActMenuButton("LeftButton");
-		menu.centerButtonPref = ActMenuButton("CenterButton");
-		menu.rightButtonPref = ActMenuButton("RightButton");
-		return menu;
-	}
-
-	static GameObject ActMenuButton(string name)
-	{
-		GameObject prefab = Prefab<GeneralTopMenuButton>(name);
-		prefab.AddComponent<UIWidget>();
-		UIButton button = prefab.AddComponent<UIButton>();
-		button.onClick.Add(new EventDelegate(prefab.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
-		var label = new GameObject("title");
-		label.transform.SetParent(prefab.transform, false);
-		label.AddComponent<UILabel>();
-		return prefab;
-	}
-
-	/// <summary>A UILabel child that the cell (or GeneralPanel.UpdatePanel) fills from the reply field of that name.</summary>
-	static void ActLabel(GameObject parent, string serverKey)
-	{
-		GameObject go = Add<GeneralLabel>(parent, serverKey).gameObject;
-		go.GetComponent<GeneralLabel>().serverKey = serverKey;
-		go.AddComponent<UILabel>();
 	}
 }

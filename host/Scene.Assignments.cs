@@ -25,18 +25,18 @@ public static partial class Scene
 	/// and panel) with the row prefab showing name and description.</summary>
 	static void AsgList(GameObject topMenu, GameObject tableRef, GameObject noData, GameObject cellPrefab)
 	{
-		ActTopMenu(topMenu);
+		TopMenu(topMenu);
 		noData.AddComponent<UILabel>().text = "No assignments.";
 		tableRef.AddComponent<UIPanel>();
 		Link(Table<TableView_MainAssignments>(tableRef, ActCell(cellPrefab)), "scrollView", tableRef.AddComponent<UIScrollView>());
-		ActLabel(cellPrefab, "name");
+		ServerLabel(cellPrefab, "name");
 	}
 
 	/// <summary>The details panel's labels filled by UpdatePanel from the quest, each group's label inside its group,
 	/// and the action button's label on the button.</summary>
 	static void AsgDetails(GeneralPanel panel, UILabel description, UIWidget tasks, UILabel tasksInfo, UIWidget reward, UILabel rewardInfo, UIWidget progress, UILabel progressInfo, UILabel buttonLabel, UIButton button)
 	{
-		ActLabel(panel.gameObject, "name");
+		ServerLabel(panel.gameObject, "name");
 		AsgKey(description, "description");
 		AsgKey(tasksInfo, "tasks").transform.SetParent(tasks.transform, false);
 		AsgKey(rewardInfo, "reward").transform.SetParent(reward.transform, false);

@@ -6,8 +6,8 @@ public static partial class Scene
 	static partial void AddBling(GameObject panels, GameObject popups)
 	{
 		AchievementsPanel achievements = Add<AchievementsPanel>(panels, "Achievements");
-		Table<TableView_Achievements>(new GameObject("Table").ItmUnder(achievements.gameObject),
-			ItmCell<TableViewCell_Achievements>("Achievement", "name", "description"), ItmCell<TableViewCell_General>("AchievementDone", "name", "description"));
+		Table<TableView_Achievements>(Child(achievements.gameObject, "Table"),
+			Cell<TableViewCell_Achievements>("name", "description"), Cell<TableViewCell_General>("name", "description"));
 
 		BlingUpgradesPanel upgrades = Add<BlingUpgradesPanel>(panels, "BlingUpgrades");
 		string[] kinds = { "watches", "cars", "houses", "businesses" };
@@ -20,26 +20,26 @@ public static partial class Scene
 		}
 
 		RareBlingPanel rare = Add<RareBlingPanel>(panels, "RareBling");
-		Table<TableView_RareBling>(new GameObject("Table").ItmUnder(rare.gameObject), ItmCell<TableViewCell_RareBling>("RareBling", "name"));
+		Table<TableView_RareBling>(Child(rare.gameObject, "Table"), Cell<TableViewCell_RareBling>("name"));
 
 		ReputationPanel reputation = Add<ReputationPanel>(panels, "Reputation");
 		reputation.repStatusGrayBkSprite.width = 200;
-		ItmLabel(reputation.gameObject, "rank_name");
-		GameObject item = ItmCell<TableViewCell_ReputationItems>("RepItem");
+		ServerLabel(reputation.gameObject, "rank_name");
+		GameObject item = Cell<TableViewCell_ReputationItems>();
 		item.GetComponent<TableViewCell_ReputationItems>().itemNameLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "name";
-		Table<TableView_Reputation>(new GameObject("Table").ItmUnder(reputation.gameObject), item, ItmCell<TableViewCell_ReputationHeader>("RepHeader", "text"));
+		Table<TableView_Reputation>(Child(reputation.gameObject, "Table"), item, Cell<TableViewCell_ReputationHeader>("text"));
 	}
 
 	static void BlgSubgroup<T>(GameObject go) where T : BlingUpgradesSubGroupBase
 	{
 		Fill(go.AddComponent<T>());
-		ItmLabel(go, "name");
-		ItmLabel(go, "price");
+		ServerLabel(go, "name");
+		ServerLabel(go, "price");
 	}
 
 	/// <summary>The special-attribute rows of a profile panel, on its specialAttributesTable object.</summary>
 	public static TableView_SpecialAttributes SpecialAttributesTable(GameObject go)
 	{
-		return Table<TableView_SpecialAttributes>(go, ItmCell<TableViewCell_SpecialAttributes>("SpecialAttribute", "name"));
+		return Table<TableView_SpecialAttributes>(go, Cell<TableViewCell_SpecialAttributes>("name"));
 	}
 }

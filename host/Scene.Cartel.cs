@@ -9,16 +9,16 @@ public static partial class Scene
 	{
 		// forming: requests to form, sent and received
 		FormCartel formPanel = Add<FormCartel>(panels, "FormCartel");
-		CrewMenu(formPanel.topMenu);
+		TopMenu(formPanel.topMenu);
 		FormCartelWidget form = Add<FormCartelWidget>(formPanel.gameObject, "FormACartel");
-		CrewTable<TableView_FormCartel>(form.tableGO, CrewCell<TableViewCell_FormCartel>("name"));
+		CrewTable<TableView_FormCartel>(form.tableGO, Cell<TableViewCell_FormCartel>("name"));
 		CrewNoData(form.noDataFoundLabelGO);
 		form.cartelNameTextField.onChange.Add(new EventDelegate(form, "CartelNameTextFieldChanged"));
 		FormCartelInvSentWidget sent = Add<FormCartelInvSentWidget>(formPanel.gameObject, "RequestsSent");
-		CrewTable<TableView_FormCartelInvSent>(sent.tableGO, CrewCell<TableViewCell_FormCartelInvSent>("name"));
+		CrewTable<TableView_FormCartelInvSent>(sent.tableGO, Cell<TableViewCell_FormCartelInvSent>("name"));
 		CrewNoData(sent.noDataFoundLabelGO);
 		FormCartelInvReceivedWidget received = Add<FormCartelInvReceivedWidget>(formPanel.gameObject, "RequestsReceived");
-		CrewTable<TableView_FormCartelInvReceived>(received.tableGO, CrewCell<TableViewCell_FormCartelInvReceived>("name"));
+		CrewTable<TableView_FormCartelInvReceived>(received.tableGO, Cell<TableViewCell_FormCartelInvReceived>("name"));
 		CrewNoData(received.noDataFoundLabelGO);
 		formPanel.subpanesGOList = new List<FormCartel.SubpanelObject>();
 		foreach (var tab in new (string, Component)[] { ("0", form), ("1", sent), ("2", received) })
@@ -26,26 +26,26 @@ public static partial class Scene
 
 		// my cartel and its tabs (3, the forum, opens its own panel)
 		MyCartel cartel = Add<MyCartel>(panels, "MyCartel");
-		CrewMenu(cartel.topMenu);
+		TopMenu(cartel.topMenu);
 		MyCartelWidget overview = Add<MyCartelWidget>(cartel.gameObject, "Overview");
 		Link(overview, "newsNotification", Add<NotificationsNo>(overview.gameObject, "newsNotification"));
 		overview.descriptionLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "description";
-		CrewKey(overview.gameObject, "name");
+		ServerLabel(overview.gameObject, "name");
 		overview.repStatusGrayBkSprite.width = 200;
 		MyCartelCrewsListWidget crews = Add<MyCartelCrewsListWidget>(cartel.gameObject, "Crews");
-		CrewTable<TableView_MyCartelCrewsList>(crews.tableGO, CrewCell<TableViewCell_MyCartelCrewsList>("name"));
+		CrewTable<TableView_MyCartelCrewsList>(crews.tableGO, Cell<TableViewCell_MyCartelCrewsList>("name"));
 		CrewNoData(crews.noDataFoundLabelGO);
 		crews.searchTextField.onChange.Add(new EventDelegate(crews, "SearchTextFieldValueChanged"));
 		MyCartelBankWidget bank = Add<MyCartelBankWidget>(cartel.gameObject, "Bank");
-		CrewKey(bank.gameObject, "bank_cash");
+		ServerLabel(bank.gameObject, "bank_cash");
 		MyCartelVotingWidget voting = Add<MyCartelVotingWidget>(cartel.gameObject, "Voting");
-		CrewTable<TableView_MyCartelVoting>(voting.tableGO, CrewCell<TableViewCell_MyCartelVoting>("name", "votes"));
+		CrewTable<TableView_MyCartelVoting>(voting.tableGO, Cell<TableViewCell_MyCartelVoting>("name", "votes"));
 		CrewNoData(voting.noDataFoundLabelGO);
 		MyCartelInvitationsSentWidget reqSent = Add<MyCartelInvitationsSentWidget>(cartel.gameObject, "InvitationsSent");
-		CrewTable<TableView_MyCartelInvSent>(reqSent.tableGO, CrewCell<TableViewCell_MyCartelInvSent>("name"));
+		CrewTable<TableView_MyCartelInvSent>(reqSent.tableGO, Cell<TableViewCell_MyCartelInvSent>("name"));
 		CrewNoData(reqSent.noDataFoundLabelGO);
 		MyCartelInvReceivedWidget reqReceived = Add<MyCartelInvReceivedWidget>(cartel.gameObject, "RequestsReceived");
-		CrewTable<TableView_MyCartelInvReceived>(reqReceived.tableGO, CrewCell<TableViewCell_MyCartelInvReceived>("name"));
+		CrewTable<TableView_MyCartelInvReceived>(reqReceived.tableGO, Cell<TableViewCell_MyCartelInvReceived>("name"));
 		CrewNoData(reqReceived.noDataFoundLabelGO);
 		cartel.subpanesGOList = new List<MyCartel.SubpanelObject>();
 		foreach (var tab in new (string, Component)[] { ("0", overview), ("1", crews), ("2", bank), ("4", voting), ("5", reqSent), ("6", reqReceived) })
@@ -53,8 +53,8 @@ public static partial class Scene
 
 		// another cartel's profile: its details and its crews
 		CartelProfile profile = Add<CartelProfile>(panels, "CartelProfile");
-		CrewKey(profile.gameObject, "name");
-		CrewKey(profile.gameObject, "description");
-		CrewTable<GeneralTableWithArray>(CrewChild(profile.gameObject, "Crews"), CrewCell<TableViewCell_General>("name"));
+		ServerLabel(profile.gameObject, "name");
+		ServerLabel(profile.gameObject, "description");
+		CrewTable<GeneralTableWithArray>(Child(profile.gameObject, "Crews"), Cell<TableViewCell_General>("name"));
 	}
 }

@@ -18,20 +18,20 @@ public static partial class Scene
 
 		MyHoodsPanel myHoods = Add<MyHoodsPanel>(map.gameObject, "MyHoods");
 		Link(map, "myHoodsPanel", myHoods);
-		GameObject hoodRow = SocCell<TableViewCell_MyHoods>();
+		GameObject hoodRow = Cell<TableViewCell_MyHoods>();
 		hoodRow.GetComponent<TableViewCell_MyHoods>().myHoodsPanel = myHoods;
 		SocTable<TableView_MyHoods>(myHoods.gameObject, hoodRow);
 
 		MyBlocksPanel myBlocks = Add<MyBlocksPanel>(map.gameObject, "MyBlocks");
 		Link(map, "myBlocksPanel", myBlocks);
-		GameObject blockRow = SocCell<TableViewCell_MyBlocks>();
+		GameObject blockRow = Cell<TableViewCell_MyBlocks>();
 		blockRow.GetComponent<TableViewCell_MyBlocks>().myBlocksPanel = myBlocks;
 		SocTable<TableView_MyBlocks>(myBlocks.gameObject, blockRow);
 
 		MyGang myGang = Add<MyGang>(map.gameObject, "MyGang");
 		Link(map, "myGang", myGang);
 		myGang.gameObject.AddComponent<UIScrollView>();
-		GameObject gangRow = SocCell<TableViewCell_MyGang>();
+		GameObject gangRow = Cell<TableViewCell_MyGang>();
 		TableViewCell_MyGang gang = gangRow.GetComponent<TableViewCell_MyGang>();
 		gang.myGangPanel = myGang;
 		Table<TableView_MyGang>(myGang.gameObject, gangRow);
@@ -41,10 +41,10 @@ public static partial class Scene
 			Add<UILabel>(details.valuesGroup, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
 
 		AttacksLogPanel log = Add<AttacksLogPanel>(panels, "CartelWarsAttacksLog");
-		SocTable<GeneralTableWithArray>(log.gameObject, SocCell<TableViewCell_AttacksLog>("text", "date"));
+		SocTable<GeneralTableWithArray>(log.gameObject, Cell<TableViewCell_AttacksLog>("text", "date"));
 
 		CartelWars_Tops tops = Add<CartelWars_Tops>(panels, "CartelWarsTops");
-		SocTopMenu(tops.TopMenu);
+		TopMenu(tops.TopMenu);
 		SocTable<TableView_People>(tops.gameObject, SocTop<TableViewCell_Top>());
 	}
 }

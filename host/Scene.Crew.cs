@@ -18,19 +18,19 @@ public static partial class Scene
 
 		// forming or joining
 		FormOrJoinCrew join = Add<FormOrJoinCrew>(panels, "FormOrJoinCrew");
-		CrewMenu(join.topMenu);
+		TopMenu(join.topMenu);
 		FormACrewWidget form = Add<FormACrewWidget>(join.gameObject, "FormACrew");
-		CrewTable<TableView_FormNewCrew>(form.formACrewTableGO, CrewCell<TableViewCell_FormNewCrew>("nickname"));
+		CrewTable<TableView_FormNewCrew>(form.formACrewTableGO, Cell<TableViewCell_FormNewCrew>("nickname"));
 		CrewNoData(form.noDataFoundLabelGO);
 		form.crewNameTextField.onChange.Add(new EventDelegate(form, "CrewNameTextFieldChanged"));
 		JoinFormCrewInvSent sent = Add<JoinFormCrewInvSent>(join.gameObject, "InvitationsSent");
 		sent.containersGOList = new List<JoinFormCrewInvBase.ContainerObject> {
-			CrewContainer(sent, "0", CrewTable<TableView_InvSentFormCrew>(null, CrewCell<TableViewCell_InvSentFormCrew>("nickname"))),
-			CrewContainer(sent, "1", CrewTable<TableView_InvSentJoinCrew>(null, CrewCell<TableViewCell_InvSentJoinCrew>("name"))) };
+			CrewContainer(sent, "0", CrewTable<TableView_InvSentFormCrew>(null, Cell<TableViewCell_InvSentFormCrew>("nickname"))),
+			CrewContainer(sent, "1", CrewTable<TableView_InvSentJoinCrew>(null, Cell<TableViewCell_InvSentJoinCrew>("name"))) };
 		JoinFormCrewInvReceived received = Add<JoinFormCrewInvReceived>(join.gameObject, "InvitationsReceived");
 		received.containersGOList = new List<JoinFormCrewInvBase.ContainerObject> {
-			CrewContainer(received, "0", CrewTable<TableView_InvReceivedFormCrew>(null, CrewCell<TableViewCell_InvReceivedFormCrew>("nickname"))),
-			CrewContainer(received, "1", CrewTable<TableView_InvReceivedJoinCrew>(null, CrewCell<TableViewCell_InvReceivedJoinCrew>("name"))) };
+			CrewContainer(received, "0", CrewTable<TableView_InvReceivedFormCrew>(null, Cell<TableViewCell_InvReceivedFormCrew>("nickname"))),
+			CrewContainer(received, "1", CrewTable<TableView_InvReceivedJoinCrew>(null, Cell<TableViewCell_InvReceivedJoinCrew>("name"))) };
 		join.subpanesGOList = new List<FormOrJoinCrew.SubpanelObject> {
 			new FormOrJoinCrew.SubpanelObject { subpanelID = "0", subpanelWidgetGO = form.gameObject },
 			new FormOrJoinCrew.SubpanelObject { subpanelID = "1", subpanelWidgetGO = sent.gameObject },
@@ -38,30 +38,30 @@ public static partial class Scene
 
 		// my crew and its tabs (3, the forum, opens its own panel)
 		MyCrew crew = Add<MyCrew>(panels, "MyCrew");
-		CrewMenu(crew.topMenu);
+		TopMenu(crew.topMenu);
 		MyCrewWidget overview = Add<MyCrewWidget>(crew.gameObject, "Overview");
 		Link(overview, "newsNotification", Add<NotificationsNo>(overview.gameObject, "newsNotification"));
 		overview.descriptionLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "description";
-		CrewKey(overview.gameObject, "name");
-		CrewKey(overview.gameObject, "no_members");
+		ServerLabel(overview.gameObject, "name");
+		ServerLabel(overview.gameObject, "no_members");
 		overview.repStatusGrayBkSprite.width = 200;
 		MyCrewPlayersListWidget members = Add<MyCrewPlayersListWidget>(crew.gameObject, "Members");
-		CrewTable<TableView_MyCrewPlayersList>(members.tableGO, CrewCell<TableViewCell_MyCrewPlayersList>("nickname"));
+		CrewTable<TableView_MyCrewPlayersList>(members.tableGO, Cell<TableViewCell_MyCrewPlayersList>("nickname"));
 		CrewNoData(members.noDataFoundLabelGO);
 		members.searchTextField.onChange.Add(new EventDelegate(members, "SearchTextFieldValueChanged"));
 		MyCrewBankWidget bank = Add<MyCrewBankWidget>(crew.gameObject, "Bank");
-		CrewKey(bank.gameObject, "bank_cash");
-		CrewKey(bank.gameObject, "withdraw_limit");
+		ServerLabel(bank.gameObject, "bank_cash");
+		ServerLabel(bank.gameObject, "withdraw_limit");
 		MyCrewVotingWidget voting = Add<MyCrewVotingWidget>(crew.gameObject, "Voting");
-		CrewTable<TableView_MyCrewVoting>(voting.tableGO, CrewCell<TableViewCell_MyCrewVoting>("nickname", "votes"));
+		CrewTable<TableView_MyCrewVoting>(voting.tableGO, Cell<TableViewCell_MyCrewVoting>("nickname", "votes"));
 		CrewNoData(voting.noDataFoundLabelGO);
 		MyCrewInvSentWidget reqSent = Add<MyCrewInvSentWidget>(crew.gameObject, "RequestsSent");
-		CrewTable<TableView_MyCrewInvSent>(reqSent.tableGO, CrewCell<TableViewCell_MyCrewInvSentHeader>("title"),
-			CrewCell<TableViewCell_MyCrewInvSentPlayer>("nickname"), CrewCell<TableViewCell_MyCrewInvSentCartels>("name"));
+		CrewTable<TableView_MyCrewInvSent>(reqSent.tableGO, Cell<TableViewCell_MyCrewInvSentHeader>("title"),
+			Cell<TableViewCell_MyCrewInvSentPlayer>("nickname"), Cell<TableViewCell_MyCrewInvSentCartels>("name"));
 		CrewNoData(reqSent.noDataFoundLabelGO);
 		MyCrewInvReceivedWidget reqReceived = Add<MyCrewInvReceivedWidget>(crew.gameObject, "RequestsReceived");
-		CrewTable<TableView_MyCrewInvReceived>(reqReceived.tableGO, CrewCell<TableViewCell_MyCrewlInvReceivedHeader>("title"),
-			CrewCell<TableViewCell_MyCrewInvReceivedPlayer>("nickname"), CrewCell<TableViewCell_MyCrewlInvReceivedCartels>("name"));
+		CrewTable<TableView_MyCrewInvReceived>(reqReceived.tableGO, Cell<TableViewCell_MyCrewlInvReceivedHeader>("title"),
+			Cell<TableViewCell_MyCrewInvReceivedPlayer>("nickname"), Cell<TableViewCell_MyCrewlInvReceivedCartels>("name"));
 		CrewNoData(reqReceived.noDataFoundLabelGO);
 		crew.subpanesGOList = new List<MyCrew.SubpanelObject>();
 		foreach (var tab in new (string, Component)[] { ("0", overview), ("1", members), ("2", bank), ("4", voting), ("5", reqSent), ("6", reqReceived) })
@@ -69,39 +69,9 @@ public static partial class Scene
 
 		// another crew's profile: its details and its players
 		CrewProfile profile = Add<CrewProfile>(panels, "CrewProfile");
-		CrewKey(profile.gameObject, "name");
-		CrewKey(profile.gameObject, "description");
-		CrewTable<GeneralTableWithArray>(CrewChild(profile.gameObject, "Players"), CrewCell<TableViewCell_General>("nickname"));
-	}
-
-	/// <summary>A GeneralTopMenu on the object (with its UIPanel and scroll view) and its three button prefabs.</summary>
-	public static GeneralTopMenu CrewMenu(GameObject go)
-	{
-		go.AddComponent<UIPanel>();
-		go.AddComponent<UIScrollView>();
-		GeneralTopMenu menu = go.AddComponent<GeneralTopMenu>();
-		Fill(menu);
-		menu.leftButtonPref = menu.centerButtonPref = menu.rightButtonPref = CrewMenuButton();
-		return menu;
-	}
-
-	static GameObject CrewMenuButton()
-	{
-		GameObject prefab = Prefab<GeneralTopMenuButton>("MenuButton");
-		prefab.AddComponent<UIWidget>();
-		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(prefab.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
-		CrewChild(prefab, "label").AddComponent<UILabel>();
-		return prefab;
-	}
-
-	/// <summary>A cell prefab (UIWidget on its root) with a GeneralLabel child for each reply field.</summary>
-	public static GameObject CrewCell<T>(params string[] keys) where T : TableViewCell_General
-	{
-		GameObject prefab = Prefab<T>(typeof(T).Name);
-		prefab.AddComponent<UIWidget>();
-		foreach (string key in keys)
-			CrewKey(prefab, key);
-		return prefab;
+		ServerLabel(profile.gameObject, "name");
+		ServerLabel(profile.gameObject, "description");
+		CrewTable<GeneralTableWithArray>(Child(profile.gameObject, "Players"), Cell<TableViewCell_General>("nickname"));
 	}
 
 	/// <summary>The table view on go (a new object when null), with its cell prefabs; returns go.</summary>
@@ -112,30 +82,15 @@ public static partial class Scene
 		return go;
 	}
 
-	/// <summary>A UILabel child with a GeneralLabel showing the reply field key.</summary>
-	public static void CrewKey(GameObject parent, string key)
-	{
-		GameObject go = CrewChild(parent, key);
-		go.AddComponent<UILabel>();
-		go.AddComponent<GeneralLabel>().serverKey = key;
-	}
-
 	/// <summary>The text a no-data object shows.</summary>
 	public static void CrewNoData(GameObject go)
 	{
-		CrewChild(go, "label").AddComponent<UILabel>().text = "No data found";
-	}
-
-	static GameObject CrewChild(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
+		Child(go, "label").AddComponent<UILabel>().text = "No data found";
 	}
 
 	static JoinFormCrewInvBase.ContainerObject CrewContainer(Component owner, string id, GameObject table)
 	{
-		var c = new JoinFormCrewInvBase.ContainerObject { containerID = id, containerTableGO = table, noDataFoundLabelGO = CrewChild(owner.gameObject, "NoData" + id) };
+		var c = new JoinFormCrewInvBase.ContainerObject { containerID = id, containerTableGO = table, noDataFoundLabelGO = Child(owner.gameObject, "NoData" + id) };
 		table.transform.SetParent(owner.transform, false);
 		CrewNoData(c.noDataFoundLabelGO);
 		return c;

@@ -10,19 +10,19 @@ public static partial class Scene
 		purchaser.productIDs = new[] { "diamonds_100" };
 
 		HomeViewPanel_DiamondsBroker store = Add<HomeViewPanel_DiamondsBroker>(panels, "HomeView_Store");
-		EcoLabel(store.winDiamondsBtn.gameObject, "Win free diamonds");
+		Label(store.winDiamondsBtn.gameObject, "Win free diamonds");
 
 		BuyDiamonds buy = Add<BuyDiamonds>(panels, "BuyDiamonds");
 		GameObject iapCell = Prefab<TableViewCell_IAP>("IAPCell"), packCell = Prefab<TableViewCell_BuyDiamonds>("PackCell");
 		iapCell.AddComponent<UIWidget>();
 		packCell.AddComponent<UIWidget>();
 		Link(iapCell.GetComponent<TableViewCell_IAP>(), "iapManager", purchaser);
-		EcoServerLabel(packCell, "value");
-		EcoServerLabel(packCell, "diamonds");
+		ServerLabel(packCell, "value");
+		ServerLabel(packCell, "diamonds");
 		Table<TableView_BuyDiamonds>(EcoScrollView(buy.gameObject), iapCell, packCell);
 
 		SpendRCPanel spend = Add<SpendRCPanel>(panels, "SpendRC");
-		EcoTopMenu(spend.TopMenu);
+		TopMenu(spend.TopMenu);
 		GameObject fixedCell = Prefab<TableViewCell_SpendRC>("SpendCell"), sliderCell = Prefab<TableViewCell_SpendRC>("SpendSliderCell");
 		foreach (GameObject cell in new[] { fixedCell, sliderCell }) {
 			cell.AddComponent<UIWidget>();
@@ -30,25 +30,6 @@ public static partial class Scene
 		}
 		GameObject spendScroll = EcoScrollView(spend.gameObject);
 		Link(Table<TableView_SpendRC>(spendScroll, fixedCell, sliderCell), "scrollView", spendScroll.transform.parent.GetComponent<UIScrollView>());
-	}
-
-	/// <summary>A child UILabel showing fixed text.</summary>
-	public static UILabel EcoLabel(GameObject parent, string text)
-	{
-		var go = new GameObject("label");
-		go.transform.SetParent(parent.transform, false);
-		UILabel label = go.AddComponent<UILabel>();
-		label.text = text;
-		return label;
-	}
-
-	/// <summary>A child UILabel with a GeneralLabel showing the reply field key.</summary>
-	public static void EcoServerLabel(GameObject parent, string key)
-	{
-		var go = new GameObject(key);
-		go.transform.SetParent(parent.transform, false);
-		go.AddComponent<UILabel>();
-		go.AddComponent<GeneralLabel>().serverKey = key;
 	}
 
 	/// <summary>A UIScrollView child of the panel and, under it, the object for a table view (returned).</summary>
@@ -60,27 +41,5 @@ public static partial class Scene
 		var table = new GameObject("Table");
 		table.transform.SetParent(scroll.transform, false);
 		return table;
-	}
-
-	/// <summary>A GeneralTopMenu on the object (with its UIPanel and scroll view) and its three button prefabs.</summary>
-	public static GeneralTopMenu EcoTopMenu(GameObject go)
-	{
-		go.AddComponent<UIPanel>();
-		go.AddComponent<UIScrollView>();
-		GeneralTopMenu menu = go.AddComponent<GeneralTopMenu>();
-		Fill(menu);
-		menu.leftButtonPref = EcoTopMenuButton("Left");
-		menu.centerButtonPref = EcoTopMenuButton("Center");
-		menu.rightButtonPref = EcoTopMenuButton("Right");
-		return menu;
-	}
-
-	static GameObject EcoTopMenuButton(string name)
-	{
-		GameObject prefab = Prefab<GeneralTopMenuButton>(name);
-		prefab.AddComponent<UIWidget>();
-		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(prefab.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
-		EcoLabel(prefab, "");
-		return prefab;
 	}
 }

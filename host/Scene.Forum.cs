@@ -7,23 +7,23 @@ public static partial class Scene
 	static partial void AddForum(GameObject panels, GameObject popups)
 	{
 		GameGeneralForum forum = Add<GameGeneralForum>(panels, "Forum");
-		SocTopMenu(forum.forumTopMenu);
+		TopMenu(forum.forumTopMenu);
 
 		ForumTopics topics = Add<ForumTopics>(forum.gameObject, "Topics");
 		Add<UILabel>(topics.noDataFoundLabelGO, "label").text = "No topics";
-		SocTable<TableView_ForumTopics>(topics.topicsTableGO, SocCell<TableViewCell_ForumTopic>("name", "description"));
+		SocTable<TableView_ForumTopics>(topics.topicsTableGO, Cell<TableViewCell_ForumTopic>("name", "description"));
 
 		ForumThreads threads = Add<ForumThreads>(forum.gameObject, "Threads");
-		SocTopMenu(threads.pagesScrolableMenu);
+		TopMenu(threads.pagesScrolableMenu);
 		Add<UILabel>(threads.noDataFoundLabelGO, "label").text = "No threads";
-		GameObject thread = SocCell<TableViewCell_ForumThread>("title", "nickname");
+		GameObject thread = Cell<TableViewCell_ForumThread>("title", "nickname");
 		Add<UILabel>(thread.GetComponent<TableViewCell_ForumThread>().deleteThreadButton, "label").text = "Delete";
 		SocTable<TableView_ForumThreads>(threads.threadsTableGO, thread);
 
 		ForumPosts posts = Add<ForumPosts>(forum.gameObject, "Posts");
-		SocTopMenu(posts.pagesScrolableMenu);
+		TopMenu(posts.pagesScrolableMenu);
 		Add<UILabel>(posts.noDataFoundLabelGO, "label").text = "No posts";
-		GameObject post = SocCell<TableViewCell_ForumPost>("nickname");
+		GameObject post = Cell<TableViewCell_ForumPost>("nickname");
 		post.GetComponent<TableViewCell_ForumPost>().messageTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "body";
 		SocTable<TableView_ForumPosts>(posts.postsTableGO, post);
 

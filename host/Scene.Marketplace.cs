@@ -8,14 +8,14 @@ public static partial class Scene
 		CommoditiesMarketplace market = Add<CommoditiesMarketplace>(panels, "CommoditiesMarketplace");
 		market.noDataFoundLabel.AddComponent<UILabel>().text = "No offers found.";
 		market.availableCommoditiesTable.transform.SetParent(market.commoditiesMainViewGroup.transform, false);
-		Link(Table<TableView_CommoditiesMarketplace>(EcoScrollView(market.availableCommoditiesTable), EcoOffer<TableViewCell_CommoditiesMarketplace>("Offer", "commodity_name", "quantity", "unit_price", "owner_name")),
+		Link(Table<TableView_CommoditiesMarketplace>(EcoScrollView(market.availableCommoditiesTable), EcoOffer<TableViewCell_CommoditiesMarketplace>("commodity_name", "quantity", "unit_price", "owner_name")),
 			"scrollView", market.availableCommoditiesTable.GetComponentInChildren<UIScrollView>(true));
 
 		// the filter view: owner name, the commodity checklist, and the order (field, then direction)
 		CommoditiesMarketplaceFilter filter = market.commoditiesFilterGroup.AddComponent<CommoditiesMarketplaceFilter>();
 		Fill(filter);
 		filter.parentReference = market.gameObject;
-		GameObject filterCell = EcoCell<TableViewCell_CommoditiesMarketplaceFilter>("FilterOption", "text");
+		GameObject filterCell = Cell<TableViewCell_CommoditiesMarketplaceFilter>("text");
 		GameObject filterTable = EcoScrollView(filter.gameObject);
 		filter.commoditiesMarketplaceFilterTableScript = Table<TableView_CommoditiesMarketplaceFilter>(filterTable, filterCell);
 		Link(filter.commoditiesMarketplaceFilterTableScript, "scrollView", filterTable.transform.parent.GetComponent<UIScrollView>());
@@ -26,16 +26,16 @@ public static partial class Scene
 
 		WeaponsMarketplace weapons = Add<WeaponsMarketplace>(panels, "WeaponsMarket");
 		weapons.noDataFoundLabel.AddComponent<UILabel>().text = "No weapons found.";
-		Link(Table<TableView_WeaponsMarket>(EcoScrollView(weapons.availableWeaponsTable), EcoOffer<TableViewCell_WeaponsMarket>("WeaponOffer", "item_name", "price", "owner_name")),
+		Link(Table<TableView_WeaponsMarket>(EcoScrollView(weapons.availableWeaponsTable), EcoOffer<TableViewCell_WeaponsMarket>("item_name", "price", "owner_name")),
 			"scrollView", weapons.availableWeaponsTable.GetComponentInChildren<UIScrollView>(true));
 	}
 
 	/// <summary>An offer row: reply fields shown by GeneralLabels, its Buy and Cancel buttons labelled.</summary>
-	static GameObject EcoOffer<T>(string name, params string[] serverKeys) where T : Component
+	static GameObject EcoOffer<T>(params string[] serverKeys) where T : Component
 	{
-		GameObject cell = EcoCell<T>(name, serverKeys);
+		GameObject cell = Cell<T>(serverKeys);
 		foreach (string button in new[] { "buyButton", "cancelButton" })
-			EcoLabel(((UIButton)typeof(T).GetField(button).GetValue(cell.GetComponent<T>())).gameObject, button == "buyButton" ? "Buy" : "Cancel");
+			Label(((UIButton)typeof(T).GetField(button).GetValue(cell.GetComponent<T>())).gameObject, button == "buyButton" ? "Buy" : "Cancel");
 		return cell;
 	}
 }

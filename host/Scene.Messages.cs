@@ -6,33 +6,33 @@ public static partial class Scene
 	static partial void AddMessages(GameObject panels, GameObject popups)
 	{
 		NewsPanel news = Add<NewsPanel>(panels, "News");
-		SocTopMenu(news.topMenu);
+		TopMenu(news.topMenu);
 		Add<UILabel>(news.noNewsAvailableLabel, "label").text = "No news";
-		GameObject withProfile = SocCell<TableViewCell_NewsWithProfile>(), noProfile = SocCell<TableViewCell_NewsNoProfile>();
+		GameObject withProfile = Cell<TableViewCell_NewsWithProfile>(), noProfile = Cell<TableViewCell_NewsNoProfile>();
 		foreach (GameObject cell in new[] { withProfile, noProfile })
 			cell.GetComponent<TableViewCell_NewsNoProfile>().newsTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "text";
 		SocTable<TableView_NewsTable>(news.newsTable, withProfile, noProfile);
 
 		// conversations: a row's checkbox marks it for deletion
 		ConversationsPanel conversations = Add<ConversationsPanel>(panels, "Conversations");
-		SocTopMenu(conversations.pagesScrolableMenu);
+		TopMenu(conversations.pagesScrolableMenu);
 		Add<UILabel>(conversations.noDataAvailableGO, "label").text = "No conversations";
-		GameObject convCell = SocCell<TableViewCell_ConversationsList>("nickname", "last_msg");
+		GameObject convCell = Cell<TableViewCell_ConversationsList>("nickname", "last_msg");
 		UIToggle tick = Add<UIToggle>(convCell, "checkbox");
 		tick.onChange.Add(new EventDelegate(convCell.GetComponent<TableViewCell_ConversationsList>(), "CheckboxSelected") { parameters = new object[] { tick } });
 		SocTable<TableView_ConversationsList>(conversations.conversationsListTableGO, convCell);
 
 		ConversationDetailsPopup details = Add<ConversationDetailsPopup>(popups, "ConversationDetailsPopup");
 		details.conversationsPanel = conversations;
-		GameObject message = SocCell<TableViewCell_ConvDetailsMessage>();
+		GameObject message = Cell<TableViewCell_ConvDetailsMessage>();
 		message.GetComponent<TableViewCell_ConvDetailsMessage>().messageTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "chat_txt";
-		SocTable<TableView_ConversationDetails>(details.conversationDetailsTable, SocCell<TableViewCell_ConvDetailsHeader>("text"), message);
+		SocTable<TableView_ConversationDetails>(details.conversationDetailsTable, Cell<TableViewCell_ConvDetailsHeader>("text"), message);
 		details.messageTextField.gameObject.AddComponent<UIButton>();
 		Add<UILabel>(details.messageTextField.gameObject, "text");
 		details.messageTextField.onChange.Add(new EventDelegate(details, "TextFieldValueChanged") { parameters = new object[] { details.messageTextField } });
 
 		LiveChatPanel chat = Add<LiveChatPanel>(panels, "LiveChat");
-		SocTopMenu(chat.TopMenu);
-		SocTable<GeneralTableWithArray>(chat.gameObject, SocCell<TableViewCell_LiveChat>());
+		TopMenu(chat.TopMenu);
+		SocTable<GeneralTableWithArray>(chat.gameObject, Cell<TableViewCell_LiveChat>());
 	}
 }

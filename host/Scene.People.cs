@@ -6,17 +6,17 @@ public static partial class Scene
 	static partial void AddPeople(GameObject panels, GameObject popups)
 	{
 		People_AllTimeTops_Panel allTime = Add<People_AllTimeTops_Panel>(panels, "AllTimeTops");
-		SocTopMenu(allTime.TopMenu);
+		TopMenu(allTime.TopMenu);
 		SocTable<TableView_People>(allTime.gameObject, SocTop<TableViewCell_Top>());
 
 		People_WeeklyTops_Panel weekly = Add<People_WeeklyTops_Panel>(panels, "WeeklyTops");
-		SocTopMenu(weekly.TopMenu);
+		TopMenu(weekly.TopMenu);
 		SocTable<TableView_People>(weekly.gameObject, SocTop<TableViewCell_Top>());
 
 		// friends and foes: the jail filter sits in its menu; a row's checkbox adds or removes its id
 		People_FriendsFoes_Panel friends = Add<People_FriendsFoes_Panel>(panels, "FriendsFoes");
-		SocTopMenu(friends.TopMenu);
-		SocTopMenu(friends.pagesScrolableMenu);
+		TopMenu(friends.TopMenu);
+		TopMenu(friends.pagesScrolableMenu);
 		friends.inJailCheckBox.transform.SetParent(friends.InJailMenu.transform, false);
 		friends.outOfJailCheckBox.transform.SetParent(friends.InJailMenu.transform, false);
 		friends.inJailCheckBox.onChange.Add(new EventDelegate(() => friends.InjailCheckBoxChanged(friends.inJailCheckBox.value)));
@@ -40,28 +40,20 @@ public static partial class Scene
 
 		// The World: its subpanels are chosen by its top menu, the filter by a button
 		TheWorldPanel world = Add<TheWorldPanel>(panels, "TheWorld");
-		SocTopMenu(world.topMenu);
-		TheWorldPanelPlayers players = SocSub<TheWorldPanelPlayers>(world.playersPanel);
-		GameObject playerCell = SocCell<TableViewCell_TheWorldPlayers>("nickname");
+		TopMenu(world.topMenu);
+		TheWorldPanelPlayers players = On<TheWorldPanelPlayers>(world.playersPanel);
+		GameObject playerCell = Cell<TableViewCell_TheWorldPlayers>("nickname");
 		playerCell.GetComponent<TableViewCell_TheWorldPlayers>().accoladesPanel = Add<AccoladesPanel>(playerCell, "accoladesPanel");
 		SocTable<TableView_TheWorldPlayers>(players.gameObject, playerCell);
-		TheWorldPanelCrews crews = SocSub<TheWorldPanelCrews>(world.crewsPanel);
+		TheWorldPanelCrews crews = On<TheWorldPanelCrews>(world.crewsPanel);
 		Add<UILabel>(crews.crewSearchButton.gameObject, "label").text = "Show All";
 		crews.crewSearchTextField.onChange.Add(new EventDelegate(() => crews.CrewSearchTextFieldChanged(crews.crewSearchTextField.value)));
-		SocTable<TableView_TheWorldCrews>(crews.gameObject, SocCell<TableViewCell_TheWorldCrews>("name", "members"));
-		TheWorldPanelCartels cartels = SocSub<TheWorldPanelCartels>(world.cartelsPanel);
-		SocTable<TableView_TheWorldCartels>(cartels.gameObject, SocCell<TableViewCell_TheWorldCartels>("name", "crews"));
-		TheWorldPanelPlayersFilter filter = SocSub<TheWorldPanelPlayersFilter>(world.playersFilterPanel);
+		SocTable<TableView_TheWorldCrews>(crews.gameObject, Cell<TableViewCell_TheWorldCrews>("name", "members"));
+		TheWorldPanelCartels cartels = On<TheWorldPanelCartels>(world.cartelsPanel);
+		SocTable<TableView_TheWorldCartels>(cartels.gameObject, Cell<TableViewCell_TheWorldCartels>("name", "crews"));
+		TheWorldPanelPlayersFilter filter = On<TheWorldPanelPlayersFilter>(world.playersFilterPanel);
 		filter.parentReference = world.gameObject;
 		filter.oppositeCheckboxGroupObjects = new[] { SocPair(filter, "online", "1", "2"), SocPair(filter, "in_jail", "1", "2") };
-	}
-
-	/// <summary>The component on an object that a panel field already holds (filled by the rule).</summary>
-	static T SocSub<T>(GameObject go) where T : Component
-	{
-		T c = go.AddComponent<T>();
-		Fill(c);
-		return c;
 	}
 
 	/// <summary>A pair of exclusive filter checkboxes giving the key's left or right value, or "0".</summary>
@@ -78,7 +70,7 @@ public static partial class Scene
 	/// <summary>A ranked-player row prefab; its busted mark shows on busted players.</summary>
 	static GameObject SocTop<T>() where T : TableViewCell_Top
 	{
-		GameObject prefab = SocCell<T>();
+		GameObject prefab = Cell<T>();
 		prefab.GetComponent<T>().textBusted.text = "BUSTED";
 		return prefab;
 	}
@@ -95,29 +87,5 @@ public static partial class Scene
 		Fill(table);
 		table.m_cellPrefabs = cells;
 		return table;
-	}
-
-	/// <summary>A row prefab: the cell and its widget, filled by the rule, with a label for each reply field named.</summary>
-	public static GameObject SocCell<T>(params string[] keys) where T : Component
-	{
-		GameObject prefab = Prefab<T>(typeof(T).Name);
-		prefab.AddComponent<UIWidget>();
-		foreach (string key in keys)
-			Add<UILabel>(prefab, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
-		return prefab;
-	}
-
-	/// <summary>A GeneralTopMenu on the object (with its UIPanel and scroll view) and its button prefabs.</summary>
-	public static GeneralTopMenu SocTopMenu(GameObject go)
-	{
-		go.AddComponent<UIPanel>();
-		go.AddComponent<UIScrollView>();
-		GeneralTopMenu menu = SocSub<GeneralTopMenu>(go);
-		GameObject button = Prefab<GeneralTopMenuButton>("MenuButton");
-		button.AddComponent<UIWidget>();
-		button.AddComponent<UIButton>().onClick.Add(new EventDelegate(button.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
-		Add<UILabel>(button, "title");
-		menu.leftButtonPref = menu.centerButtonPref = menu.rightButtonPref = button;
-		return menu;
 	}
 }

@@ -11,23 +11,23 @@ public static partial class Scene
 		SpecialAttributesTable(me.specialAttributesTable);
 		me.noSpecialAttributesLabel.text = "No special attributes.";
 		me.noMottoWidget.AddComponent<UILabel>().text = "No status set.";
-		ActLabel(me.gameObject, "nickname");
-		ActLabel(me.gameObject, "level");
+		ServerLabel(me.gameObject, "nickname");
+		ServerLabel(me.gameObject, "level");
 
 		OtherPlayerProfilePanel other = Add<OtherPlayerProfilePanel>(panels, "OtherPlayerProfile");
 		Link(other, "accoladesPanel", Add<AccoladesPanel>(other.gameObject, "accoladesPanel"));
 		SpecialAttributesTable(other.specialAttributesTable);
 		other.noSpecialAttributesLabel.text = "No special attributes.";
 		other.noMottoWidget.AddComponent<UILabel>().text = "No status set.";
-		ActLabel(other.gameObject, "nickname");
-		ActLabel(other.gameObject, "level");
-		ActLabel(other.goToCrewDetailsButtonGO, "crew_name");
-		ActLabel(other.goToCartelDetailsButtonGO, "cartel_name");
+		ServerLabel(other.gameObject, "nickname");
+		ServerLabel(other.gameObject, "level");
+		ServerLabel(other.goToCrewDetailsButtonGO, "crew_name");
+		ServerLabel(other.goToCartelDetailsButtonGO, "cartel_name");
 		Add<UILabel>(other.blocksButton.gameObject, "label");
 		Add<UILabel>(other.addMentorButton.gameObject, "label");
 
 		HoodsBlocks hoods = Add<HoodsBlocks>(panels, "HoodsBlocks");
-		ActTopMenu(hoods.topMenu);
+		TopMenu(hoods.topMenu);
 		hoods.noDataFoundLabelGO.AddComponent<UILabel>().text = "No hoods or blocks.";
 		GameObject hoodsTable = ActScrollTable(hoods.gameObject);
 		Link(Table<GeneralTableWithArray>(hoodsTable, ActCell(Prefab<TableViewCell_HoodsBlocks>("HoodBlockCell"))), "scrollView", hoodsTable.GetComponent<UIScrollView>());

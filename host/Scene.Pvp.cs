@@ -8,47 +8,42 @@ public static partial class Scene
 	{
 		PVP_Competition_Panel competition = Add<PVP_Competition_Panel>(panels, "PVPCompetition");
 		foreach (string key in new[] { "title", "prize", "total_points", "group_name" })
-			ItmLabel(competition.gameObject, key);
+			ServerLabel(competition.gameObject, key);
 		competition.competitionTimerLabel.transform.SetParent(competition.PVPNotJoined.transform, false);
 		competition.competitionTimerUserInLabel.transform.SetParent(competition.PVPNotStarted.transform, false);
 		competition.competitionTimerStartedLabel.transform.SetParent(competition.PVPStarted.transform, false);
 		competition.competitionTimerEndedLabel.transform.SetParent(competition.PVPEnded.transform, false);
 		foreach (GameObject view in new[] { competition.PVPStarted, competition.PVPEnded, competition.PVPPlayers })
-			SocTable<TableView_PVPPeople>(view, PvpCell<TableViewCell_PVPGroupTitle>(), PvpCell<TableViewCell_PVPPlayer>());
+			SocTable<TableView_PVPPeople>(view, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
 
 		PVPAttacksLogPopup fights = Add<PVPAttacksLogPopup>(popups, "PVPAttacksLogPopup");
 		fights.emptyLabel.text = "No fights yet";
-		SocTable<GeneralTableWithArray>(fights.gameObject, PvpCell<TableViewCell_PVPAttacksLog>());
+		SocTable<GeneralTableWithArray>(fights.gameObject, Cell<TableViewCell_PVPAttacksLog>());
 
 		PVP_Hall_Of_Fame_Panel fame = Add<PVP_Hall_Of_Fame_Panel>(panels, "PVPHallOfFame");
 		fame.noCompetitionsLabel.text = "No competitions yet";
-		SocTable<TableView_PVPPeople>(fame.gameObject, PvpCell<TableViewCell_PVPGroupTitle>(), PvpCell<TableViewCell_PVPPlayer>());
+		SocTable<TableView_PVPPeople>(fame.gameObject, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
 
 		PVP_Configuration equipment = Add<PVP_Configuration>(panels, "PVPConfiguration");
-		ItmTopMenu(equipment.topMenu);
+		TopMenu(equipment.topMenu);
 		equipment.tableGO.AddComponent<UIPanel>();
 		equipment.noDataFoundLabelGO.AddComponent<UILabel>().text = "No items found.";
-		Table<TableView_Inventory>(new GameObject("Table").ItmUnder(equipment.tableGO),
-			ItmCell<TableViewCell_InventoryType1>("InventoryType1", "name"), ItmCell<TableViewCell_InventoryType2>("InventoryType2", "name"), ItmCell<TableViewCell_InventoryType3>("InventoryType3", "name"));
+		Table<TableView_Inventory>(Child(equipment.tableGO, "Table"),
+			Cell<TableViewCell_InventoryType1>("name"), Cell<TableViewCell_InventoryType2>("name"), Cell<TableViewCell_InventoryType3>("name"));
 
 		WeaponsConfigurationListPanel configs = Add<WeaponsConfigurationListPanel>(panels, "WeaponsConfigurationList");
 		configs.noDataFoundLabelGO.AddComponent<UILabel>().text = "No configurations.";
-		GameObject configRow = PvpCell<TableViewCell_WConfigurationList>("name");
+		GameObject configRow = Cell<TableViewCell_WConfigurationList>("name");
 		configRow.GetComponent<TableViewCell_WConfigurationList>().activeConfigurationLabel.text = "Active";
 		SocTable<TableView_WConfigurationList>(configs.tableGO, configRow);
 
 		WeaponsConfigurationEditPanel edit = Add<WeaponsConfigurationEditPanel>(panels, "WeaponsConfigurationEdit");
-		ItmTopMenu(edit.topMenu);
-		ItmLabel(edit.gameObject, "name");
+		TopMenu(edit.topMenu);
+		ServerLabel(edit.gameObject, "name");
 		foreach (GameObject go in new[] { edit.weaponsTableObj, edit.protectionItemsTableObj, edit.jailWeaponsTableObj }) {
 			go.AddComponent<UIPanel>();
-			TableView_WConfigurationEdit table = Table<TableView_WConfigurationEdit>(go, PvpCell<TableViewCell_WConfigurationEdit>("name"));
+			TableView_WConfigurationEdit table = Table<TableView_WConfigurationEdit>(go, Cell<TableViewCell_WConfigurationEdit>("name"));
 			table.scrollView = go.AddComponent<UIScrollView>();
 		}
-	}
-
-	static GameObject PvpCell<T>(params string[] serverKeys) where T : Component
-	{
-		return ItmCell<T>(typeof(T).Name, serverKeys);
 	}
 }

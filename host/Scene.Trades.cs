@@ -6,12 +6,12 @@ public static partial class Scene
 	static partial void AddTrades(GameObject panels, GameObject popups)
 	{
 		TradesPending pending = Add<TradesPending>(panels, "TradesPending");
-		ItmTopMenu(pending.topMenu);
-		ItmTopMenu(pending.pagesScrolableMenu);
+		TopMenu(pending.topMenu);
+		TopMenu(pending.pagesScrolableMenu);
 		pending.noDataAvailableLabel.AddComponent<UILabel>().text = "No pending trades.";
-		Table<TableView_TradesPending>(new GameObject("Table").ItmUnder(pending.pendingTradesTable),
-			ItmCell<TableViewCell_TradesPendingSent>("Sent"), ItmCell<TableViewCell_TradesPendingReceived>("Received"),
-			ItmCell<TableViewCell_TPBlingSent>("BlingSent", "name", "nickname", "money"), ItmCell<TableViewCell_TPBlingReceived>("BlingReceived", "name", "nickname", "money"));
+		Table<TableView_TradesPending>(Child(pending.pendingTradesTable, "Table"),
+			Cell<TableViewCell_TradesPendingSent>(), Cell<TableViewCell_TradesPendingReceived>(),
+			Cell<TableViewCell_TPBlingSent>("name", "nickname", "money"), Cell<TableViewCell_TPBlingReceived>("name", "nickname", "money"));
 
 		TradeType1Popup trade1 = Add<TradeType1Popup>(popups, "TradeType1Popup");
 		Link(trade1, "tradePlayersListTableController", TrdPlayers(trade1.gameObject));
@@ -27,18 +27,18 @@ public static partial class Scene
 		trade2.friendsCheckbox.onChange.Add(new EventDelegate(() => trade2.FriendsCheckboxStateChanged(trade2.friendsCheckbox.value)));
 
 		TradeItemPopup tradeItem = Add<TradeItemPopup>(popups, "TradeItemPopup");
-		ItmTopMenu(tradeItem.tradeItemTopMenu);
-		GameObject scroll = new GameObject("ScrollView").ItmUnder(tradeItem.gameObject);
+		TopMenu(tradeItem.tradeItemTopMenu);
+		GameObject scroll = Child(tradeItem.gameObject, "ScrollView");
 		scroll.AddComponent<UIScrollView>();
-		GameObject item = ItmCell<TableViewCell_Item_Trade>("ItemTrade");
-		Table<TableView_Equipment>(new GameObject("Table").ItmUnder(scroll), item, item);
+		GameObject item = Cell<TableViewCell_Item_Trade>();
+		Table<TableView_Equipment>(Child(scroll, "Table"), item, item);
 	}
 
 	/// <summary>The player picker of a trade popup: its table view sits on its scroll view's object.</summary>
 	static TradePlayersListTableController TrdPlayers(GameObject popup)
 	{
 		TradePlayersListTableController players = Add<TradePlayersListTableController>(popup, "Players");
-		TableView_PlayerListType1 table = Table<TableView_PlayerListType1>(players.playersTableScrollView.gameObject, ItmCell<TableViewCell_PlayerListType1>("Player", "nickname"));
+		TableView_PlayerListType1 table = Table<TableView_PlayerListType1>(players.playersTableScrollView.gameObject, Cell<TableViewCell_PlayerListType1>("nickname"));
 		Link(table, "scrollView", players.playersTableScrollView);
 		return players;
 	}

@@ -170,6 +170,63 @@ public static partial class Scene
 			}
 	}
 
+	/// <summary>A child object of the parent.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	/// <summary>T on an object already in the scene (such as a field's object), filled by the rule.</summary>
+	public static T On<T>(GameObject go) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		Fill(c);
+		return c;
+	}
+
+	/// <summary>A UILabel child showing fixed text.</summary>
+	public static UILabel Label(GameObject parent, string text)
+	{
+		UILabel label = Child(parent, "label").AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>A UILabel child whose GeneralLabel shows the reply field of that name.</summary>
+	public static UILabel ServerLabel(GameObject parent, string key)
+	{
+		GameObject go = Child(parent, key);
+		go.AddComponent<GeneralLabel>().serverKey = key;
+		return go.AddComponent<UILabel>();
+	}
+
+	/// <summary>A row prefab: T and its UIWidget, filled by the rule, with a ServerLabel for each reply field named.</summary>
+	public static GameObject Cell<T>(params string[] keys) where T : Component
+	{
+		GameObject prefab = Prefab<T>(typeof(T).Name);
+		prefab.AddComponent<UIWidget>();
+		foreach (string key in keys)
+			ServerLabel(prefab, key);
+		return prefab;
+	}
+
+	/// <summary>A GeneralTopMenu on the object (with its UIPanel and scroll view); its button prefab's tap runs
+	/// GeneralTopMenuButton.ButtonClicked and its label shows the entry's title.</summary>
+	public static GeneralTopMenu TopMenu(GameObject go)
+	{
+		go.AddComponent<UIPanel>();
+		go.AddComponent<UIScrollView>();
+		GeneralTopMenu menu = On<GeneralTopMenu>(go);
+		GameObject button = Prefab<GeneralTopMenuButton>("MenuButton");
+		button.AddComponent<UIWidget>();
+		button.AddComponent<UIButton>().onClick.Add(new EventDelegate(button.GetComponent<GeneralTopMenuButton>(), "ButtonClicked"));
+		Add<UILabel>(button, "title");
+		menu.leftButtonPref = menu.centerButtonPref = menu.rightButtonPref = button;
+		return menu;
+	}
+
 	public static void Link(Component owner, string field, object value)
 	{
 		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);

@@ -42,6 +42,12 @@ public class TestGame : IDisposable
 		return host.Screen();
 	}
 
+	/// <summary>Changes the answer to "Class.event" from now on.</summary>
+	public void Answer(string classEvent, string text)
+	{
+		File.WriteAllText(Path.Combine(dir, "answers", classEvent + ".json"), text);
+	}
+
 	/// <summary>A second start on the same machine.</summary>
 	public void Restart()
 	{

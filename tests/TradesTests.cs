@@ -1,17 +1,10 @@
+using System;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 public class TradesTests
 {
 	const string Start = "call CreateAccountScript.CreateAccountPushed Tony";
-
-	// The answer file this game's server reads now, for a test that changes it midway.
-	static string Answer(TestGame game, string classEvent)
-	{
-		string dir = (string)typeof(GameServer).GetField("answersDir", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.host.server);
-		return Path.Combine(dir, classEvent + ".json");
-	}
 
 	[Fact]
 	public void PendingTradesByTabAndPage()
@@ -57,7 +50,7 @@ public class TradesTests
 	{
 		using (var game = new TestGame()) {
 			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeTradesPending", "call GeneralTopMenuButton#6.ButtonClicked");
-			File.WriteAllText(Answer(game, "MUsers.pending_sent_trades_unity_pagination"), "{\"total_pages\": \"1\", \"list\": []}");
+			game.Answer("MUsers.pending_sent_trades_unity_pagination", "{\"total_pages\": \"1\", \"list\": []}");
 			game.Do("call TableViewCell_TradesPendingSent#1.CancelButtonPushed");
 			Assert.Equal("0", game.Sent("MUsers/trades_finally").Parameters["accepted"]);
 			var asked = game.host.server.Requests.FindAll(r => r.Event == "pending_sent_trades_unity_pagination");
@@ -132,12 +125,12 @@ public class TradesTests
 	{
 		using (var game = new TestGame()) {
 			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeRareBling", "call TableViewCell_RareBling#1.TradeButtonPushed");
-			string players = File.ReadAllText(Answer(game, "MUsers.list_users"));
-			File.WriteAllText(Answer(game, "MUsers.list_users"), "{\"show_next\": \"NO\", \"list\": []}");
+			string players = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", "MUsers.list_users.json"));
+			game.Answer("MUsers.list_users", "{\"show_next\": \"NO\", \"list\": []}");
 			game.Do("type TradeType2Popup.searchTextField nobody", "call TradeType2Popup.SearchButtonPushed");
 			Assert.True(game.host.root.GetComponentInChildren<TradeType2Popup>().noResultsOutputLabel.gameObject.activeSelf);
 			Assert.Null(game.Active<TableViewCell_PlayerListType1>());
-			File.WriteAllText(Answer(game, "MUsers.list_users"), players);
+			game.Answer("MUsers.list_users", players);
 			string screen = game.Do("type TradeType2Popup.searchTextField Sal", "call TradeType2Popup.SearchButtonPushed");
 			Assert.Equal("Sal", game.Sent("MUsers/list_users").Parameters["searchString"]);
 			Assert.Contains("nickname: Vito", screen);
