@@ -145,9 +145,13 @@ public class BootTests
 			game.Do("call SimplePopup.OKClicked");
 			Assert.NotNull(game.Sent("MHomeView/services_details"));
 
-			Assert.Contains("textLbl: Server network error. Please check your connection and press Retry.", game.Do("call HeaderPanel.HelpButtonPressed"));
+			Assert.Contains("textLbl: Server error, please retry...", game.Do("call HeaderPanel.HelpButtonPressed"));
 			game.Do("call SimplePopup.OKClicked");
 			Assert.Equal(2, game.host.server.Requests.Count(r => r.Event == "get_help_for_page"));
+
+			game.host.server.Stop();
+			game.Do("call SimplePopup.CancelClicked", "call HeaderPanel.HelpButtonPressed", "call SimplePopup.CancelClicked");
+			Assert.Contains("textLbl: Server network error. Please check your connection and press Retry.", game.Do("call HeaderPanel.HelpButtonPressed"));
 		}
 	}
 

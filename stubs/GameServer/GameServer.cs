@@ -8,6 +8,7 @@
 // A file whose top level is an object with the key "data" is the whole reply instead: its keys
 // (data, header_stats, alerts, response, tutorial_info, ...) are sent as written, and "response" ("OK"),
 // "alerts" ([]) and "header_stats" (answers/header_stats.json, filled likewise) are added when missing.
+// A file that is not JSON is the whole reply as it stands.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -175,7 +176,13 @@ public class GameServer
 
 		// Built from the raw texts so the escapes stay as written.
 		Dictionary<string, string> parts = new Dictionary<string, string>();
-		using (JsonDocument doc = JsonDocument.Parse(text)) {
+		JsonDocument doc;
+		try {
+			doc = JsonDocument.Parse(text);
+		} catch (JsonException) {
+			return text;
+		}
+		using (doc) {
 			JsonElement root = doc.RootElement;
 			if (root.ValueKind == JsonValueKind.Object && root.TryGetProperty("data", out _))
 				foreach (JsonProperty prop in root.EnumerateObject())
@@ -185,8 +192,8 @@ public class GameServer
 		}
 		if (parts.Remove("remember", out string remember)) {
 			lock (memory) {
-				using (JsonDocument doc = JsonDocument.Parse(remember))
-					foreach (JsonProperty prop in doc.RootElement.EnumerateObject())
+				using (JsonDocument remembered = JsonDocument.Parse(remember))
+					foreach (JsonProperty prop in remembered.RootElement.EnumerateObject())
 						memory[prop.Name] = prop.Value.GetString();
 				File.WriteAllText(memoryFile, JsonSerializer.Serialize(memory));
 			}
