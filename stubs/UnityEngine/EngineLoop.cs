@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class EngineLoop
 	{
-		class Scheduled { public MonoBehaviour owner; public string method; public float due, repeat; }
+		class Scheduled { public MonoBehaviour owner; public string method; public double due, repeat; }
 
 		static readonly List<Component> all = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -17,9 +17,10 @@ namespace UnityEngine
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> hooks = new Dictionary<(Type, string), MethodInfo>();
 		internal static int webRequestsInFlight;
-
-		/// <summary>Frames run so far.</summary>
-		public static int frameCount { get; private set; }
+		// Game time counts whole frames, so waits and invokes fall due on the same frame every run.
+		static long ticks;
+		internal static double now { get { return ticks * (double)Time.deltaTime; } }
+		const double Slack = 1e-6;
 
 		/// <summary>Forgets every object and pending call, for a fresh start.</summary>
 		public static void Reset()
@@ -27,8 +28,7 @@ namespace UnityEngine
 			foreach (Component c in all)
 				c.destroyed = c.gameObject.destroyed = true;
 			all.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear();
-			Time.time = 0f;
-			frameCount = 0;
+			ticks = 0;
 		}
 
 		/// <summary>Marks a tree as a prefab asset: its components get no lifecycle calls, its clones do.</summary>
@@ -158,7 +158,7 @@ namespace UnityEngine
 		static bool Ready(object waitingFor)
 		{
 			switch (waitingFor) {
-			case WaitForSeconds w: return Time.time >= w.until;
+			case WaitForSeconds w: return now + Slack >= w.until;
 			case WWW www: return www.isDone;
 			case Coroutine c: return c.done;
 			default: return true;
@@ -191,7 +191,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (y is WaitForSeconds w)
-					w.until = Time.time + w.seconds;
+					w.until = now + w.seconds;
 				co.waitingFor = y;
 				return;
 			}
@@ -199,7 +199,7 @@ namespace UnityEngine
 
 		internal static void Schedule(MonoBehaviour owner, string method, float delay, float repeat)
 		{
-			invokes.Add(new Scheduled { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
+			invokes.Add(new Scheduled { owner = owner, method = method, due = now + delay, repeat = repeat });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -221,7 +221,7 @@ namespace UnityEngine
 
 		static bool DueNow {
 			get {
-				if (toDestroy.Count > 0 || invokes.Exists(s => s.due <= Time.time))
+				if (toDestroy.Count > 0 || invokes.Exists(s => s.due <= now + Slack))
 					return true;
 				if (all.Exists(c => !c.started && c is MonoBehaviour m && m.enabled && Live(c)))
 					return true;
@@ -232,7 +232,6 @@ namespace UnityEngine
 		/// <summary>One frame: Starts, Updates, due coroutines and invokes, then pending destroys.</summary>
 		public static void RunFrame()
 		{
-			frameCount++;
 			foreach (Component c in all.ToArray())
 				if (!c.started && c is MonoBehaviour m && m.enabled && Live(c)) {
 					c.started = true;
@@ -248,7 +247,7 @@ namespace UnityEngine
 				}
 			coroutines.RemoveAll(co => co.done);
 			foreach (Scheduled s in invokes.ToArray())
-				if (s.due <= Time.time && invokes.Contains(s)) {
+				if (s.due <= now + Slack && invokes.Contains(s)) {
 					if (s.repeat > 0)
 						s.due += s.repeat;
 					else
@@ -265,7 +264,7 @@ namespace UnityEngine
 				DestroyNow(o);
 			toDestroy.Clear();
 			Input.EndFrame();
-			Time.time += Time.deltaTime;
+			ticks++;
 		}
 
 		/// <summary>Runs frames until nothing is due and no web request is on its way.</summary>
@@ -287,8 +286,8 @@ namespace UnityEngine
 		/// <summary>Lets the given seconds of game time pass, frame by frame.</summary>
 		public static void Advance(float seconds)
 		{
-			float until = Time.time + seconds;
-			while (Time.time < until) {
+			long end = ticks + (long)Math.Round(seconds / Time.deltaTime);
+			while (ticks < end) {
 				RunFrame();
 				RunUntilIdle();
 			}

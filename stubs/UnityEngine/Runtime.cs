@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; internal set; }
+		public static float time { get { return (float)EngineLoop.now; } }
 		public static float deltaTime { get { return 0.02f; } }
 		public static float realtimeSinceStartup { get { return time; } }
 	}

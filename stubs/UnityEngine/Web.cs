@@ -15,7 +15,7 @@ namespace UnityEngine
 	public class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
-		internal float until;
+		internal double until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
