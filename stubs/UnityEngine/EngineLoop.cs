@@ -207,17 +207,7 @@ namespace UnityEngine
 			invokes.RemoveAll(s => s.owner == owner && (method == null || s.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(s => s.owner == owner && s.method == method);
-		}
-
 		static bool Live(Component c) { return c && !IsAsset(c.gameObject) && c.gameObject.activeInHierarchy; }
-
-		/// <summary>True while a frame has something to do now, or a web request is still on its way.</summary>
-		public static bool HasPendingWork {
-			get { return DueNow || webRequestsInFlight > 0; }
-		}
 
 		static bool DueNow {
 			get {
