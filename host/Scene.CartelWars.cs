@@ -20,13 +20,13 @@ public static partial class Scene
 		Link(map, "myHoodsPanel", myHoods);
 		GameObject hoodRow = Cell<TableViewCell_MyHoods>();
 		hoodRow.GetComponent<TableViewCell_MyHoods>().myHoodsPanel = myHoods;
-		SocTable<TableView_MyHoods>(myHoods.gameObject, hoodRow);
+		ScrollTable<TableView_MyHoods>(myHoods.gameObject, hoodRow);
 
 		MyBlocksPanel myBlocks = Add<MyBlocksPanel>(map.gameObject, "MyBlocks");
 		Link(map, "myBlocksPanel", myBlocks);
 		GameObject blockRow = Cell<TableViewCell_MyBlocks>();
 		blockRow.GetComponent<TableViewCell_MyBlocks>().myBlocksPanel = myBlocks;
-		SocTable<TableView_MyBlocks>(myBlocks.gameObject, blockRow);
+		ScrollTable<TableView_MyBlocks>(myBlocks.gameObject, blockRow);
 
 		MyGang myGang = Add<MyGang>(map.gameObject, "MyGang");
 		Link(map, "myGang", myGang);
@@ -41,10 +41,10 @@ public static partial class Scene
 			Add<UILabel>(details.valuesGroup, key).gameObject.AddComponent<GeneralLabel>().serverKey = key;
 
 		AttacksLogPanel log = Add<AttacksLogPanel>(panels, "CartelWarsAttacksLog");
-		SocTable<GeneralTableWithArray>(log.gameObject, Cell<TableViewCell_AttacksLog>("text", "date"));
+		ScrollTable<GeneralTableWithArray>(log.gameObject, Cell<TableViewCell_AttacksLog>("text", "date"));
 
 		CartelWars_Tops tops = Add<CartelWars_Tops>(panels, "CartelWarsTops");
 		TopMenu(tops.TopMenu);
-		SocTable<TableView_People>(tops.gameObject, SocTop<TableViewCell_Top>());
+		ScrollTable<TableView_People>(tops.gameObject, TopRow<TableViewCell_Top>());
 	}
 }

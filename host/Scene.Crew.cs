@@ -1,5 +1,5 @@
 // The crew area's objects: the crew/cartel selection, My Crew and its tabs, forming or joining a crew, another
-// crew's profile and the manage-member popup. Its helpers (CrewMenu, CrewCell, CrewTable, CrewNoData) serve the
+// crew's profile and the manage-member popup. Its helpers (CrewTable, CrewNoData) serve the
 // cartel area too.
 using System.Collections.Generic;
 using UnityEngine;

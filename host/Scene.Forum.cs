@@ -11,21 +11,21 @@ public static partial class Scene
 
 		ForumTopics topics = Add<ForumTopics>(forum.gameObject, "Topics");
 		Add<UILabel>(topics.noDataFoundLabelGO, "label").text = "No topics";
-		SocTable<TableView_ForumTopics>(topics.topicsTableGO, Cell<TableViewCell_ForumTopic>("name", "description"));
+		ScrollTable<TableView_ForumTopics>(topics.topicsTableGO, Cell<TableViewCell_ForumTopic>("name", "description"));
 
 		ForumThreads threads = Add<ForumThreads>(forum.gameObject, "Threads");
 		TopMenu(threads.pagesScrolableMenu);
 		Add<UILabel>(threads.noDataFoundLabelGO, "label").text = "No threads";
 		GameObject thread = Cell<TableViewCell_ForumThread>("title", "nickname");
 		Add<UILabel>(thread.GetComponent<TableViewCell_ForumThread>().deleteThreadButton, "label").text = "Delete";
-		SocTable<TableView_ForumThreads>(threads.threadsTableGO, thread);
+		ScrollTable<TableView_ForumThreads>(threads.threadsTableGO, thread);
 
 		ForumPosts posts = Add<ForumPosts>(forum.gameObject, "Posts");
 		TopMenu(posts.pagesScrolableMenu);
 		Add<UILabel>(posts.noDataFoundLabelGO, "label").text = "No posts";
 		GameObject post = Cell<TableViewCell_ForumPost>("nickname");
 		post.GetComponent<TableViewCell_ForumPost>().messageTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "body";
-		SocTable<TableView_ForumPosts>(posts.postsTableGO, post);
+		ScrollTable<TableView_ForumPosts>(posts.postsTableGO, post);
 
 		forum.subpanesGOList = new List<GameGeneralForum.SubpanelObject>();
 		foreach (Component sub in new Component[] { topics, threads, posts })

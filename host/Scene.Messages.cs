@@ -11,7 +11,7 @@ public static partial class Scene
 		GameObject withProfile = Cell<TableViewCell_NewsWithProfile>(), noProfile = Cell<TableViewCell_NewsNoProfile>();
 		foreach (GameObject cell in new[] { withProfile, noProfile })
 			cell.GetComponent<TableViewCell_NewsNoProfile>().newsTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "text";
-		SocTable<TableView_NewsTable>(news.newsTable, withProfile, noProfile);
+		ScrollTable<TableView_NewsTable>(news.newsTable, withProfile, noProfile);
 
 		// conversations: a row's checkbox marks it for deletion
 		ConversationsPanel conversations = Add<ConversationsPanel>(panels, "Conversations");
@@ -20,19 +20,19 @@ public static partial class Scene
 		GameObject convCell = Cell<TableViewCell_ConversationsList>("nickname", "last_msg");
 		UIToggle tick = Add<UIToggle>(convCell, "checkbox");
 		tick.onChange.Add(new EventDelegate(convCell.GetComponent<TableViewCell_ConversationsList>(), "CheckboxSelected") { parameters = new object[] { tick } });
-		SocTable<TableView_ConversationsList>(conversations.conversationsListTableGO, convCell);
+		ScrollTable<TableView_ConversationsList>(conversations.conversationsListTableGO, convCell);
 
 		ConversationDetailsPopup details = Add<ConversationDetailsPopup>(popups, "ConversationDetailsPopup");
 		details.conversationsPanel = conversations;
 		GameObject message = Cell<TableViewCell_ConvDetailsMessage>();
 		message.GetComponent<TableViewCell_ConvDetailsMessage>().messageTextLabel.gameObject.AddComponent<GeneralLabel>().serverKey = "chat_txt";
-		SocTable<TableView_ConversationDetails>(details.conversationDetailsTable, Cell<TableViewCell_ConvDetailsHeader>("text"), message);
+		ScrollTable<TableView_ConversationDetails>(details.conversationDetailsTable, Cell<TableViewCell_ConvDetailsHeader>("text"), message);
 		details.messageTextField.gameObject.AddComponent<UIButton>();
 		Add<UILabel>(details.messageTextField.gameObject, "text");
 		details.messageTextField.onChange.Add(new EventDelegate(details, "TextFieldValueChanged") { parameters = new object[] { details.messageTextField } });
 
 		LiveChatPanel chat = Add<LiveChatPanel>(panels, "LiveChat");
 		TopMenu(chat.TopMenu);
-		SocTable<GeneralTableWithArray>(chat.gameObject, Cell<TableViewCell_LiveChat>());
+		ScrollTable<GeneralTableWithArray>(chat.gameObject, Cell<TableViewCell_LiveChat>());
 	}
 }

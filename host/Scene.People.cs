@@ -7,11 +7,11 @@ public static partial class Scene
 	{
 		People_AllTimeTops_Panel allTime = Add<People_AllTimeTops_Panel>(panels, "AllTimeTops");
 		TopMenu(allTime.TopMenu);
-		SocTable<TableView_People>(allTime.gameObject, SocTop<TableViewCell_Top>());
+		ScrollTable<TableView_People>(allTime.gameObject, TopRow<TableViewCell_Top>());
 
 		People_WeeklyTops_Panel weekly = Add<People_WeeklyTops_Panel>(panels, "WeeklyTops");
 		TopMenu(weekly.TopMenu);
-		SocTable<TableView_People>(weekly.gameObject, SocTop<TableViewCell_Top>());
+		ScrollTable<TableView_People>(weekly.gameObject, TopRow<TableViewCell_Top>());
 
 		// friends and foes: the jail filter sits in its menu; a row's checkbox adds or removes its id
 		People_FriendsFoes_Panel friends = Add<People_FriendsFoes_Panel>(panels, "FriendsFoes");
@@ -22,21 +22,21 @@ public static partial class Scene
 		friends.inJailCheckBox.onChange.Add(new EventDelegate(() => friends.InjailCheckBoxChanged(friends.inJailCheckBox.value)));
 		friends.outOfJailCheckBox.onChange.Add(new EventDelegate(() => friends.OutOfJailCheckBoxChanged(friends.outOfJailCheckBox.value)));
 		friends.noDataLabel.text = "No players";
-		GameObject friendCell = SocTop<TableViewCell_FriendsFoes>();
+		GameObject friendCell = TopRow<TableViewCell_FriendsFoes>();
 		TableViewCell_FriendsFoes friendRow = friendCell.GetComponent<TableViewCell_FriendsFoes>();
 		friendRow.parentPanel = friends;
 		friendRow.checkBox.onChange.Add(new EventDelegate(friendRow, "CheckBoxClicked"));
-		Link(friends, "friendsAndFoesTable", SocTable<TableView_People>(friends.gameObject, friendCell).transform);
+		Link(friends, "friendsAndFoesTable", ScrollTable<TableView_People>(friends.gameObject, friendCell).transform);
 
 		People_BlockedUsers_Panel blocked = Add<People_BlockedUsers_Panel>(panels, "BlockedUsers");
 		blocked.noDataLabel.text = "No blocked users";
-		GameObject blockedCell = SocTop<TableViewCell_BlockedUsers>();
+		GameObject blockedCell = TopRow<TableViewCell_BlockedUsers>();
 		blockedCell.GetComponent<TableViewCell_BlockedUsers>().parentPanel = blocked;
-		SocTable<TableView_People>(blocked.gameObject, blockedCell);
+		ScrollTable<TableView_People>(blocked.gameObject, blockedCell);
 
 		People_UsersMentored_Panel mentored = Add<People_UsersMentored_Panel>(panels, "UsersMentored");
 		mentored.noDataLabel.text = "No users mentored";
-		SocTable<TableView_People>(mentored.gameObject, SocTop<TableViewCell_Top>());
+		ScrollTable<TableView_People>(mentored.gameObject, TopRow<TableViewCell_Top>());
 
 		// The World: its subpanels are chosen by its top menu, the filter by a button
 		TheWorldPanel world = Add<TheWorldPanel>(panels, "TheWorld");
@@ -44,13 +44,13 @@ public static partial class Scene
 		TheWorldPanelPlayers players = On<TheWorldPanelPlayers>(world.playersPanel);
 		GameObject playerCell = Cell<TableViewCell_TheWorldPlayers>("nickname");
 		playerCell.GetComponent<TableViewCell_TheWorldPlayers>().accoladesPanel = Add<AccoladesPanel>(playerCell, "accoladesPanel");
-		SocTable<TableView_TheWorldPlayers>(players.gameObject, playerCell);
+		ScrollTable<TableView_TheWorldPlayers>(players.gameObject, playerCell);
 		TheWorldPanelCrews crews = On<TheWorldPanelCrews>(world.crewsPanel);
 		Add<UILabel>(crews.crewSearchButton.gameObject, "label").text = "Show All";
 		crews.crewSearchTextField.onChange.Add(new EventDelegate(() => crews.CrewSearchTextFieldChanged(crews.crewSearchTextField.value)));
-		SocTable<TableView_TheWorldCrews>(crews.gameObject, Cell<TableViewCell_TheWorldCrews>("name", "members"));
+		ScrollTable<TableView_TheWorldCrews>(crews.gameObject, Cell<TableViewCell_TheWorldCrews>("name", "members"));
 		TheWorldPanelCartels cartels = On<TheWorldPanelCartels>(world.cartelsPanel);
-		SocTable<TableView_TheWorldCartels>(cartels.gameObject, Cell<TableViewCell_TheWorldCartels>("name", "crews"));
+		ScrollTable<TableView_TheWorldCartels>(cartels.gameObject, Cell<TableViewCell_TheWorldCartels>("name", "crews"));
 		TheWorldPanelPlayersFilter filter = On<TheWorldPanelPlayersFilter>(world.playersFilterPanel);
 		filter.parentReference = world.gameObject;
 		filter.oppositeCheckboxGroupObjects = new[] { SocPair(filter, "online", "1", "2"), SocPair(filter, "in_jail", "1", "2") };
@@ -65,27 +65,5 @@ public static partial class Scene
 		foreach (UIToggle t in new[] { pair.leftCheckboxGO, pair.rightCheckboxGO })
 			t.onChange.Add(new EventDelegate(filter, "CheckboxSelected") { parameters = new object[] { t } });
 		return pair;
-	}
-
-	/// <summary>A ranked-player row prefab; its busted mark shows on busted players.</summary>
-	static GameObject SocTop<T>() where T : TableViewCell_Top
-	{
-		GameObject prefab = Cell<T>();
-		prefab.GetComponent<T>().textBusted.text = "BUSTED";
-		return prefab;
-	}
-
-	/// <summary>A table view on its own scroll view object (with the UIPanel the rows measure) under the parent.</summary>
-	public static T SocTable<T>(GameObject parent, params GameObject[] cells) where T : GeneralTableView
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.SetParent(parent.transform, false);
-		go.AddComponent<UIPanel>();
-		T table = go.AddComponent<T>();
-		if (table is GeneralTableWithArray withArray)
-			withArray.scrollView = go.AddComponent<UIScrollView>();
-		Fill(table);
-		table.m_cellPrefabs = cells;
-		return table;
 	}
 }

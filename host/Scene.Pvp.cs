@@ -14,15 +14,15 @@ public static partial class Scene
 		competition.competitionTimerStartedLabel.transform.SetParent(competition.PVPStarted.transform, false);
 		competition.competitionTimerEndedLabel.transform.SetParent(competition.PVPEnded.transform, false);
 		foreach (GameObject view in new[] { competition.PVPStarted, competition.PVPEnded, competition.PVPPlayers })
-			SocTable<TableView_PVPPeople>(view, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
+			ScrollTable<TableView_PVPPeople>(view, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
 
 		PVPAttacksLogPopup fights = Add<PVPAttacksLogPopup>(popups, "PVPAttacksLogPopup");
 		fights.emptyLabel.text = "No fights yet";
-		SocTable<GeneralTableWithArray>(fights.gameObject, Cell<TableViewCell_PVPAttacksLog>());
+		ScrollTable<GeneralTableWithArray>(fights.gameObject, Cell<TableViewCell_PVPAttacksLog>());
 
 		PVP_Hall_Of_Fame_Panel fame = Add<PVP_Hall_Of_Fame_Panel>(panels, "PVPHallOfFame");
 		fame.noCompetitionsLabel.text = "No competitions yet";
-		SocTable<TableView_PVPPeople>(fame.gameObject, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
+		ScrollTable<TableView_PVPPeople>(fame.gameObject, Cell<TableViewCell_PVPGroupTitle>(), Cell<TableViewCell_PVPPlayer>());
 
 		PVP_Configuration equipment = Add<PVP_Configuration>(panels, "PVPConfiguration");
 		TopMenu(equipment.topMenu);
@@ -35,7 +35,7 @@ public static partial class Scene
 		configs.noDataFoundLabelGO.AddComponent<UILabel>().text = "No configurations.";
 		GameObject configRow = Cell<TableViewCell_WConfigurationList>("name");
 		configRow.GetComponent<TableViewCell_WConfigurationList>().activeConfigurationLabel.text = "Active";
-		SocTable<TableView_WConfigurationList>(configs.tableGO, configRow);
+		ScrollTable<TableView_WConfigurationList>(configs.tableGO, configRow);
 
 		WeaponsConfigurationEditPanel edit = Add<WeaponsConfigurationEditPanel>(panels, "WeaponsConfigurationEdit");
 		TopMenu(edit.topMenu);

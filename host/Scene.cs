@@ -227,6 +227,28 @@ public static partial class Scene
 		return menu;
 	}
 
+	/// <summary>A table view on its own scroll view object (with the UIPanel the rows measure) under the parent.</summary>
+	public static T ScrollTable<T>(GameObject parent, params GameObject[] cells) where T : GeneralTableView
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.SetParent(parent.transform, false);
+		go.AddComponent<UIPanel>();
+		T table = go.AddComponent<T>();
+		if (table is GeneralTableWithArray withArray)
+			withArray.scrollView = go.AddComponent<UIScrollView>();
+		Fill(table);
+		table.m_cellPrefabs = cells;
+		return table;
+	}
+
+	/// <summary>A ranked-player row prefab; its busted mark shows on busted players.</summary>
+	public static GameObject TopRow<T>() where T : TableViewCell_Top
+	{
+		GameObject prefab = Cell<T>();
+		prefab.GetComponent<T>().textBusted.text = "BUSTED";
+		return prefab;
+	}
+
 	public static void Link(Component owner, string field, object value)
 	{
 		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);

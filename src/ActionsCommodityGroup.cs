@@ -10,18 +10,9 @@ public class ActionsCommodityGroup : GeneralScript, IDownloadImage {
 	public UISprite backgroundSprite;
 	public UILabel neededLabel;
 
-	JSONObject groupData;
-	GameObject delegateRef;
-
-	[Header("Don't modify - Read Only")]
-	public ActionsCommodityStatus commodityStatus;
-
-	public void UpdateUIAndData(JSONObject newData, GameObject newDelegate)
+	public void UpdateUIAndData(JSONObject groupData, GameObject newDelegate)
 	{
-		delegateRef = newDelegate;
-		groupData = newData;
-
-		commodityStatus = GetIntegerForKey(groupData, "owned") >= GetIntegerForKey(groupData, "value") ? ActionsCommodityStatus.ActionsCommodityStatusOK : ActionsCommodityStatus.ActionsCommodityStatusBuy;
+		ActionsCommodityStatus commodityStatus = GetIntegerForKey(groupData, "owned") >= GetIntegerForKey(groupData, "value") ? ActionsCommodityStatus.ActionsCommodityStatusOK : ActionsCommodityStatus.ActionsCommodityStatusBuy;
 		JSONObject commodity = GameManager.instance.GetCommodity(GetIntegerForKey(groupData, "commodities_id"));
 		imageTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(commodity, "image"), this, false, "default");
 		backgroundSprite.spriteName = commodityStatus == ActionsCommodityStatus.ActionsCommodityStatusOK ? "icon_bg" : "no_item_bg";

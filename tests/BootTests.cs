@@ -74,8 +74,11 @@ public class BootTests
 			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderStamina \"{'price_diamonds':'5','regen_time':'60'}\"", "call HeaderStaminaPopup.RechargeWithDiamondsButtonPushed");
 			Assert.NotNull(game.Sent("MUserStats/refill_stamina"));
 			Assert.Contains("staminaLabel: 50", screen);
-			game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHeat \"{'price_cash':'900'}\"", "call HeaderHeatPopup.GoToPoliceButtonPushed");
+			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHeat \"{'price_cash':'900'}\"", "call HeaderHeatPopup.GoToPoliceButtonPushed");
 			Assert.False(game.host.Find("HeaderHeatPopup"));
+			Assert.Contains("[panel PoliceStation]", screen);
+			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHealth \"{'price_cash':'900'}\"", "call HeaderHealthPopup.GoToHospitalButtonPushed");
+			Assert.Contains("[panel Hospital]", screen);
 		}
 	}
 

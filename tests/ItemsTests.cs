@@ -5,12 +5,6 @@ public class ItemsTests
 {
 	const string Start = "call CreateAccountScript.CreateAccountPushed Tony";
 
-	class Caller : IPopup
-	{
-		public string answered;
-		public void ConfirmButtonClicked(GeneralPopup sender, bool okClicked, Dictionary<string, string> paramsDict = null) { answered = sender.identifier + ":" + okClicked; }
-	}
-
 	[Fact]
 	public void InventoryListsItemsByType()
 	{
@@ -30,6 +24,11 @@ public class ItemsTests
 			Assert.NotNull(game.Active<TableViewCell_InventoryType2>());
 			Assert.Null(game.Active<TableViewCell_InventoryType1>());
 			Assert.False(game.Active<InventoryPanel>().equipUnequipAllContainer.activeSelf);
+			// the fourth type gets the third row kind
+			game.Do("call GeneralTopMenuButton#4.ButtonClicked");
+			Assert.Equal("4", game.Sent("MUsers/user_items_by_types").Parameters["item_types_id"]);
+			Assert.NotNull(game.Active<TableViewCell_InventoryType3>());
+			Assert.Null(game.Active<TableViewCell_InventoryType2>());
 		}
 	}
 
@@ -104,40 +103,6 @@ public class ItemsTests
 			game.Do("call GeneralTopMenuButton#2.ButtonClicked", "call TableViewCell_ItemSlider#2.PlusPushed", "call TableViewCell_ItemSlider#2.PlusPushed", "call TableViewCell_ItemSlider#2.MainButtonClicked");
 			Assert.Equal("3", game.Sent("MUsers/buy_item_unity").Parameters["amount"]);
 			Assert.Equal("22", game.Sent("MUsers/buy_item_unity").Parameters["item_id"]);
-		}
-	}
-
-	[Fact]
-	public void ActionNeedsPopupsShowWhatIsMissingAndAnswer()
-	{
-		using (var game = new TestGame()) {
-			game.Do(Start);
-			var caller = new Caller();
-			var item = new JSONObject("{\"item_name\": \"Glock\", \"item_image\": \"glock.png\", \"required\": \"5\", \"equiped\": \"1\", \"total\": \"3\", \"item_price\": \"1000\"}");
-			var buy = (BuyItemsType1Popup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeBuyItemsType1, item, "buy");
-			buy.popupInterface = caller;
-			string screen = game.Do();
-			Assert.Contains("quantityValueLabel: 4", screen);
-			Assert.Contains("totalPriceValueLabel: $4,000", screen);
-			game.Do("call BuyItemsType1Popup.OKClicked");
-			Assert.Equal("buy:True", caller.answered);
-			var equip = (EquipItemsType1Popup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeEquipItemsType1, item, "equip");
-			equip.popupInterface = caller;
-			screen = game.Do();
-			Assert.Contains("unequippedValueLabel: 2", screen);
-			Assert.Contains("neededValueLabel: 5", screen);
-			game.Do("call EquipItemsType1Popup.OKClicked");
-			Assert.Equal("equip:True", caller.answered);
-			var both = (BuyAndEquipItemsType1Popup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeBuyAndEquipItemsType1, item, "buy_equip");
-			both.popupInterface = caller;
-			Assert.Contains("toBuyValueLabel: 2", game.Do());
-			game.Do("call BuyAndEquipItemsType1Popup.OKClicked");
-			Assert.Equal("buy_equip:True", caller.answered);
-			var market = (GoToMarketplaceType1Popup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeGoToMarketplaceType1, new JSONObject("{\"title\": \"Need Weed\", \"body\": \"Buy it on the market.\"}"), "marketplace_1");
-			market.popupInterface = caller;
-			Assert.Contains("textBodyLabel: Buy it on the market.", game.Do());
-			game.Do("call GoToMarketplaceType1Popup.OKClicked");
-			Assert.Equal("marketplace_1:True", caller.answered);
 		}
 	}
 }

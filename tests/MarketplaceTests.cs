@@ -74,6 +74,9 @@ public class MarketplaceTests
 			Assert.Equal("102", game.Sent("MMarketplace/cancel_entry").Parameters["marketplace_id"]);
 			Assert.Contains("Your offer 102 has been withdrawn.", screen);
 			Assert.Equal("search_marketplace_unity", game.host.server.Requests[^1].Event);
+			screen = game.Do("call TableViewCell_CommoditiesMarketplace#1.GoToProfileButtonPushed");
+			Assert.Equal("8", game.Sent("MUsers/list_basic_info_unity").Parameters["id"]);
+			Assert.Contains("[panel OtherPlayerProfile]", screen);
 		}
 	}
 

@@ -103,8 +103,9 @@ public class PeopleTests
 			Assert.Equal("Vito", search.Parameters["searchString"]);
 			Assert.Equal("1", search.Parameters["online"]);
 			Assert.Equal("0", search.Parameters["in_jail"]);
-			game.Do("call TableViewCell_TheWorldPlayers.AttackButtonPushed");
+			screen = game.Do("call TableViewCell_TheWorldPlayers.AttackButtonPushed");
 			Assert.Equal("7", game.Sent("MUsers/attack_player_new").Parameters["player_def_id"]);
+			Assert.Contains("[popup FightResultPopup]", screen);
 		}
 	}
 

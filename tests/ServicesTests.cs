@@ -32,6 +32,7 @@ public class ServicesTests
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, Services, "call HomeViewPanel_Services.HospitalButtonPushed");
 			Assert.Contains("currentHealthLbl: 80/100", screen);
+			Assert.Contains("Unit Health Price: 25", screen);
 			Assert.Contains("costLbl: $500", screen);
 			Assert.Contains("healthAfterLbl: 100", screen);
 			screen = game.Do("call HospitalPanel.SliderMoved 0.5", "call HospitalPanel.MinusPushed");
@@ -84,6 +85,8 @@ public class ServicesTests
 			int before = game.host.server.Requests.Count;
 			game.Do("call StreetCredPanel.CalculateCredButtonPushed");
 			Assert.Equal(new[] { "MCred/collect", "MUsers/get_user_basic_info", "MCred/index" }, game.host.server.Requests.GetRange(before, 3).ConvertAll(r => r.Class + "/" + r.Event));
+			Assert.Contains("[panel RareBling]", game.Do("call StreetCredPanel.RareBlingButtonPushed"));
+			Assert.Contains("[panel BlingUpgrades]", game.Do("swipe", "call StreetCredPanel.BuyBlingButtonPushed"));
 		}
 	}
 
