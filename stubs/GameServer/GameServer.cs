@@ -1,7 +1,8 @@
 // Stands in for the game server: a loopback HTTP listener that answers each request from answers/<Class>.<event>.json.
 //
 // Answer files: the file's content is the reply's "data", with each {name} replaced by the request's
-// parameter of that name, else by a value the server remembers (JSON-escaped); {name|text} falls back to text.
+// parameter of that name, else by a value the server remembers (JSON-escaped); {name|text} falls back to text;
+// {server_url} is this server's address (for pictures that the game loads by their full address).
 // When a {name} can't be filled, <Class>.<event>.unknown.json answers instead, if it exists.
 // An answer's "remember" object holds values the server keeps for later answers, in the file that
 // GAME_SERVER_MEMORY names (else server_memory.json beside the program), so a second start finds them.
@@ -214,7 +215,7 @@ public class GameServer
 			string name = m.Groups[1].Value, v;
 			lock (memory)
 				if (!r.Parameters.TryGetValue(name, out v) && !memory.TryGetValue(name, out v))
-					v = m.Groups[2].Success ? m.Groups[2].Value.Substring(1) : null;
+					v = name == "server_url" ? Url : m.Groups[2].Success ? m.Groups[2].Value.Substring(1) : null;
 			if (v == null) {
 				unfilled = true;
 				return m.Value;
