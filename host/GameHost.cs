@@ -17,6 +17,8 @@ public class GameHost
 	public static GameHost Start(string answersDir)
 	{
 		var host = new GameHost();
+		// The device's money format: "C0" shows $, like the game's own "$" texts, on every machine.
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		EngineLoop.Reset();
 		host.server = new GameServer(answersDir, TORVONO.API.encodingStr);
 		host.server.Start();
@@ -156,21 +158,31 @@ public class GameHost
 		if (GameManager.instance && GameManager.instance.headerPanel)
 			s.AppendLine("[header] " + Labels(GameManager.instance.headerPanel.gameObject, " | "));
 		GameObject panel = PanelsManager.instance ? PanelsManager.instance.GetActivePanelObject() : null;
+		if (PanelsManager.instance && PanelsManager.instance.annoucementPanel.gameObject.activeInHierarchy)
+			s.AppendLine("[banners] " + PanelsManager.instance.annoucementPanel.bannerLabel.text.Replace("\n", " | "));
 		if (panel && panel.activeInHierarchy) {
 			s.AppendLine("[panel " + panel.name + "] " + panel.GetComponent<GeneralPanel>().GetPanelTitle());
-			s.AppendLine("  " + Labels(panel, "\n  "));
+			s.AppendLine("  " + Labels(panel, "\n  ") + Shown(panel));
 		}
 		if (PanelsManager.instance)
 			foreach (GeneralPopup popup in PanelsManager.instance.popupsParent.GetComponentsInChildren<GeneralPopup>())
-				s.AppendLine("[popup " + popup.name + "]\n  " + Labels(popup.gameObject, "\n  "));
+				s.AppendLine("[popup " + popup.name + "]\n  " + Labels(popup.gameObject, "\n  ") + Shown(popup.gameObject));
 		List<string> log;
 		lock (UnityEngine.Debug.messages)
 			log = UnityEngine.Debug.messages.Skip(logSeen).ToList();
 		logSeen += log.Count;
 		foreach (string line in log)
-			if (line.StartsWith("OpenURL") || line.StartsWith("Error") || line.StartsWith("Exception"))
+			if (line.StartsWith("OpenURL") || line.StartsWith("LocalNotification") || line.StartsWith("Error") || line.StartsWith("Exception"))
 				s.AppendLine("[log] " + line.Split('\n')[0]);
 		return s.ToString().TrimEnd();
+	}
+
+	/// <summary>The sprites the game has named and the buttons it has disabled, each on a line of its own.</summary>
+	static string Shown(GameObject go)
+	{
+		string sprites = string.Join(" | ", go.GetComponentsInChildren<UISprite>().Where(x => !string.IsNullOrEmpty(x.spriteName)).Select(x => x.name + ": " + x.spriteName));
+		string disabled = string.Join(", ", go.GetComponentsInChildren<UIButton>().Where(b => !b.isEnabled).Select(b => b.name));
+		return (sprites.Length > 0 ? "\n  [sprites] " + sprites : "") + (disabled.Length > 0 ? "\n  [disabled] " + disabled : "");
 	}
 
 	static string Labels(GameObject go, string separator)

@@ -19,13 +19,15 @@ public static partial class Scene
 		Add<UserManager>(root, "UserManager");
 		Add<SoundManager>(root, "SoundManager");
 		Add<TutorialManager>(root, "TutorialManager");
-		Link(server, "newsNotification", Add<NotificationsNo>(root, "newsNotification"));
-		Link(server, "chatNotification", Add<NotificationsNo>(root, "chatNotification"));
-		Link(server, "crewNotification", Add<NotificationsNo>(root, "crewNotification"));
 
-		// header and footer
+		// header (with the news, chat and crew badges) and footer
 		HeaderPanel header = Add<HeaderPanel>(root, "Header");
 		Link(game, "headerPanel", header);
+		foreach (string badge in new[] { "newsNotification", "chatNotification", "crewNotification" }) {
+			NotificationsNo number = Add<NotificationsNo>(header.gameObject, badge);
+			number.numberLabel.name = badge;
+			Link(server, badge, number);
+		}
 		header.bustedLabel.text = "BUSTED";
 		Add<UILabel>(header.backButton.gameObject, "label").text = "Back";
 		Add<FooterPanel>(root, "Footer");

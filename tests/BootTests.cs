@@ -54,13 +54,12 @@ public class BootTests
 			Assert.Equal(0.4f, header.heatBar.value, 3);
 			Assert.Equal("header_prison_back", header.headerBgSprite.spriteName);
 			Assert.True(UserManager.instance.GetInJail());
-			Assert.Equal("3", ServerManager.instance.newsNotification.numberLabel.text);
-			Assert.False(ServerManager.instance.chatNotification.gameObject.activeSelf);
-			Assert.True(ServerManager.instance.crewNotification.gameObject.activeSelf);
+			Assert.Contains("newsNotification: 3 | crewNotification: 2", screen);
+			Assert.DoesNotContain("chatNotification", screen);
 			game.Do("wait 1");
-			Assert.Equal("GT: 08:00", header.gameTimeLabel.text);
+			Assert.Equal("GT: 8:00\u202FAM", header.gameTimeLabel.text);
 			game.Do("wait 60");
-			Assert.Equal("GT: 08:01", header.gameTimeLabel.text);
+			Assert.Equal("GT: 8:01\u202FAM", header.gameTimeLabel.text);
 
 			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHealth \"{'title':'Refill health','price_cash':'1500','price_diamonds':'2','regen_time':'3725'}\"", "wait 1");
 			Assert.Contains("titleLabel: Refill health\n  timerLabel: 1h 2m 4s\n  moneyAmountLabel: $1,500\n  diamondsAmountLabel: 2", screen);

@@ -50,8 +50,8 @@ public class CartelWarsTests
 			Assert.Contains("titleText: Miami / Little Havana [2/3] 4", game.Do("call MapPanel.ShowMyBlocks"));
 			screen = game.Do("call MapPanel.ShowMyGang", "call TableViewCell_MyGang.SliderMoved1 0.5", "call TableViewCell_MyGang.SliderMoved2 0.1");
 			// 150 owned at $10: 50 more at tier 2, then 100 at tier 3 ($20 and $30 each)
-			Assert.Contains("costLabel: 150 Street Thugs: ¤4,000 / 8 Diamonds", screen);
-			Assert.Contains("hire 150 Street Thugs for ¤4,000 / 8 Diamonds", game.Do("call TableViewCell_MyGang.BuyHooslumsPressed"));
+			Assert.Contains("costLabel: 150 Street Thugs: $4,000 / 8 Diamonds", screen);
+			Assert.Contains("hire 150 Street Thugs for $4,000 / 8 Diamonds", game.Do("call TableViewCell_MyGang.BuyHooslumsPressed"));
 			game.Do("call ConfirmPopup.OKClicked");
 			Assert.Equal("150", game.Sent("MWarsHoodlums/buy_hoodlums").Parameters["amount"]);
 		}

@@ -26,7 +26,7 @@ public class CasinoTests
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeCasinoPoker", "call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.SliderMoved 0.5");
 			Assert.NotNull(game.Sent("MCasino/list_bet_values"));
-			Assert.Contains("titleLbl: ¤10,000", screen);
+			Assert.Contains("titleLbl: $10,000", screen);
 			Assert.Contains("titleLbl: 1 Diamonds", game.Do("call CasinoPlaceBetPopup.SelectRCPressed"));
 		}
 	}
@@ -39,7 +39,7 @@ public class CasinoTests
 			Assert.Contains("pay1: Royal Flush x250", screen);
 			screen = game.Do("call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.OKClicked");
 			Assert.Equal("1000", game.Sent("MCasino/confirm_bet_poker").Parameters["amount"]);
-			Assert.Contains("betLabel: Your Bet: ¤1,000", screen);
+			Assert.Contains("betLabel: Your Bet: $1,000", screen);
 			CasinoPokerPanel poker = game.Active<CasinoPokerPanel>();
 			Assert.Equal("card_2_11", poker.cards[1].cardSprite.spriteName);
 			screen = game.Do("call Card#1.OnClick", "call Card#2.OnClick", "call CasinoPokerPanel.DealBtnPressed", "wait 1.5");

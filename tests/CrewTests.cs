@@ -131,12 +131,12 @@ public class CrewTests
 			game.Do("call TableViewCell_MyCrewVoting#2.VotePlayerButtonPushed");
 			Assert.Equal("21", game.Sent("MCrew_Unity/change_capo_vote").Parameters["voted_users_id"]);
 			string screen = game.Do("call GeneralTopMenuButton#6.ButtonClicked");
-			Assert.Contains("title: Players - requests sent\n  expiryDateValueLabel: 12/22/2026 10:00:00\n  nickname: Rocco\n  title: Cartels - invitations sent\n  expiryDateValueLabel: 12/23/2026 10:00:00\n  name: Los Reyes", screen);
+			Assert.Contains("title: Players - requests sent\n  expiryDateValueLabel: 12/22/2026 10:00:00\u202FAM\n  nickname: Rocco\n  title: Cartels - invitations sent\n  expiryDateValueLabel: 12/23/2026 10:00:00\u202FAM\n  name: Los Reyes", screen);
 			game.Do("call TableViewCell_MyCrewInvSentCartels.CancelButtonPushed", "call ConfirmPopup.OKClicked");
 			var cancel = game.Sent("MCartel_Unity/final_invites_request_cartel_cw").Parameters;
 			Assert.Equal(("71", "0"), (cancel["cartel_invites_req_id"], cancel["accepted"]));
 			screen = game.Do("call GeneralTopMenuButton#7.ButtonClicked");
-			Assert.Contains("title: Players - requests received\n  expiryDateValueLabel: 12/22/2026 11:00:00\n  nickname: Luca\n  title: Cartels - invitations received", screen);
+			Assert.Contains("title: Players - requests received\n  expiryDateValueLabel: 12/22/2026 11:00:00\u202FAM\n  nickname: Luca\n  title: Cartels - invitations received", screen);
 			game.Do("call TableViewCell_MyCrewInvReceivedPlayer.AcceptButtonPushed", "call ConfirmPopup.OKClicked");
 			var accept = game.Sent("MCrew_Unity/final_invites_request_crew_cw").Parameters;
 			Assert.Equal(("62", "1"), (accept["crew_invites_req_id"], accept["accepted"]));
