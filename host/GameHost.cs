@@ -42,6 +42,8 @@ public class GameHost
 		} catch (TargetInvocationException e) {
 			error = e.InnerException.GetType().Name + ": " + e.InnerException.Message;
 			UnityEngine.Debug.LogException(e.InnerException);
+		} catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException) {
+			error = "can't read the line: " + e.Message;
 		}
 		EngineLoop.RunUntilIdle();
 		return error;
@@ -69,12 +71,23 @@ public class GameHost
 			Component c = Find(target[0]);
 			if (c == null)
 				return "no active " + target[0];
+			// the widget in that field, or on the child object of that name
 			FieldInfo f = c.GetType().GetField(target[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f == null || !(f.GetValue(c) is UIInput input))
-				return "no input " + words[1];
-			input.value = string.Join(" ", words.Skip(2));
+			object widget = f != null ? f.GetValue(c) : c.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(w => w.name == target[1] && (w is UIInput || w is UISlider || w is UIToggle));
+			string text = string.Join(" ", words.Skip(2));
+			if (widget is UIInput input)
+				input.value = text;
+			else if (widget is UISlider slider && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float position))
+				slider.value = position;
+			else if (widget is UIToggle toggle && bool.TryParse(text, out bool on))
+				toggle.value = on;
+			else
+				return "no input, slider (0 to 1) or toggle (true or false) " + words[1];
 			return null;
 		}
+		case "network":
+			Application.internetReachability = words.Count > 1 && words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+			return null;
 		case "swipe":
 			Input.FeedMouse(true, new Vector3(100, 900));
 			EngineLoop.RunFrame();
@@ -180,9 +193,23 @@ public class GameHost
 	/// <summary>The sprites the game has named and the buttons it has disabled, each on a line of its own.</summary>
 	static string Shown(GameObject go)
 	{
-		string sprites = string.Join(" | ", go.GetComponentsInChildren<UISprite>().Where(x => !string.IsNullOrEmpty(x.spriteName)).Select(x => x.name + ": " + x.spriteName));
+		string sprites = string.Join(" | ", go.GetComponentsInChildren<UISprite>().Where(x => !string.IsNullOrEmpty(x.spriteName) && Unclipped(x)).Select(x => x.name + ": " + x.spriteName));
 		string disabled = string.Join(", ", go.GetComponentsInChildren<UIButton>().Where(b => !b.isEnabled).Select(b => b.name));
 		return (sprites.Length > 0 ? "\n  [sprites] " + sprites : "") + (disabled.Length > 0 ? "\n  [disabled] " + disabled : "");
+	}
+
+	/// <summary>False for a widget outside the clip region of a panel above it (such as a reel's hidden symbols).</summary>
+	static bool Unclipped(UIWidget w)
+	{
+		for (Transform t = w.transform.parent; t != null; t = t.parent) {
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel == null || panel.baseClipRegion.z <= 0)
+				continue;
+			Vector3 d = w.transform.position - t.position;
+			if (Math.Abs(d.x - panel.baseClipRegion.x - panel.clipOffset.x) >= panel.baseClipRegion.z / 2 || Math.Abs(d.y - panel.baseClipRegion.y - panel.clipOffset.y) >= panel.baseClipRegion.w / 2)
+				return false;
+		}
+		return true;
 	}
 
 	static string Labels(GameObject go, string separator)

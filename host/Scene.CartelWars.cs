@@ -34,6 +34,8 @@ public static partial class Scene
 		GameObject gangRow = Cell<TableViewCell_MyGang>();
 		TableViewCell_MyGang gang = gangRow.GetComponent<TableViewCell_MyGang>();
 		gang.myGangPanel = myGang;
+		Slides(gang.mainSlider1, gang, "SliderMoved1");
+		Slides(gang.mainSlider2, gang, "SliderMoved2");
 		Table<TableView_MyGang>(myGang.gameObject, gangRow);
 
 		HoodDetailsPopup details = Add<HoodDetailsPopup>(popups, "HoodDetailsPopup");

@@ -31,8 +31,13 @@ public static partial class Scene
 		poker.winLoseSprite.transform.SetParent(poker.winLoseAlert.transform, false);
 
 		CasinoSlotsPanel slots = Add<CasinoSlotsPanel>(panels, "CasinoSlots");
-		foreach (UIScrollView row in new[] { slots.pickerRow1, slots.pickerRow2, slots.pickerRow3, slots.pickerRow4 })
-			Add<UIGrid>(row.gameObject, "grid");
+		// each reel: symbols 1.2 sprite heights apart in a column, clipped to the one at the grid's place
+		foreach (UIScrollView row in new[] { slots.pickerRow1, slots.pickerRow2, slots.pickerRow3, slots.pickerRow4 }) {
+			UIGrid grid = Add<UIGrid>(row.gameObject, "grid");
+			grid.arrangement = UIGrid.Arrangement.Vertical;
+			grid.cellHeight = 120;
+			row.gameObject.AddComponent<UIPanel>().baseClipRegion = new Vector4(0, 1958, 100, 120);
+		}
 		Link(slots, "slotsSprite", Prefab<UISprite>("slotsSprite"));
 		slots.spinBtn.gameObject.SetActive(false);
 		slots.goAgainBtn.gameObject.SetActive(false);

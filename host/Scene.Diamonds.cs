@@ -28,6 +28,8 @@ public static partial class Scene
 			cell.AddComponent<UIWidget>();
 			Link(cell.GetComponent<TableViewCell_SpendRC>(), "spendRCPanel", spend);
 		}
+		TableViewCell_SpendRC spendSlider = sliderCell.GetComponent<TableViewCell_SpendRC>();
+		Slides(spendSlider.mainSlider, spendSlider, "SliderMoved");
 		GameObject spendScroll = EcoScrollView(spend.gameObject);
 		Link(Table<TableView_SpendRC>(spendScroll, fixedCell, sliderCell), "scrollView", spendScroll.transform.parent.GetComponent<UIScrollView>());
 	}

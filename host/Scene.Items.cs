@@ -16,7 +16,10 @@ public static partial class Scene
 		TopMenu(equipment.TopMenu);
 		GameObject scroll = Child(equipment.gameObject, "ScrollView");
 		scroll.AddComponent<UIScrollView>();
-		Table<TableView_Equipment>(Child(scroll, "Table"), Cell<TableViewCell_Item>(), Cell<TableViewCell_ItemSlider>());
+		GameObject sliderRow = Cell<TableViewCell_ItemSlider>();
+		TableViewCell_ItemSlider sliderCell = sliderRow.GetComponent<TableViewCell_ItemSlider>();
+		Slides(sliderCell.mainSlider, sliderCell, "SliderMoved");
+		Table<TableView_Equipment>(Child(scroll, "Table"), Cell<TableViewCell_Item>(), sliderRow);
 
 		Add<ItemDescriptionType1Popup>(popups, "ItemDescriptionType1Popup");
 		Add<BuyItemsType1Popup>(popups, "BuyItemsType1Popup");

@@ -23,6 +23,9 @@ public static partial class Scene
 			new CommoditiesMarketplaceFilter.OppositeCheckboxGroupObjects { leftCheckboxGO = Add<UIToggle>(filter.gameObject, "byPrice"), leftCheckboxValue = "unit_price", rightCheckboxGO = Add<UIToggle>(filter.gameObject, "byQuantity"), rightCheckboxValue = "quantity" },
 			new CommoditiesMarketplaceFilter.OppositeCheckboxGroupObjects { leftCheckboxGO = Add<UIToggle>(filter.gameObject, "ascending"), leftCheckboxValue = "ASC", rightCheckboxGO = Add<UIToggle>(filter.gameObject, "descending"), rightCheckboxValue = "DESC" },
 		};
+		foreach (var pair in filter.oppositeCheckboxGroupObjects)
+			foreach (UIToggle t in new[] { pair.leftCheckboxGO, pair.rightCheckboxGO })
+				t.onChange.Add(new EventDelegate(filter, "CheckboxSelected") { parameters = new object[] { t } });
 
 		WeaponsMarketplace weapons = Add<WeaponsMarketplace>(panels, "WeaponsMarket");
 		weapons.noDataFoundLabel.AddComponent<UILabel>().text = "No weapons found.";

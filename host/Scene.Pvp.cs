@@ -42,7 +42,10 @@ public static partial class Scene
 		ServerLabel(edit.gameObject, "name");
 		foreach (GameObject go in new[] { edit.weaponsTableObj, edit.protectionItemsTableObj, edit.jailWeaponsTableObj }) {
 			go.AddComponent<UIPanel>();
-			TableView_WConfigurationEdit table = Table<TableView_WConfigurationEdit>(go, Cell<TableViewCell_WConfigurationEdit>("name"));
+			GameObject editRow = Cell<TableViewCell_WConfigurationEdit>("name");
+			TableViewCell_WConfigurationEdit editCell = editRow.GetComponent<TableViewCell_WConfigurationEdit>();
+			Slides(editCell.itemsNumberSlider, editCell, "SliderMoved");
+			TableView_WConfigurationEdit table = Table<TableView_WConfigurationEdit>(go, editRow);
 			table.scrollView = go.AddComponent<UIScrollView>();
 		}
 	}

@@ -64,10 +64,14 @@ public static partial class Scene
 		Add<RateUsPopup>(q, "RateUsPopup");
 		TextFieldPopup field = Add<TextFieldPopup>(q, "TextFieldPopup");
 		field.mainTextField.onChange.Add(new EventDelegate(() => field.TextFieldChanged(field.mainTextField.value)));
-		Add<TextFieldType2Popup>(q, "TextFieldType2Popup");
+		TextFieldType2Popup field2 = Add<TextFieldType2Popup>(q, "TextFieldType2Popup");
+		Add<UILabel>(field2.valueTextField.gameObject, "valueText");
+		field2.valueTextField.onChange.Add(new EventDelegate(() => field2.TextFieldValueChanged(field2.valueTextField.value)));
 		TextFieldType3Popup field3 = Add<TextFieldType3Popup>(q, "TextFieldType3Popup");
 		field3.valueTextField.onChange.Add(new EventDelegate(() => field3.TextFieldValueChanged(field3.valueTextField.value)));
-		Add<TextFieldType4Popup>(q, "TextFieldType4Popup");
+		TextFieldType4Popup field4 = Add<TextFieldType4Popup>(q, "TextFieldType4Popup");
+		Add<UILabel>(field4.valueTextField.gameObject, "valueText");
+		field4.valueTextField.onChange.Add(new EventDelegate(field4, "TextFieldValueChanged"));
 		Add<HeaderHealthPopup>(q, "HeaderHealthPopup");
 		Add<HeaderHeatPopup>(q, "HeaderHeatPopup");
 		Add<HeaderStaminaPopup>(q, "HeaderStaminaPopup");
@@ -249,6 +253,12 @@ public static partial class Scene
 		GameObject prefab = Cell<T>();
 		prefab.GetComponent<T>().textBusted.text = "BUSTED";
 		return prefab;
+	}
+
+	/// <summary>Moving the slider calls the target's method with the slider's value (in a prefab, the clone's).</summary>
+	public static void Slides(UISlider slider, MonoBehaviour target, string method)
+	{
+		slider.onChange.Add(new EventDelegate(target, method) { parameters = new object[] { new EventDelegate.Parameter(slider, "value") } });
 	}
 
 	public static void Link(Component owner, string field, object value)

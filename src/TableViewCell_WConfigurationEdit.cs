@@ -106,9 +106,11 @@ public class TableViewCell_WConfigurationEdit : TableViewCell_General, IDownload
         var tmpValue = (int)(value * totalOwnItems);
         if (tmpValue - newUsedItems != 0)
         {
-            // Moving from 3 to 7 reports +4 times each per-item value.
-            CalculatingInterfaceValues(tmpValue - newUsedItems);
+            // Stores the new count first, as plus and minus do, then reports the difference:
+            // moving from 3 to 7 reports +4 times each per-item value.
+            int difference = tmpValue - newUsedItems;
             newUsedItems = tmpValue;
+            CalculatingInterfaceValues(difference);
         }
         // The slider is not set again here, so the thumb stays where it was dragged instead of
         // snapping to the whole count.

@@ -115,6 +115,11 @@ public class BootTests
 			game.Do("call CaptchaPopup.SendResult " + sum.Split(" + ").Sum(int.Parse));
 			Assert.False(game.host.Find("CaptchaPopup"));
 			Assert.Equal("1", game.Sent("MUsers/are_you_human").Parameters["correct"]);
+			// a later plain alert keeps none of the offer's buttons
+			screen = game.Do("call PanelsManager.ShowPopup PopupTypeCustom \"{'title':'Daily bonus','text':'You got $500.'}\"", "call CustomPopup.OKClicked", "call CustomPopup.CancelClick");
+			Assert.Contains("CancelButton: Cancel\n  titleLbl: Daily bonus\n  textLbl: You got $500.\n  OKButton: OK", screen);
+			Assert.Equal(1, game.host.server.Requests.Count(r => r.Event == "refill_health_cash"));
+			Assert.Equal(1, game.host.server.Requests.Count(r => r.Event == "refill_health_rc"));
 
 			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHeat \"{}\"", "call HeaderHeatPopup.RechargeWithMoneyButtonPushed");
 			Assert.Contains("titleLbl: Broke\n  textLbl: Get diamonds.\n  OKButton: Buy diamonds", screen);
@@ -139,12 +144,11 @@ public class BootTests
 	{
 		using (var game = new TestGame(("MHelp_Unity.get_help_for_page", "<html>Bad gateway</html>"))) {
 			game.Do(Create);
-			Application.internetReachability = NetworkReachability.NotReachable;
-			string screen = game.Do("call PanelsManager.ShowPanel PanelTypeHomeView_Services");
+			string screen = game.Do("network off", "call PanelsManager.ShowPanel PanelTypeHomeView_Services");
 			Assert.Contains("textLbl: This game requires an internet connection. Please check your connection and press Retry.\n  OKButton: Retry", screen);
 			Assert.Null(game.Sent("MHomeView/services_details"));
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			game.Do("call SimplePopup.OKClicked");
+			Assert.StartsWith("can't read the line", game.host.Do("call PanelsManager.ShowPanel PanelTypeNowhere"));
+			game.Do("network on", "call SimplePopup.OKClicked");
 			Assert.NotNull(game.Sent("MHomeView/services_details"));
 
 			Assert.Contains("textLbl: Server error, please retry...", game.Do("call HeaderPanel.HelpButtonPressed"));
@@ -188,9 +192,11 @@ public class BootTests
 	public void PauseSchedulesNotificationsAndResumeRefreshes()
 	{
 		using (var game = new TestGame()) {
-			game.Do(Create, "call GameManager.OnApplicationPause true");
+			string screen = game.Do(Create, "call GameManager.OnApplicationPause true");
 			Assert.NotNull(game.Sent("MUsers/player_closed_application_with_notifications"));
-			Assert.Equal(new long[] { 3000, 6000, 18000, 259200, 604800, 2592000 }, LocalNotification.scheduled.OrderBy(n => n.id).Select(n => n.delay));
+			Assert.Contains("[log] LocalNotification 1 in 3000 s: Stamina Full: Your Stamina is full.", screen);
+			foreach (long delay in new long[] { 6000, 18000, 259200, 604800, 2592000 })
+				Assert.Contains(" in " + delay + " s: ", screen);
 			game.host.server.Clear();
 			game.Do("call GameManager.OnApplicationPause false");
 			Assert.Empty(LocalNotification.scheduled);

@@ -48,7 +48,7 @@ public class CartelWarsTests
 			game.Do("call TableViewCell_MyHoods.AbandonPressed", "call ConfirmPopup.OKClicked");
 			Assert.Equal("3", game.Sent("MWarsHoodsBlocks/abandon_hood").Parameters["hoods_id"]);
 			Assert.Contains("titleText: Miami / Little Havana [2/3] 4", game.Do("call MapPanel.ShowMyBlocks"));
-			screen = game.Do("call MapPanel.ShowMyGang", "call TableViewCell_MyGang.SliderMoved1 0.5", "call TableViewCell_MyGang.SliderMoved2 0.1");
+			screen = game.Do("call MapPanel.ShowMyGang", "type TableViewCell_MyGang.mainSlider1 0.5", "type TableViewCell_MyGang.mainSlider2 0.1");
 			// 150 owned at $10: 50 more at tier 2, then 100 at tier 3 ($20 and $30 each)
 			Assert.Contains("costLabel: 150 Street Thugs: $4,000 / 8 Diamonds", screen);
 			Assert.Contains("hire 150 Street Thugs for $4,000 / 8 Diamonds", game.Do("call TableViewCell_MyGang.BuyHooslumsPressed"));

@@ -24,7 +24,7 @@ public class CasinoTests
 	public void BetPopupOffersCashAndDiamondStakes()
 	{
 		using (var game = new TestGame()) {
-			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeCasinoPoker", "call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.SliderMoved 0.5");
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeCasinoPoker", "call CasinoPokerPanel.PlaceBetPressed", "type CasinoPlaceBetPopup.betSlider 0.5");
 			Assert.NotNull(game.Sent("MCasino/list_bet_values"));
 			Assert.Contains("titleLbl: $10,000", screen);
 			Assert.Contains("titleLbl: 1 Diamonds", game.Do("call CasinoPlaceBetPopup.SelectRCPressed"));
@@ -40,14 +40,12 @@ public class CasinoTests
 			screen = game.Do("call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.OKClicked");
 			Assert.Equal("1000", game.Sent("MCasino/confirm_bet_poker").Parameters["amount"]);
 			Assert.Contains("betLabel: Your Bet: $1,000", screen);
-			CasinoPokerPanel poker = game.Active<CasinoPokerPanel>();
-			Assert.Equal("card_2_11", poker.cards[1].cardSprite.spriteName);
+			Assert.Contains("[sprites] cardSprite: card_1_11 | cardSprite: card_2_11 |", screen);
 			screen = game.Do("call Card#1.OnClick", "call Card#2.OnClick", "call CasinoPokerPanel.DealBtnPressed", "wait 1.5");
 			Assert.Equal("[3,4,5]", game.Sent("MCasino/execute_game_poker").Parameters["change_cards"]);
 			Assert.Equal("pk-1000", game.Sent("MCasino/execute_game_poker").Parameters["token"]);
-			Assert.Equal("card_4_13", poker.cards[4].cardSprite.spriteName);
 			Assert.Contains("winLoseLabel: Two Pair! You won $10,000", screen);
-			Assert.Equal("casino_win@2x", poker.winLoseSprite.spriteName);
+			Assert.Contains("[sprites] winLoseSprite: casino_win@2x | cardSprite: card_1_11 | cardSprite: card_2_11 | cardSprite: card_3_9 | cardSprite: card_2_9 | cardSprite: card_4_13", screen);
 		}
 	}
 
@@ -55,8 +53,8 @@ public class CasinoTests
 	public void PokerShowsTheLoss()
 	{
 		using (var game = new TestGame(("MCasino.execute_game_poker", "{\"win\": \"0\", \"cards\": {}}"))) {
-			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeCasinoPoker", "call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.OKClicked", "call CasinoPokerPanel.DealBtnPressed", "wait 1.5");
-			Assert.Equal("casino_lose@2x", game.Active<CasinoPokerPanel>().winLoseSprite.spriteName);
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeCasinoPoker", "call CasinoPokerPanel.PlaceBetPressed", "call CasinoPlaceBetPopup.OKClicked", "call CasinoPokerPanel.DealBtnPressed", "wait 1.5");
+			Assert.Contains("[sprites] winLoseSprite: casino_lose@2x", screen);
 		}
 	}
 
@@ -70,8 +68,7 @@ public class CasinoTests
 			screen = game.Do("call CasinoSlotsPanel.SpinBtnPressed", "wait 1");
 			Assert.Equal("sl-1", game.Sent("MCasino/execute_game_slots").Parameters["token"]);
 			Assert.Contains("winLoseLabel: Three of a kind! You won $10,000", screen);
-			CasinoSlotsPanel slots = game.Active<CasinoSlotsPanel>();
-			Assert.Equal("slot_thing_08@2x", slots.pickerRow4.GetComponentsInChildren<UISprite>()[1].spriteName);
+			Assert.Contains("[sprites] slotsSprite(Clone): slot_thing_05@2x | slotsSprite(Clone): slot_thing_05@2x | slotsSprite(Clone): slot_thing_05@2x | slotsSprite(Clone): slot_thing_08@2x | winLoseSprite: casino_win@2x", screen);
 			game.Do("call CasinoSlotsPanel.GoAgainBtnPressed");
 			Assert.Equal(2, game.host.server.Requests.Count(r => r.Event == "confirm_bet_slots"));
 		}

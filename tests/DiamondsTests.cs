@@ -79,11 +79,13 @@ public class DiamondsTests
 	{
 		using (var game = new TestGame()) {
 			game.Do("call CreateAccountScript.CreateAccountPushed Tony", "call PanelsManager.ShowPanel PanelTypeSpendRC 0");
-			string screen = game.Do("call TableViewCell_SpendRC#2.PlusPushed", "call TableViewCell_SpendRC#2.PlusPushed", "call TableViewCell_SpendRC#2.MinusPushed", "call TableViewCell_SpendRC#2.MainButtonClicked");
+			// the slider snaps to steps of 5
+			Assert.Contains("sliderValueLbl: 5\n", game.Do("call TableViewCell_SpendRC#2.PlusPushed", "call TableViewCell_SpendRC#2.PlusPushed", "call TableViewCell_SpendRC#2.MinusPushed"));
+			string screen = game.Do("type TableViewCell_SpendRC#2.mainSlider 0.45", "call TableViewCell_SpendRC#2.MainButtonClicked");
 			Assert.Equal("strength", game.Sent("MUsers/confirm_buy_stats_unity").Parameters["stats"]);
-			Assert.Contains("Buy 6 strength for 6 diamonds?", screen);
+			Assert.Contains("Buy 25 strength for 25 diamonds?", screen);
 			game.Do("call ConfirmPopup.OKClicked");
-			Assert.Equal("6", game.Sent("MUsers/buy_stats").Parameters["amount"]);
+			Assert.Equal("25", game.Sent("MUsers/buy_stats").Parameters["amount"]);
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class ItemsTests
 			// no sale price: a price for the weapons market
 			screen = game.Do("call TableViewCell_InventoryType1#2.SellButtonPushed");
 			Assert.Contains("Sell Bazooka on Weapons Market", screen);
-			game.Do("call TextFieldType2Popup.TextFieldValueChanged 5000", "call TextFieldType2Popup.OKClicked");
+			game.Do("type TextFieldType2Popup.valueTextField 5000", "call TextFieldType2Popup.OKClicked");
 			Assert.Equal("5000", game.Sent("MWeaponsMarketplace/place_item_on_market").Parameters["price"]);
 			Assert.Equal("12", game.Sent("MWeaponsMarketplace/place_item_on_market").Parameters["item_id"]);
 		}

@@ -36,12 +36,9 @@ public class MarketplaceTests
 	{
 		using (var game = Market()) {
 			game.Do("call CommoditiesMarketplace.FilterButtonPushed", "type CommoditiesMarketplaceFilter.ownerNameTextField Vito", "call TableViewCell_CommoditiesMarketplaceFilter#4.CellClicked");
-			CommoditiesMarketplaceFilter filter = game.Active<CommoditiesMarketplaceFilter>();
-			filter.oppositeCheckboxGroupObjects[1].rightCheckboxGO.value = true;
-			filter.CheckboxSelected(filter.oppositeCheckboxGroupObjects[1].rightCheckboxGO);
-			string screen = game.Do("call CommoditiesMarketplaceFilter.SearchButtonPushed");
+			string screen = game.Do("type CommoditiesMarketplaceFilter.byQuantity true", "type CommoditiesMarketplaceFilter.descending true", "call CommoditiesMarketplaceFilter.SearchButtonPushed");
 			var sent = game.Sent("MMarketplace/search_marketplace_unity").Parameters;
-			Assert.Equal(("Vito", "2", "unit_price DESC", "1"), (sent["owner_name"], sent["commodities_id"], sent["order_by"], sent["pages"]));
+			Assert.Equal(("Vito", "2", "quantity DESC", "1"), (sent["owner_name"], sent["commodities_id"], sent["order_by"], sent["pages"]));
 			Assert.Contains("selectionButtonLabel: Coke", screen);
 		}
 	}

@@ -37,7 +37,7 @@ public class MessagesTests
 			game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Equal("2", game.Sent("MPMSystem/list_chats_unity").Parameters["pages"]);
 			Assert.False(game.Active<ConversationsPanel>().deleteButton.isEnabled);
-			game.Do("call UIToggle#1.set_value True", "call UIToggle#2.set_value True", "call ConversationsPanel.DeleteButtonPushed");
+			game.Do("type TableViewCell_ConversationsList#1.checkbox true", "type TableViewCell_ConversationsList#2.checkbox true", "call ConversationsPanel.DeleteButtonPushed");
 			GameServer.Request delete = game.Sent("MPMSystem/delete_conversation_all");
 			Assert.Equal("12,31", delete.Parameters["receiver_users_ids"]);
 			Assert.Equal("5", delete.Parameters["sender_users_id"]);

@@ -30,7 +30,7 @@ public class PeopleTests
 	public void FriendRequestsAndFoesAreHandledAfterAConfirm()
 	{
 		using (var game = new TestGame()) {
-			game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleFriendsFoes", "call GeneralTopMenuButton#3.ButtonClicked", "call UIToggle#1.set_value True", "call People_FriendsFoes_Panel.AcceptButtonPressed");
+			game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleFriendsFoes", "call GeneralTopMenuButton#3.ButtonClicked", "type TableViewCell_FriendsFoes#1.checkBox true", "call People_FriendsFoes_Panel.AcceptButtonPressed");
 			Assert.Null(game.Sent("MUsers/confirm_friend_all"));
 			game.Do("call ConfirmPopup.OKClicked");
 			Assert.Equal("77", game.Sent("MUsers/confirm_friend_all").Parameters["ids"]);
@@ -38,10 +38,10 @@ public class PeopleTests
 			// the foes tab shows the jail filter; ticking "in jail" narrows the list
 			string screen = game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Contains("titleText: Snitch", screen);
-			screen = game.Do("call UIToggle#1.set_value True");
+			screen = game.Do("type People_FriendsFoes_Panel.inJailCheckBox true");
 			Assert.Equal("1", game.Sent("MUsers/list_foes_unity").Parameters["in_jail"]);
 			Assert.DoesNotContain("Snitch", screen);
-			game.Do("call UIToggle#3.set_value True", "call People_FriendsFoes_Panel.DeleteButtonPressed", "call ConfirmPopup.OKClicked");
+			game.Do("type TableViewCell_FriendsFoes#1.checkBox true", "call People_FriendsFoes_Panel.DeleteButtonPressed", "call ConfirmPopup.OKClicked");
 			Assert.Equal("66", game.Sent("MUsers/remove_foe_all").Parameters["foe_ids"]);
 		}
 	}
@@ -98,7 +98,7 @@ public class PeopleTests
 			Assert.Contains("nickname: Vito", screen);
 			Assert.Contains("accoladesLabel: Top Fighter x2", screen);
 			Assert.False(game.host.Find("TableViewCell_TheWorldPlayers#2").GetComponent<TableViewCell_TheWorldPlayers>().attackButton.isEnabled);
-			game.Do("call TheWorldPanel.ShowPanelByIDWithoutUpdate 3", "type TheWorldPanelPlayersFilter.nameTextField Vito", "call UIToggle#1.set_value True", "call TheWorldPanelPlayersFilter.SearchButtonPushed");
+			game.Do("call TheWorldPanel.ShowPanelByIDWithoutUpdate 3", "type TheWorldPanelPlayersFilter.nameTextField Vito", "type TheWorldPanelPlayersFilter.online1 true", "call TheWorldPanelPlayersFilter.SearchButtonPushed");
 			GameServer.Request search = game.Sent("MUsers/list_users");
 			Assert.Equal("Vito", search.Parameters["searchString"]);
 			Assert.Equal("1", search.Parameters["online"]);

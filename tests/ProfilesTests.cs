@@ -85,9 +85,8 @@ public class ProfilesTests
 			Assert.Equal("44", game.Sent("MUsers/attack_player_new").Parameters["player_def_id"]);
 			Assert.Contains("wonLostMoneyLabel: $2,450", screen);
 			Assert.Equal(Color.green, game.Active<FightResultPopup>().wonLostMoneyLabel.color);
-			game.Do("call FightResultPopup.HidePopup", "call OtherPlayerProfilePanel.OnAddFriendPressed", "call OtherPlayerProfilePanel.OnAddFoePressed");
-			Assert.False(game.Active<OtherPlayerProfilePanel>().addFriendButton.isEnabled);
-			Assert.False(game.Active<OtherPlayerProfilePanel>().addFoeButton.isEnabled);
+			screen = game.Do("call FightResultPopup.HidePopup", "call OtherPlayerProfilePanel.OnAddFriendPressed", "call OtherPlayerProfilePanel.OnAddFoePressed");
+			Assert.Contains("[disabled] addFoeButton, addFriendButton,", screen);
 			Assert.Contains("label: Unblock", game.Do("call OtherPlayerProfilePanel.OnBlockPressed"));
 			Assert.Contains("label: Block", game.Do("call OtherPlayerProfilePanel.OnBlockPressed"));
 			Assert.NotNull(game.Sent("MPMBlock/unblock"));

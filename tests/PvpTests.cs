@@ -59,7 +59,7 @@ public class PvpTests
 			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeWeaponsConfigurationList", "call TableViewCell_WConfigurationList#2.UseButtonPushed");
 			Assert.Equal("2", game.Sent("MSetupConfig/set_user_config").Parameters["config_id"]);
 			Assert.False(game.Active<TableViewCell_WConfigurationList>().activeConfigurationLabel.gameObject.activeSelf);
-			string screen = game.Do("call TableViewCell_WConfigurationList#1.EditButtonPushed", "call TableViewCell_WConfigurationEdit#2.PlusPushed");
+			string screen = game.Do("call TableViewCell_WConfigurationList#1.EditButtonPushed", "type TableViewCell_WConfigurationEdit#2.itemsNumberSlider 0.5");
 			Assert.Equal("1", game.Sent("MSetupConfig/user_all_items_on_config_unity").Parameters["config_id"]);
 			Assert.Contains("attDefValueLabel: 1,290/810", screen);
 			Assert.Contains("slotsValueLabel: 43/", screen);

@@ -35,7 +35,7 @@ public class ServicesTests
 			Assert.Contains("Unit Health Price: 25", screen);
 			Assert.Contains("costLbl: $500", screen);
 			Assert.Contains("healthAfterLbl: 100", screen);
-			screen = game.Do("call HospitalPanel.SliderMoved 0.5", "call HospitalPanel.MinusPushed");
+			screen = game.Do("type HospitalPanel.healthSlider 0.5", "call HospitalPanel.MinusPushed");
 			Assert.Contains("costLbl: $225", screen);
 			Assert.Contains("healthAfterLbl: 89", screen);
 			game.Do("call HospitalPanel.PayHealth");
@@ -64,7 +64,7 @@ public class ServicesTests
 			Assert.Contains("Heat: 10", screen);
 			Assert.Contains("Unit Heat Price: 40", screen);
 			Assert.Contains("costLbl: $2400", screen);
-			screen = game.Do("call PoliceStationPanel.SliderMoved 0.25", "call PoliceStationPanel.PlusPushed");
+			screen = game.Do("type PoliceStationPanel.heatSlider 0.25", "call PoliceStationPanel.PlusPushed");
 			Assert.Contains("costLbl: $640", screen);
 			game.Do("call PoliceStationPanel.PayHeat");
 			Assert.Equal("16", game.Sent("MUtils/user_pay_bail").Parameters["heat_units"]);

@@ -69,7 +69,7 @@ public class TradesTests
 			Assert.Equal("1", game.Sent("MUsers/list_users").Parameters["pages"]);
 			game.Do("type TradeType1Popup.searchTextField Sal", "call TradeType1Popup.SearchButtonPushed");
 			Assert.Equal("Sal", game.Sent("MUsers/list_users").Parameters["searchString"]);
-			screen = game.Do("call TradeType1Popup.FriendsCheckboxStateChanged true");
+			screen = game.Do("type TradeType1Popup.friendsCheckbox true");
 			Assert.NotNull(game.Sent("MUsers/list_friends_unity"));
 			Assert.Contains("nickname: BigTony", screen);
 			screen = game.Do("call TableViewCell_PlayerListType1.CellHasBeenPushed", "type TradeType1Popup.quantityTextField 2", "type TradeType1Popup.valuePerItemTextField 150");

@@ -58,6 +58,9 @@ public class UISlider : MonoBehaviour {
 }
 
 public class UIToggle : MonoBehaviour {
+	// The toggle whose change is being handled; a toggle set meanwhile does not run its own onChange.
+	public static UIToggle current;
+
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool mValue;
 
@@ -67,7 +70,14 @@ public class UIToggle : MonoBehaviour {
 			if (mValue == value)
 				return;
 			mValue = value;
-			EventDelegate.Execute(onChange);
+			if (current != null)
+				return;
+			current = this;
+			try {
+				EventDelegate.Execute(onChange);
+			} finally {
+				current = null;
+			}
 		}
 	}
 

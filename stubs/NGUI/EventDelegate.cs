@@ -8,6 +8,24 @@ using UnityEngine;
 public class EventDelegate {
 	public delegate void Callback();
 
+	// An argument read from a member of an object when the delegate runs, such as a slider's value.
+	[Serializable]
+	public class Parameter {
+		public UnityEngine.Object obj;
+		public string field;
+
+		public Parameter() {}
+
+		public Parameter(UnityEngine.Object obj, string field) {
+			this.obj = obj;
+			this.field = field;
+		}
+
+		public object value {
+			get { return obj.GetType().GetProperty(this.field).GetValue(obj); }
+		}
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
 	// Arguments for the method; a missing one gets the parameter's default.
@@ -45,7 +63,7 @@ public class EventDelegate {
 		object[] args = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++) {
 			if (i < n)
-				args[i] = parameters[i];
+				args[i] = parameters[i] is Parameter p ? p.value : parameters[i];
 			else if (ps[i].HasDefaultValue)
 				args[i] = ps[i].DefaultValue;
 			else if (ps[i].ParameterType.IsValueType)
