@@ -61,6 +61,9 @@ public class CrewTests
 				Assert.Contains("averageRankValueLabel: Hustlers", screen);
 				Assert.Contains("descriptionLabel: We run the docks", screen);
 				Assert.Contains("leaveDisbandCrewButtonLabel: Leave Crew", screen);
+				Assert.Contains("remainingCharsLabel: 136 characters left", game.Do("call MyCrewWidget.DescriptionButtonPushed", "type TextFieldType4Popup.valueTextField Docks and more"));
+				game.Do("call TextFieldType4Popup.OKClicked");
+				Assert.Equal("Docks and more", game.Sent("MCrew_Unity/update_description_crew").Parameters["description"]);
 				Assert.Equal(50, game.Active<MyCrewWidget>().repStatusRedBkSprite.width);
 				game.Do("call MyCrewWidget.UpdateAvatarButtonPushed", "call ConfirmPopup.OKClicked");
 				string stored = game.Sent("MCrew/upload_crew_avatar").Parameters["upload"];

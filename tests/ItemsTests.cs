@@ -100,8 +100,8 @@ public class ItemsTests
 			Assert.Equal(before + 1, game.host.server.Requests.FindAll(r => r.Event == "list_items_by_type_unity").Count);
 			// a weapon master buys the amount on the slider
 			UserManager.instance.isWeaponMaster = true;
-			game.Do("call GeneralTopMenuButton#2.ButtonClicked", "call TableViewCell_ItemSlider#2.PlusPushed", "call TableViewCell_ItemSlider#2.PlusPushed", "call TableViewCell_ItemSlider#2.MainButtonClicked");
-			Assert.Equal("3", game.Sent("MUsers/buy_item_unity").Parameters["amount"]);
+			game.Do("call GeneralTopMenuButton#2.ButtonClicked", "type TableViewCell_ItemSlider#2.mainSlider 0.5", "call TableViewCell_ItemSlider#2.PlusPushed", "call TableViewCell_ItemSlider#2.MainButtonClicked");
+			Assert.Equal("6", game.Sent("MUsers/buy_item_unity").Parameters["amount"]);
 			Assert.Equal("22", game.Sent("MUsers/buy_item_unity").Parameters["item_id"]);
 		}
 	}
