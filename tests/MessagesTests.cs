@@ -51,31 +51,32 @@ public class MessagesTests
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations", "call TableViewCell_ConversationsList.ShowConversationDetails");
 			Assert.Equal("12", game.Sent("MPMSystem/list_chat_4users").Parameters["users_id2"]);
 			Assert.Contains("text: 2024-05-01\n  messageTextLabel: Got the goods?\n  playerNameLabel: BigTony\n  messageTextLabel: Tomorrow.\n  playerNameLabel: Tony\n  text: 2024-05-02", screen);
-			screen = game.Do("wait 5");
+			game.Do("wait 5");
 			Assert.Equal("21:05:00", game.Sent("MPMSystem/chat_4users_new_msgs").Parameters["last_msg_time"]);
-			Assert.Contains("messageTextLabel: You there?", screen);
 			screen = game.Do("type ConversationDetailsPopup.messageTextField Meet at nine", "call ConversationDetailsPopup.SendButtonPushed \"Meet at nine\"");
 			Assert.Equal("Meet at nine", game.Sent("MPMSystem/send_chat").Parameters["chat_txt"]);
 			Assert.Equal("12", game.Sent("MPMSystem/send_chat").Parameters["receiver_users_id"]);
-			Assert.Contains("messageTextLabel: You there?\n  playerNameLabel: BigTony\n  messageTextLabel: Meet at nine", screen);
+			Assert.Contains("playerNameLabel: BigTony\n  text: 2024-05-03\n  messageTextLabel: Meet at nine\n  playerNameLabel: Tony\n", screen);
+			screen = game.Do("wait 5", "wait 5");
+			Assert.Equal("09:15:00", game.Sent("MPMSystem/chat_4users_new_msgs").Parameters["last_msg_time"]);
+			Assert.Equal(2, screen.Split("Meet at nine").Length);
 		}
 	}
 
 	[Fact]
-	public void LiveChatPostsAndKeepsPollingAnEmptyRoom()
+	public void LiveChatPostsAndEachMessageShowsOnce()
 	{
 		using (var game = new TestGame()) {
-			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeLiveChat");
-			Assert.Contains("subTitleText: Ask the docks.", screen);
-			screen = game.Do("call LiveChatPanel.SendMsgPressed \"hi all\"");
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeLiveChat", "call LiveChatPanel.SendMsgPressed \"hi all\"", "wait 4", "wait 4");
 			Assert.Equal("hi all", game.Sent("MChat/post_message_global").Parameters["chat_txt"]);
-			Assert.Contains("titleText: Tony\n  subTitleText: hi all", screen);
+			Assert.Equal("2024-05-02 21:00:00", game.Sent("MChat/get_global_chat").Parameters["last_msg"]);
+			Assert.Contains("titleText: BigTony\n  subTitleText: Anyone selling weed downtown?\n  postTime: 21:00\n  titleText: Tony\n  subTitleText: hi all\n", screen + "\n");
+			Assert.Equal(2, screen.Split("weed downtown").Length);
 
-			game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call LiveChatPanel.SendMsgPressed yo");
+			screen = game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call LiveChatPanel.SendMsgPressed yo", "wait 4", "wait 4");
 			Assert.Equal("yo", game.Sent("MChat/post_message_crew").Parameters["chat_txt"]);
-			int polls = game.host.server.Requests.FindAll(r => r.Event == "get_crew_chat").Count;
-			game.Do("wait 4");
-			Assert.True(game.host.server.Requests.FindAll(r => r.Event == "get_crew_chat").Count > polls);
+			Assert.Equal("2024-05-02 21:00:00", game.Sent("MChat/get_crew_chat").Parameters["last_msg"]);
+			Assert.Equal(2, screen.Split("subTitleText: yo").Length);
 		}
 	}
 }

@@ -5,7 +5,8 @@
 // {server_url} is this server's address (for pictures that the game loads by their full address).
 // When a {name} can't be filled, <Class>.<event>.unknown.json answers instead, if it exists.
 // An answer's "remember" object holds values the server keeps for later answers, in the file that
-// GAME_SERVER_MEMORY names (else server_memory.json beside the program), so a second start finds them.
+// GAME_SERVER_MEMORY names (else server_memory.json beside the program), so a second start finds them;
+// a remembered null forgets that value.
 // A file whose top level is an object with the key "data" is the whole reply instead: its keys
 // (data, header_stats, alerts, response, tutorial_info, ...) are sent as written, and "response" ("OK"),
 // "alerts" ([]) and "header_stats" (answers/header_stats.json, filled likewise) are added when missing.
@@ -195,7 +196,10 @@ public class GameServer
 			lock (memory) {
 				using (JsonDocument remembered = JsonDocument.Parse(remember))
 					foreach (JsonProperty prop in remembered.RootElement.EnumerateObject())
-						memory[prop.Name] = prop.Value.GetString();
+						if (prop.Value.ValueKind == JsonValueKind.Null)
+							memory.Remove(prop.Name);
+						else
+							memory[prop.Name] = prop.Value.GetString();
 				File.WriteAllText(memoryFile, JsonSerializer.Serialize(memory));
 			}
 		}
