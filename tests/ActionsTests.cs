@@ -55,8 +55,8 @@ public class ActionsTests
 	[Fact]
 	public void InJailOnlyJailActionsShow()
 	{
-		using (var game = new TestGame(("MUsers.show_home", "{\"data\": {}, \"header_stats\": {\"in_jail\": \"1\"}}"))) {
-			string screen = game.Do(Start, Open);
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypePoliceStation", "call PoliceStationPanel.GoToJail", Open);
 			Assert.Contains("[panel Actions] Jail Actions", screen);
 			Assert.DoesNotContain("Earn Cash", screen);
 			Assert.Contains("action_name: Bribe a guard", screen);

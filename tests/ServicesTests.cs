@@ -72,6 +72,7 @@ public class ServicesTests
 			Assert.NotNull(game.Sent("MUtils/get_in_jail_do"));
 			Assert.Contains("inJailLabel: You are in jail", screen);
 			Assert.DoesNotContain("costLbl", screen);
+			Assert.Contains("bustedLabel: BUSTED", game.Do("call PanelsManager.ShowPanel PanelTypeHomeView"));
 		}
 	}
 
