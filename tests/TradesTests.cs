@@ -100,6 +100,19 @@ public class TradesTests
 	}
 
 	[Fact]
+	public void SendCommoditiesToAPlayer()
+	{
+		using (var game = new TestGame()) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeOtherPlayerProfile 44", "call OtherPlayerProfilePanel.OnTradeCommodityPressed");
+			Assert.Contains("titleText: Coke\n  subTitleText: Qty: 300", screen);
+			Assert.Contains("To send Coke to Vinnie", game.Do("call TableViewCell_Commodities#2.CellClicked"));
+			game.Do("call TradeCommoditiesPopup.DoTradeCommodity 10 0");
+			var sent = game.Sent("MUsers/trade_commodities").Parameters;
+			Assert.Equal(("44", "2", "10", "0"), (sent["receiver_users_id"], sent["commodities_id"], sent["amount"], sent["price_requested"]));
+		}
+	}
+
+	[Fact]
 	public void SendItemsToAPlayer()
 	{
 		using (var game = new TestGame()) {
