@@ -11,9 +11,8 @@ public class BootTests
 	[Fact]
 	public void MenusOpenAndGoBack()
 	{
-		using (var game = new TestGame(("MUsers.show_home", "{\"top_banners\": {\"campaigns\": [{\"title\": \"Double cash weekend\"}]}}"))) {
-			game.Do(Create);
-			Assert.Equal("Double cash weekend", PanelsManager.instance.annoucementPanel.bannerLabel.text);
+		using (var game = new TestGame()) {
+			Assert.Contains("[banners] Double cash weekend | Cartel wars start Friday", game.Do(Create));
 			foreach (string menu in new[] { "Economy", "Casino", "People", "InfoLinks", "CartelWars", "Assignments" })
 				Assert.Contains("[panel HomeView_" + menu + "]", game.Do("call PanelsManager.ShowPanel PanelTypeHomeView_" + menu));
 			string screen = game.Do("call PanelsManager.ShowPanel PanelTypeHomeView_Services");
