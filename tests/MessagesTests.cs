@@ -8,8 +8,10 @@ public class MessagesTests
 	public void NewsShowByTabAndTheListedOnesAreDeletedAfterAConfirm()
 	{
 		using (var game = new TestGame()) {
-			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNews");
+			Assert.Contains("newsNotification: 2", game.Do(Start));
+			string screen = game.Do("call PanelsManager.ShowPanel PanelTypeNews");
 			Assert.Equal("0", game.Sent("MUtils/get_news").Parameters["news_type"]);
+			Assert.DoesNotContain("newsNotification", screen);
 			Assert.Contains("title: Properties", screen);
 			Assert.Contains("newsTextLabel: BigTony attacked you and lost.", screen);
 			game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call NewsPanel.DeleteAllListedNewsButtonPushed");
