@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -95,9 +93,7 @@ public class BlingTests
 	[Fact]
 	public void SpecialAttributesOnTheProfileCountDown()
 	{
-		string profile = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", "MUsers.list_basic_info_unity.json")).Replace("\"special_attributes\": []",
-			"\"special_attributes\": [{\"name\": \"Double cash\", \"server_date_now\": \"2026-12-13 10:00:00\", \"end_date\": \"2026-12-13 11:30:00\"}]");
-		using (var game = new TestGame(("MUsers.list_basic_info_unity", profile))) {
+		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeOtherPlayerProfile 44");
 			Assert.Contains("name: Double cash", screen);
 			Assert.Contains("timerLabel: 01:30:00", screen);

@@ -18,7 +18,7 @@ public class ProfilesTests
 			Assert.Contains("jailBossLabel: YES", screen);
 			Assert.Contains("mottoTextLabel: Street rules", screen);
 			Assert.Contains("accoladesLabel: Top Earner x2", screen);
-			Assert.Contains("noSpecialAttributesLabel: No special attributes.", screen);
+			Assert.Contains("timerLabel: 12:00:00\n  name: Thick skin", screen);
 			Assert.False(game.Active<MyProfilePanel>().myMentorBtn.isEnabled);
 			Assert.Contains("[panel Achievements]", game.Do("call MyProfilePanel.AchievementsButtonPushed"));
 			Assert.Contains("[panel Inventory]", game.Do("call PanelsManager.ShowPanel PanelTypeMyProfile", "call MyProfilePanel.InventoryButtonPushed"));
