@@ -25,6 +25,11 @@ public class SettingsTests
 			Assert.False(UserManager.instance.soundON);
 			Assert.Equal(15, UserManager.instance.forumFont);
 			Assert.DoesNotContain("Sound: bank_access", UnityEngine.Debug.messages);
+
+			game.Restart();
+			game.Do("call PanelsManager.ShowPanel PanelTypeOtherPlayerProfile 44");
+			Assert.Equal((false, 15), (UserManager.instance.soundON, UserManager.instance.forumFont));
+			Assert.DoesNotContain(game.host.server.Requests, r => r.Event == "get_image" && r.Parameters["name"].Contains("vinnie"));
 		}
 	}
 
