@@ -18,7 +18,7 @@ public static partial class Scene
 		bet.textLbl.AddComponent<UILabel>();
 		Add<UILabel>(bet.OKButton, "label");
 		Add<UILabel>(bet.CancelButton, "label");
-		bet.betSlider.onChange.Add(new EventDelegate(() => bet.SliderMoved(bet.betSlider.value)));
+		Slides(bet.betSlider, bet, "SliderMoved");
 
 		CasinoPokerPanel poker = Add<CasinoPokerPanel>(panels, "CasinoPoker");
 		poker.cards = new Card[5];

@@ -24,8 +24,7 @@ public static partial class Scene
 			new CommoditiesMarketplaceFilter.OppositeCheckboxGroupObjects { leftCheckboxGO = Add<UIToggle>(filter.gameObject, "ascending"), leftCheckboxValue = "ASC", rightCheckboxGO = Add<UIToggle>(filter.gameObject, "descending"), rightCheckboxValue = "DESC" },
 		};
 		foreach (var pair in filter.oppositeCheckboxGroupObjects)
-			foreach (UIToggle t in new[] { pair.leftCheckboxGO, pair.rightCheckboxGO })
-				t.onChange.Add(new EventDelegate(filter, "CheckboxSelected") { parameters = new object[] { t } });
+			Ticks(filter, "CheckboxSelected", pair.leftCheckboxGO, pair.rightCheckboxGO);
 
 		WeaponsMarketplace weapons = Add<WeaponsMarketplace>(panels, "WeaponsMarket");
 		weapons.noDataFoundLabel.AddComponent<UILabel>().text = "No weapons found.";

@@ -18,8 +18,7 @@ public static partial class Scene
 		TopMenu(conversations.pagesScrolableMenu);
 		Add<UILabel>(conversations.noDataAvailableGO, "label").text = "No conversations";
 		GameObject convCell = Cell<TableViewCell_ConversationsList>("nickname", "last_msg");
-		UIToggle tick = Add<UIToggle>(convCell, "checkbox");
-		tick.onChange.Add(new EventDelegate(convCell.GetComponent<TableViewCell_ConversationsList>(), "CheckboxSelected") { parameters = new object[] { tick } });
+		Ticks(convCell.GetComponent<TableViewCell_ConversationsList>(), "CheckboxSelected", Add<UIToggle>(convCell, "checkbox"));
 		ScrollTable<TableView_ConversationsList>(conversations.conversationsListTableGO, convCell);
 
 		ConversationDetailsPopup details = Add<ConversationDetailsPopup>(popups, "ConversationDetailsPopup");

@@ -62,8 +62,7 @@ public static partial class Scene
 		var pair = new TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects { requestKey = key, leftCheckboxValue = left, rightCheckboxValue = right };
 		pair.leftCheckboxGO = Add<UIToggle>(filter.gameObject, key + left);
 		pair.rightCheckboxGO = Add<UIToggle>(filter.gameObject, key + right);
-		foreach (UIToggle t in new[] { pair.leftCheckboxGO, pair.rightCheckboxGO })
-			t.onChange.Add(new EventDelegate(filter, "CheckboxSelected") { parameters = new object[] { t } });
+		Ticks(filter, "CheckboxSelected", pair.leftCheckboxGO, pair.rightCheckboxGO);
 		return pair;
 	}
 }

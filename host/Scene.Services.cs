@@ -14,7 +14,7 @@ public static partial class Scene
 		HospitalPanel hospital = Add<HospitalPanel>(panels, "Hospital");
 		ServerLabel(hospital.gameObject, "Unit Health Price");
 		hospital.healthSlider.gameObject.AddComponent<UIButton>();
-		hospital.healthSlider.onChange.Add(new EventDelegate(() => hospital.SliderMoved(hospital.healthSlider.value)));
+		Slides(hospital.healthSlider, hospital, "SliderMoved");
 
 		PoliceStationPanel police = Add<PoliceStationPanel>(panels, "PoliceStation");
 		ServerLabel(police.inJailGroup, "Heat");
@@ -22,7 +22,7 @@ public static partial class Scene
 		police.costLbl.transform.SetParent(police.inJailGroup.transform, false);
 		police.inJailLabel.text = "You are in jail: the police station can't help you until you are out.";
 		police.heatSlider.gameObject.AddComponent<UIButton>();
-		police.heatSlider.onChange.Add(new EventDelegate(() => police.SliderMoved(police.heatSlider.value)));
+		Slides(police.heatSlider, police, "SliderMoved");
 
 		StreetCredPanel cred = Add<StreetCredPanel>(panels, "StreetCred");
 		foreach (string key in new[] { "street_cred", "collect_all_bonuses_text", "collect_login_bonus_text" })

@@ -261,6 +261,13 @@ public static partial class Scene
 		slider.onChange.Add(new EventDelegate(target, method) { parameters = new object[] { new EventDelegate.Parameter(slider, "value") } });
 	}
 
+	/// <summary>Ticking each toggle calls the target's method with that toggle (in a prefab, the clone's).</summary>
+	public static void Ticks(MonoBehaviour target, string method, params UIToggle[] toggles)
+	{
+		foreach (UIToggle t in toggles)
+			t.onChange.Add(new EventDelegate(target, method) { parameters = new object[] { t } });
+	}
+
 	public static void Link(Component owner, string field, object value)
 	{
 		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
