@@ -101,12 +101,13 @@ public class TradeType1Popup : GeneralPopup {
 	}
 
 	/// <summary>
-	/// Only checks that the fields are non-empty, not that they parse as integers.
+	/// Enabled only while both fields parse as integers, the values that TextFieldValueChanged stores.
 	/// </summary>
 	public void UpdateButtons() {
+		int testInt;
 		bool tradeButtonEnable =		tradePlayersListTableController.IsAnyUserSelected() &&
-										quantityTextField.value.Length > 0 &&
-										valuePerItemTextField.value.Length > 0;
+										int.TryParse(quantityTextField.value, out testInt) &&
+										int.TryParse(valuePerItemTextField.value, out testInt);
 
 		if (tradeButtonEnable) {
 			EnableButton(tradeButton);
@@ -134,7 +135,8 @@ public class TradeType1Popup : GeneralPopup {
 			popupResponseDict.Add ("amount", quantityValueStr);
 			popupResponseDict.Add ("price_requested", valuePerItemStr);
 		} else {
-			// Unparsable input leaves the previous amount and price in popupResponseDict.
+			// Unparsable input leaves the previous amount and price in popupResponseDict, but then
+			// the trade button is disabled.
 			totalValueLabel.text = "$0";
 		}
 
@@ -160,10 +162,9 @@ public class TradeType1Popup : GeneralPopup {
 	}
 
 	public void TradeButtonPushed() {
-		// Guarded because the dictionary survives between presses unless a field edit clears it.
-		if (!popupResponseDict.ContainsKey("receiver_users_id")) {
-			popupResponseDict.Add("receiver_users_id", tradePlayersListTableController.GetSelectedUserID());
-		}
+		// Set, not added: the dictionary survives between presses unless a field edit clears it, and
+		// the receiver must be the player selected now.
+		popupResponseDict["receiver_users_id"] = tradePlayersListTableController.GetSelectedUserID();
 
 		OKClicked();
 	}

@@ -96,12 +96,13 @@ public class TradeType2Popup : GeneralPopup
     }
 
     /// <summary>
-    /// Only checks that the price field is non-empty, not that it parses.
+    /// Enabled only while the price field parses as an integer, the price that TextFieldValueChanged stores.
     /// </summary>
     public void UpdateButtons()
     {
+        int valuePerItemTestInt;
         bool tradeButtonEnable = tradePlayersListTableController.IsAnyUserSelected() &&
-                                        valuePerItemTextField.value.Length > 0;
+                                        int.TryParse(valuePerItemTextField.value, out valuePerItemTestInt);
 
         if (tradeButtonEnable)
         {
@@ -118,7 +119,8 @@ public class TradeType2Popup : GeneralPopup
         int valuePerItemTestInt;
         bool valuePerItemValueIsInt = int.TryParse(valuePerItemStr, out valuePerItemTestInt);
 
-        // Clearing lets Add run on every valid edit; invalid text keeps the last valid price.
+        // Clearing lets Add run on every valid edit; invalid text keeps the last valid price, but then
+        // the trade button is disabled.
         if (valuePerItemValueIsInt)
         {
             popupResponseDict.Clear();
@@ -153,12 +155,11 @@ public class TradeType2Popup : GeneralPopup
     }
 
     /// <summary>
-    /// Add throws if receiver_users_id is already present, which happens when Trade is pressed
-    /// twice with no price edit between.
+    /// Sets the receiver to the player selected now, replacing one left from an earlier press.
     /// </summary>
     public void TradeButtonPushed()
     {
-        popupResponseDict.Add("receiver_users_id", tradePlayersListTableController.GetSelectedUserID());
+        popupResponseDict["receiver_users_id"] = tradePlayersListTableController.GetSelectedUserID();
 
         OKClicked();
     }

@@ -100,6 +100,21 @@ public class TradesTests
 	}
 
 	[Fact]
+	public void ASecondOfferNeedsNumbersAndGoesToTheNewPick()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeInventory", "call TableViewCell_InventoryType1#1.TradeButtonPushed", "call TableViewCell_PlayerListType1#1.CellHasBeenPushed",
+				"type TradeType1Popup.quantityTextField 2", "type TradeType1Popup.valuePerItemTextField 150", "call TradeType1Popup.TradeButtonPushed");
+			game.Do("call TableViewCell_InventoryType1#1.TradeButtonPushed", "call TableViewCell_PlayerListType1#2.CellHasBeenPushed",
+				"type TradeType1Popup.quantityTextField 3", "type TradeType1Popup.valuePerItemTextField abc");
+			Assert.False(game.Active<TradeType1Popup>().tradeButton.isEnabled);
+			game.Do("type TradeType1Popup.valuePerItemTextField 100", "call TradeType1Popup.TradeButtonPushed");
+			var sent = game.Sent("MUsers/trade_item").Parameters;
+			Assert.Equal(("8", "3", "100"), (sent["receiver_users_id"], sent["amount"], sent["price_requested"]));
+		}
+	}
+
+	[Fact]
 	public void SendCommoditiesToAPlayer()
 	{
 		using (var game = new TestGame()) {
@@ -130,6 +145,20 @@ public class TradesTests
 			screen = game.Do("type TableViewCell_Item_Trade#2.priceTextfield lots", "call TableViewCell_Item_Trade#2.MainButtonClicked");
 			Assert.Contains("Invalid price value.", screen);
 			Assert.Equal("11", game.Sent("MUsers/trade_item").Parameters["items_id"]);
+		}
+	}
+
+	[Fact]
+	public void ASecondBlingTradeNeedsAPriceAndGoesToTheNewPick()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Start, "call PanelsManager.ShowPanel PanelTypeRareBling", "call TableViewCell_RareBling#1.TradeButtonPushed", "call TableViewCell_PlayerListType1#1.CellHasBeenPushed",
+				"type TradeType2Popup.valuePerItemTextField 500", "call TradeType2Popup.TradeButtonPushed");
+			game.Do("call TableViewCell_RareBling#1.TradeButtonPushed", "call TableViewCell_PlayerListType1#2.CellHasBeenPushed", "type TradeType2Popup.valuePerItemTextField abc");
+			Assert.False(game.Active<TradeType2Popup>().tradeButton.isEnabled);
+			game.Do("type TradeType2Popup.valuePerItemTextField 700", "call TradeType2Popup.TradeButtonPushed");
+			var sent = game.Sent("MBling_Unity/send_trade").Parameters;
+			Assert.Equal(("8", "700"), (sent["receiver_users_id"], sent["money"]));
 		}
 	}
 
