@@ -70,8 +70,10 @@ public class TradePlayersListTableController : GeneralScript
 			searchParamsDict.Add("searchString", string.Empty);
 		}
 		parentReference = parentObject;
-		// A new search restarts at page 1, so the reply replaces the table instead of appending.
+		// A new search restarts at page 1 and stops paging until its reply, so the reply replaces the
+		// table instead of appending.
 		currentPage = 1;
+		showNext = false;
 		playersListType = PlayersListType.PlayersListTypeTheWorld;
 		MakeServerRequest();	
 	}
@@ -86,6 +88,7 @@ public class TradePlayersListTableController : GeneralScript
 		}
 		parentReference = parentObject;
 		currentPage = 1;
+		showNext = false;
 
 		playersListType = PlayersListType.PlayersListTypeFriends;
 		MakeServerRequest();
@@ -148,13 +151,14 @@ public class TradePlayersListTableController : GeneralScript
 	{
 		JSONObject rankingPlayersList = serverData["list"];
 		List<JSONObject> playersList = rankingPlayersList.list;
-		// Any empty reply, on any page, clears the table and leaves showNext unchanged.
-		if (playersList.Count == 0) {
+		// An empty first page clears the table and shows no-results; an empty later page keeps the
+		// rows already loaded, and paging stops (Update cleared showNext before asking).
+		if (playersList.Count == 0 && currentPage == 1) {
 			playersTableScrollView.GetComponent<GeneralTableView>().ClearTableView();
 			// parentReference must handle ShowNoResultsOutputLabel and UserTapOnPlayerCell;
 			// Unity's default SendMessage logs an error when no receiver exists.
 			parentReference.gameObject.SendMessage("ShowNoResultsOutputLabel", true);
-		}else {
+		}else if (playersList.Count > 0) {
 			parentReference.gameObject.SendMessage("ShowNoResultsOutputLabel", false);
 
 			showNext = false;

@@ -115,6 +115,18 @@ public class TradesTests
 	}
 
 	[Fact]
+	public void AnEmptyLaterPageOfPlayersKeepsTheRowsShown()
+	{
+		string firstPage = "{\"data\": {\"show_next\": \"YES\", \"list\": [{\"id\": \"7\", \"nickname\": \"Vito\"}, {\"id\": \"8\", \"nickname\": \"Sal\"}]}, \"remember\": {\"players_paged\": \"1\"}}";
+		using (var game = new TestGame(("MUsers.list_users.unknown", firstPage), ("MUsers.list_users", "{\"show_next\": \"NO\", \"list\": [], \"paged\": \"{players_paged}\"}"))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeInventory", "call TableViewCell_InventoryType1#1.TradeButtonPushed");
+			Assert.Equal("2", game.Sent("MUsers/list_users").Parameters["pages"]);
+			Assert.Contains("nickname: Sal", screen);
+			Assert.False(game.Active<TradeType1Popup>().noResultsOutputLabel.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void SendCommoditiesToAPlayer()
 	{
 		using (var game = new TestGame()) {
