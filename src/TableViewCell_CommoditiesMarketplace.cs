@@ -25,7 +25,9 @@ public class TableViewCell_CommoditiesMarketplace : TableViewCell_General, IDown
         // The countdown starts from the server's seconds, not from the parsed dates, so it ignores
         // device clock skew.
         remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
-        // Starts the once-per-second self-rescheduling countdown.
+        // Starts the once-per-second self-rescheduling countdown, cancelling one still pending from
+        // an earlier fill of this row so only one runs.
+        CancelInvoke("UpdateTimer");
         UpdateTimer();
         
         UpdateLabels();

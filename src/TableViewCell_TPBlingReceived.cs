@@ -27,6 +27,8 @@ public class TableViewCell_TPBlingReceived : TableViewCell_General, IDownloadIma
 		// time_remaining is taken as whole seconds, so 90 gives a label of 00:01:30.
 		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
 
+		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
+		CancelInvoke("UpdateTimer");
 		UpdateTimer();
 		UpdateLabels();
 		UpdateIcons();

@@ -28,6 +28,8 @@ public class TableViewCell_TPBlingSent : TableViewCell_General, IDownloadImage
 		// shows as 1.01:00:00.
 		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
 
+		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
+		CancelInvoke("UpdateTimer");
 		UpdateTimer();
 		UpdateLabels();
 		UpdateIcons();

@@ -32,6 +32,8 @@ public class TableViewCell_TradesPendingReceived : TableViewCell_General, IDownl
 		DateTime expireTime = DateTime.Parse(GetStringForKey(cellDetails, "expiry_date"));
 		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
 
+		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
+		CancelInvoke("UpdateTimer");
 		UpdateTimer();
 		// UpdateLabels must run before UpdateIcons, because it sets isCommodity, which UpdateIcons
 		// reads to pick the image source.
