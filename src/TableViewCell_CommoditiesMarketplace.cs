@@ -62,12 +62,12 @@ public class TableViewCell_CommoditiesMarketplace : TableViewCell_General, IDown
     
     void UpdateLabels()
     {
-        // Product is computed in int, so quantity times unit price above about 2.1 billion wraps;
-        // 5 units at 1200 shows "$6,000".
+        // Product is computed in long, so quantity times unit price above about 2.1 billion does
+        // not wrap; 5 units at 1200 shows "$6,000".
         int quantity = (int)GetIntegerForKey(cellDetails, "quantity");
         int unitPrice = (int)GetIntegerForKey(cellDetails, "unit_price");
         
-        totalPriceValueLabel.text = "$" + (quantity * unitPrice).ToString("n0");
+        totalPriceValueLabel.text = "$" + ((long)quantity * unitPrice).ToString("n0");
     }
     
     void UpdateIcons()

@@ -91,9 +91,9 @@ public class TableViewCell_TradesPendingReceived : TableViewCell_General, IDownl
 		
 		quantityValueLabel.text = itemQuantity.ToString("n0");
 		// Quantity times unit price, with the current culture's group separators, so 1,500 × 20
-		// shows as "$30,000". This is int arithmetic, so in the default unchecked context a
-		// product past 2,147,483,647 wraps.
-		totalPriceValueLabel.text = "$" + ((itemQuantity)*priceRequested).ToString("n0");
+		// shows as "$30,000". The product is taken in long, so one past 2,147,483,647 does not
+		// wrap.
+		totalPriceValueLabel.text = "$" + ((long)(itemQuantity)*priceRequested).ToString("n0");
 		
 	}
 	

@@ -80,9 +80,9 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 		}
 		
 		quantityValueLabel.text = itemQuantity.ToString("n0");
-		// For example, 3 × 250 shows as "$750". The int product wraps past 2,147,483,647 in the
-		// default unchecked context.
-		totalPriceValueLabel.text = "$" + ((itemQuantity)*priceRequested).ToString("n0");
+		// For example, 3 × 250 shows as "$750". The product is taken in long, so one past
+		// 2,147,483,647 does not wrap.
+		totalPriceValueLabel.text = "$" + ((long)(itemQuantity)*priceRequested).ToString("n0");
 		
 	}
 	
