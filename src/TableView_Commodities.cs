@@ -59,8 +59,8 @@ public class TableView_Commodities : GeneralTableView {
 	{
 		ClearTableView();
 
-		// Looked up again because this can run before Start has set mTrans and scrollView.
-		scrollView = NGUITools.FindInParents<UIScrollView> (mTrans);
+		// Looked up again from transform because this can run before Start has set mTrans and scrollView.
+		scrollView = NGUITools.FindInParents<UIScrollView> (transform);
 		
 		serverArr = serverData;
 		
