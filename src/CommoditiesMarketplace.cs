@@ -247,8 +247,9 @@ public class CommoditiesMarketplace : GeneralPanel, IPopup {
 		// Resets paging to page 1 and marks the chosen type before the request.
 		ActivateSelectedCommodityComponents(filterDictionary["commodities_id"]);
 		
-		// Get Item List
-		GetSelectionItemsList();
+		// Get Item List, keeping the selection list just marked
+		ShowMainView();
+		GetAvailableItemsList();
 	}
 
 	#endregion
