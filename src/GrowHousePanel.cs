@@ -71,14 +71,11 @@ public class GrowHousePanel : GeneralPanel, IPopup
 	}
 	
 	/// <summary>
-	/// Reloads only when production is not running.
+	/// Reloads so the new level shows, whether or not production is running.
 	/// </summary>
 	public void MUsers_add_grow_house(JSONObject serverData)
 	{
-		if(!growHouseIsActive)
-		{
-			UpdateServerInfo(false);
-		}
+		UpdateServerInfo(false);
 	}
 		
 	public void DoAbandonGrowHouse()
