@@ -50,14 +50,16 @@ public class HireHustlersPopup : GeneralPopup
 		string bodyText = GetStringForKey(data, "body");
 		
 		// Turns escaped sequences from the server text into real characters. Escaped tabs are
-		// removed rather than converted.
+		// removed rather than converted. An escaped backslash is held as \u0001 until the end, so
+		// the backslash it leaves is not read again as the start of another sequence.
 		string infoText = GetStringForKey(data, "info_text")
-			.Replace("\\\\", "\\")
+			.Replace("\\\\", "\u0001")
 				.Replace("\\n", "\n")
 				.Replace("\\r", "\r")
 				.Replace("\\t", string.Empty)
 					.Replace("\\/", "/")
-					.Replace("\\\"", "\"");
+					.Replace("\\\"", "\"")
+					.Replace("\u0001", "\\");
 		
 		bodyTextLabel.text = bodyText;
 		
