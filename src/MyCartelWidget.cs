@@ -191,8 +191,8 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 		averageRepValueLabel.text = repPoints + "/" + totalRepPoints;
 		int maxWidth = repStatusGrayBkSprite.width;
 		// Integer division runs before the float assignment, so the percent is truncated: 37 of
-		// 120 gives 30, not 30.8. A zero total throws.
-		float percentOfRep = repPoints*100/totalRepPoints;
+		// 120 gives 30, not 30.8. A zero total (no next level) shows a full bar.
+		float percentOfRep = totalRepPoints > 0 ? repPoints*100/totalRepPoints : 100;
 		// For example, a 200-wide gray bar at 30 percent gives a red bar 60 wide.
 		int widthForValue = (int)(maxWidth*percentOfRep/100.0f);
 		repStatusRedBkSprite.width = widthForValue;

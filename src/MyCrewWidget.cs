@@ -151,8 +151,8 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 		// update crew level progress sprite
 		var maxLevelSpriteWidth = repStatusGrayBkSprite.width;
 		// Integer percentage, e.g. 45 of 200 points gives 22, so the bar is 22% of the gray width;
-		// a next-level value of 0 would throw a divide by zero.
-		var levelProgressBarPercentage = (playerRepPoints * 100) / (nextRankLevelPoints);
+		// a next-level value of 0 (no next level) gives a full bar.
+		var levelProgressBarPercentage = nextRankLevelPoints > 0 ? (playerRepPoints * 100) / (nextRankLevelPoints) : 100;
 		var levelProgressSpriteWith = (int)(maxLevelSpriteWidth * levelProgressBarPercentage / 100.0f);
 		repStatusRedBkSprite.width = levelProgressSpriteWith;
 		

@@ -57,6 +57,20 @@ public class CartelTests
 	}
 
 	[Fact]
+	public void MyCartelAtTheTopRankShowsAFullBar()
+	{
+		string top = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", "MCartel_Unity.list_cartel_details.json")).Replace("\"2000\"", "\"0\"").Replace("Syndicate", "Commission");
+		using (var game = new TestGame(("MCartel_Unity.list_cartel_details", top))) {
+			game.Do(CrewAtCartelHQ);
+			string screen = game.Do(FormCoast);
+			Assert.Contains("averageRepValueLabel: 600/0", screen);
+			Assert.Contains("averageRankValueLabel: Commission", screen);
+			Assert.Contains("leaveDisbandCartelButtonLabel: Leave Cartel", screen);
+			Assert.Equal(200, game.Active<MyCartelWidget>().repStatusRedBkSprite.width);
+		}
+	}
+
+	[Fact]
 	public void CrewsVotingBankAndInvitations()
 	{
 		using (var game = new TestGame()) {

@@ -76,6 +76,19 @@ public class CrewTests
 	}
 
 	[Fact]
+	public void MyCrewAtTheTopRankShowsAFullBar()
+	{
+		string top = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", "MCrew_Unity.list_crew_details_cw.json")).Replace("\"1000\"", "\"0\"").Replace("Hustlers", "Made Men");
+		using (var game = new TestGame(("MCrew_Unity.list_crew_details_cw", top))) {
+			string screen = game.Do(FormDocks);
+			Assert.Contains("averageRepValueLabel: 250/0", screen);
+			Assert.Contains("averageRankValueLabel: Made Men", screen);
+			Assert.Contains("leaveDisbandCrewButtonLabel: Leave Crew", screen);
+			Assert.Equal(200, game.Active<MyCrewWidget>().repStatusRedBkSprite.width);
+		}
+	}
+
+	[Fact]
 	public void LeavingOrDisbandingReturnsToFormOrJoin()
 	{
 		using (var game = new TestGame()) {
