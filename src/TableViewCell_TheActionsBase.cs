@@ -19,6 +19,8 @@ public class TableViewCell_TheActionsBase : TableViewCell_General
         cellDetails = serverInfo;
         base.UpdateCell(serverInfo,tableDelegate);
 
+        // New data is not loaded yet, wherever the cell is.
+        cellLoaded = false;
         if(Mathf.Abs(transform.localPosition.y) < parentTable.GetComponent<UIPanel>().GetViewSize().y + parentTable.transform.localPosition.y)
         {
             cellLoaded = true;

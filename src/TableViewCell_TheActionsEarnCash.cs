@@ -19,6 +19,8 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
     public override void UpdateCell(JSONObject serverInfo, GameObject tableDelegate)
     {
         base.UpdateCell(serverInfo,tableDelegate);
+        // New data is not loaded yet, wherever the cell is.
+        cellLoaded = false;
         // Same visibility gate as LateUpdate; rows outside the view wait until they scroll in.
         if(Mathf.Abs(transform.localPosition.y) < parentTable.GetComponent<UIPanel>().GetViewSize().y + parentTable.transform.localPosition.y)
         {

@@ -241,6 +241,8 @@ public class TableViewCell_TheActionsEarnRep : TableViewCell_General, IDownloadI
 	{
 		base.UpdateCell(serverInfo, tableDelegate);
 		
+		// New data is not loaded yet, wherever the cell is.
+		cellLoaded = false;
 		// Defers loading of cell and catches when it is visible by the user
 		Vector3 localPosition = this.transform.localPosition;
 		// Visible limit is the panel's view height plus the table's vertical offset, compared with
