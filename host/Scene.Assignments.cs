@@ -8,11 +8,12 @@ public static partial class Scene
 	{
 		MainAssignmentsPanel main = Add<MainAssignmentsPanel>(panels, "MainAssignments");
 		GameObject mainCell = Prefab<TableViewCell_MainAssignments>("MainAssignmentCell");
-		AsgKey(mainCell.GetComponent<TableViewCell_MainAssignments>().descriptionTextLabel, "description");
+		// the description labels hold one line, as NGUI sizes them for the answers' short descriptions
+		AsgKey(mainCell.GetComponent<TableViewCell_MainAssignments>().descriptionTextLabel, "description").height = 14;
 		AsgList(main.topMenu, main.tableRef, main.noAssignmentsLabel, mainCell);
 		NewAssignmentsPanel fresh = Add<NewAssignmentsPanel>(panels, "NewAssignments");
 		GameObject newCell = Prefab<TableViewCell_NewAssignments>("NewAssignmentCell");
-		AsgKey(newCell.GetComponent<TableViewCell_NewAssignments>().descriptionTextLabel, "description");
+		AsgKey(newCell.GetComponent<TableViewCell_NewAssignments>().descriptionTextLabel, "description").height = 14;
 		AsgList(fresh.topMenu, fresh.tableRef, fresh.noAssignmentsLabel, newCell);
 
 		AssignmentDetails details = Add<AssignmentDetails>(panels, "AssignmentDetails");

@@ -8,15 +8,17 @@ public class TableViewCell_MainAssignments : TableViewCell_General
 	public UIWidget cellWidget;
 
 	private const int descriptionBaseHeight = 14;
+	private int addedHeight = 0;
 
 	public override void UpdateCell(JSONObject serverInfo, GameObject tableDelegate)
 	{
 		base.UpdateCell(serverInfo, tableDelegate);
-		// The full description label height is added to the cell height; descriptionBaseHeight is
-		// not subtracted, so each update keeps growing the cell.
+		// The cell grows by how far the description goes beyond descriptionBaseHeight; a later
+		// update applies only the change from the height it added before.
 		int descriptionHeight = descriptionTextLabel.height;
-		int totalHeight = descriptionHeight;
-		cellWidget.height += totalHeight;
+		int totalHeight = descriptionHeight - descriptionBaseHeight;
+		cellWidget.height += totalHeight - addedHeight;
+		addedHeight = totalHeight;
 
 		UpdateAssignmentStatusLabel(statusLabel, GetStringForKey(cellDetails, "status"));
 	}

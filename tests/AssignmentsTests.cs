@@ -11,6 +11,8 @@ public class AssignmentsTests
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments");
 			Assert.Contains("[panel MainAssignments] Main Assignments", screen);
 			Assert.Contains("descriptionTextLabel: Earn $10,000 from actions.\n  statusLabel: In progress\n  name: Money maker", screen);
+			// a one-line description leaves the row at its own height
+			Assert.Equal(100, game.Active<TableViewCell_MainAssignments>().cellWidget.height);
 			screen = game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Contains("name: Welcome to the streets", screen);
 			Assert.DoesNotContain("Money maker", screen);
@@ -39,7 +41,9 @@ public class AssignmentsTests
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNewAssignments", "call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Contains("noAssignmentsLabel: No assignments.", screen);
-			screen = game.Do("call GeneralTopMenuButton#1.ButtonClicked", "call TableViewCell_NewAssignments.CellClicked");
+			game.Do("call GeneralTopMenuButton#1.ButtonClicked");
+			Assert.Equal(100, game.Active<TableViewCell_NewAssignments>().cellWidget.height);
+			screen = game.Do("call TableViewCell_NewAssignments.CellClicked");
 			Assert.Equal("501", game.Sent("MQuestsNew/view").Parameters["qid_new"]);
 			Assert.DoesNotContain("progressInfoLabel", screen);
 			screen = game.Do("call AssignmentDetailsNew.ActionButtonPushed");
