@@ -144,9 +144,11 @@ public class AssignmentDetails : GeneralPanel {
 			
 			if (!rewardGroup.gameObject.activeSelf)	// don't have reward
 			{
-				// Moves up to the first visible group slot above; if neither reward nor tasks is
-				// shown, it takes the tasks slot.
-				progressGroup.transform.localPosition = rewardGroup.transform.localPosition;
+				// Takes the reward slot, below the tasks; if tasks are not shown either, it takes the
+				// tasks slot.
+				Vector3 newPosition = tasksGroup.transform.localPosition;
+				newPosition.y -= tasksGroup.height + deltaHeightBetweenGroups;
+				progressGroup.transform.localPosition = newPosition;
 
 				if (!tasksGroup.gameObject.activeSelf)	// don't have tasks
 				{

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class AssignmentsTests
@@ -32,6 +34,24 @@ public class AssignmentsTests
 			Assert.Equal("101", game.Sent("MQuests/start").Parameters["qid"]);
 			Assert.Contains("statusLabel: In progress", screen);
 			Assert.Contains("actionButtonLabel: Abandon", screen);
+		}
+	}
+
+	// a quest with tasks and progress but no reward: the progress group sits below the tasks, not over them
+	[Fact]
+	public void ProgressGoesBelowTheTasksWithoutAReward()
+	{
+		Func<string, string> answer = file => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", file + ".json"));
+		using (var game = new TestGame(("MQuests.view", answer("MQuests.view").Replace("\"reward\": \"$5,000 and 2 diamonds\", ", "")),
+			("MQuestsNew.view", answer("MQuestsNew.view").Replace("\"reward\": \"$2,500\",", "\"progress\": \"1 / 5\",")))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments", "call TableViewCell_MainAssignments#1.CellClicked");
+			Assert.Contains("tasksInfoLabel: Win 1 fight\n  progressInfoLabel: 0 / 1", screen);
+			AssignmentDetails details = game.Active<AssignmentDetails>();
+			Assert.True(details.progressGroup.transform.localPosition.y <= details.tasksGroup.transform.localPosition.y - details.tasksGroup.height);
+			screen = game.Do("call PanelsManager.ShowPanel PanelTypeNewAssignments", "call TableViewCell_NewAssignments.CellClicked");
+			Assert.Contains("tasksInfoLabel: Take 5 cash actions\n  progressInfoLabel: 1 / 5", screen);
+			AssignmentDetailsNew detailsNew = game.Active<AssignmentDetailsNew>();
+			Assert.True(detailsNew.progressGroup.transform.localPosition.y <= detailsNew.tasksGroup.transform.localPosition.y - detailsNew.tasksGroup.height);
 		}
 	}
 
