@@ -18,6 +18,8 @@ public class TableViewCell_SpecialAttributes : TableViewCell_General
 		System.DateTime endDate = System.DateTime.Parse(GetStringForKey(cellDetails, "end_date"));
 		remainingTime = endDate - currentServerTime;
 
+		// A countdown still pending from earlier data stops, so only one runs.
+		CancelInvoke("UpdateTimer");
 		UpdateTimer();
 	}
 
