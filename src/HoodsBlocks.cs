@@ -37,8 +37,10 @@ public class HoodsBlocks : GeneralPanel {
 			outerJSON.Add(blocksJSON);
 			topMenu.GetComponent<GeneralTopMenu>().UpdateTopMenu(outerJSON, gameObject);
 			topMenu.GetComponent<GeneralTopMenu>().PressButton(0);
+			hasTopMenuBeenCreated = true;
 		} else {
-			// Later visits always reopen the Hoods tab.
+			// Later visits always reopen the Hoods tab, selected in the menu.
+			topMenu.GetComponent<GeneralTopMenu>().MenuButtonClickedByIndex(0);
 			ButtonClicked("1");
 		}
 	}

@@ -11,7 +11,7 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 	GameObject delegateReference;
 	
 	double cashValue;
-	bool textfieldHasFocus;
+	UIInput focusedTextField;
 	
 	//---------------------------//
 	#region GENERAL METHODS
@@ -32,9 +32,10 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 	//---------------------------//
 
 	void Update() {
-		if (UICamera.inputHasFocus && !textfieldHasFocus) {
+		// Set up again when focus moves straight from one field to the other.
+		if (UICamera.inputHasFocus && focusedTextField != UIInput.selection) {
 			GeneralScript.Log("INPUT HAS FOCUS");
-			textfieldHasFocus = true;
+			focusedTextField = UIInput.selection;
 
 			// check which one
 			if (withdrawTextField.isSelected) {
@@ -42,6 +43,10 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 			} else if(depositTextField.isSelected) {
 				DepositTextFieldSelected();
 			}
+		} else if (!UICamera.inputHasFocus && focusedTextField != null) {
+			// Focus left without a submit.
+			focusedTextField = null;
+			PanelsManager.instance.ScrollUp(0f);
 		}
 	}
 
@@ -69,7 +74,7 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 		if (!PanelsManager.instance.ShouldChangeMyCrewViewForActiveSelection(PanelType.PanelTypeMyCartel)) {
 			SoundManager.instance.PlayBankDepositWithdrawSound();
 			Dictionary<string,string> dict = new Dictionary<string, string>();
-			dict.Add(SERVER_CLASS_HEADER_FIELDS.kAMOUNT,cashValue.ToString());
+			dict.Add(SERVER_CLASS_HEADER_FIELDS.kAMOUNT,cashValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			dict.Add(SERVER_CLASS_HEADER_FIELDS.kCARTEL_ID,UserManager.instance.cartelID);
 			
 			ServerManager.instance.DoRequest(gameObject,
@@ -91,7 +96,7 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 		if (!PanelsManager.instance.ShouldChangeMyCrewViewForActiveSelection(PanelType.PanelTypeMyCartel)) {
 			SoundManager.instance.PlayBankDepositWithdrawSound();
 			Dictionary<string,string> dict = new Dictionary<string, string>();
-			dict.Add(SERVER_CLASS_HEADER_FIELDS.kAMOUNT,cashValue.ToString());
+			dict.Add(SERVER_CLASS_HEADER_FIELDS.kAMOUNT,cashValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			dict.Add(SERVER_CLASS_HEADER_FIELDS.kCARTEL_ID,UserManager.instance.cartelID);
 			
 			ServerManager.instance.DoRequest(gameObject,
@@ -155,12 +160,12 @@ public class MyCartelBankWidget : GeneralWidget, IPopup {
 	}
 	
 	public void WidtdrawTextFieldSubmit() {
-		textfieldHasFocus = false;
+		focusedTextField = null;
 		PanelsManager.instance.ScrollUp(0f);
 	}
 	
 	public void DepositTextFieldSubmit() {
-		textfieldHasFocus = false;
+		focusedTextField = null;
 		PanelsManager.instance.ScrollUp(0f);
 	}
 	

@@ -20,7 +20,7 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 	/// was set last.
 	/// </summary>
 	double cashValue;
-	bool textfieldHasFocus = false;
+	UIInput focusedTextField = null;
 
 	UnityEngine.GameObject delegateReference;
 
@@ -47,11 +47,12 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 	void Update()
 	{
 		// Polled each frame, because focus is picked up from NGUI's global flag. The latch makes
-		// the field setup run once per focus, and it is cleared only when the field is submitted.
-		if( UICamera.inputHasFocus && !textfieldHasFocus )
+		// the field setup run once per focus, also when focus moves straight to the other field;
+		// it is cleared when the field is submitted or focus leaves.
+		if( UICamera.inputHasFocus && focusedTextField != UIInput.selection )
 		{
 			Log( "INPUT HAS FOCUS" );
-			textfieldHasFocus = true;
+			focusedTextField = UIInput.selection;
 
 			if( withdrawTextField.isSelected )
 			{
@@ -61,6 +62,11 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 			{
 				DepositTextFieldSelected();
 			}
+		}
+		else if( !UICamera.inputHasFocus && focusedTextField != null )
+		{
+			focusedTextField = null;
+			PanelsManager.instance.ScrollUp( 0 );
 		}
 	}
 
@@ -93,8 +99,8 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 			SoundManager.instance.PlayBankDepositWithdrawSound();
 
 			Dictionary<string, string> paramsDict = new Dictionary<string, string>();
-			// The double is sent as text through ToString, which follows the current culture.
-			paramsDict.Add( "amount", cashValue.ToString() );
+			// The double is sent as invariant text, as the server and StringToDouble read it.
+			paramsDict.Add( "amount", cashValue.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 			paramsDict.Add( "crew_id", UserManager.instance.crewID );
 			ServerManager.instance.DoRequest( gameObject, "MCrew_Unity", "bank_deposit", paramsDict );
 		}
@@ -115,7 +121,7 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 			SoundManager.instance.PlayBankDepositWithdrawSound();
 
 			Dictionary<string, string> paramsDict = new Dictionary<string, string>();
-			paramsDict.Add( "amount", cashValue.ToString() );
+			paramsDict.Add( "amount", cashValue.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 			paramsDict.Add( "crew_id", UserManager.instance.crewID );
 			ServerManager.instance.DoRequest( gameObject, "MCrew_Unity", "bank_withdraw", paramsDict );
 		}
@@ -197,14 +203,14 @@ public class MyCrewBankWidget : GeneralWidget, IPopup
 	
 	public void WidtdrawTextFieldSubmit()
 	{
-		textfieldHasFocus = false;
+		focusedTextField = null;
 		PanelsManager.instance.ScrollUp( 0 );
 	}
 	
 	
 	public void DepositTextFieldSubmit()
 	{
-		textfieldHasFocus = false;
+		focusedTextField = null;
 		PanelsManager.instance.ScrollUp( 0 );
 	}
 
