@@ -525,7 +525,7 @@ public class OtherPlayerProfilePanel : GeneralPanel, IPopup, IDownloadImage
 			} 
 			else
 			{
-				EnableButton(blocksButton);
+				DisableButton(blocksButton);
 			}
 
 			// Mentor button

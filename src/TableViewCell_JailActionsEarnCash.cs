@@ -17,6 +17,8 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 
 	private List<JSONObject> serverItemsList;
 	private List<JSONObject> serverCommoditiesList;
+	// One blank texture for every slot without an image, so none is made per update.
+	private static Texture2D blankTexture;
 
 	public override void UpdateCell(JSONObject serverInfo, GameObject tableDelegate)
 	{
@@ -238,7 +240,9 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 			{
 				// A blank 1x1 texture clears any image left from a previous row when no image name
 				// is given.
-				imageTexture.mainTexture = new Texture2D(1, 1);
+				if(blankTexture == null)
+					blankTexture = new Texture2D(1, 1);
+				imageTexture.mainTexture = blankTexture;
 			}
 
 			if(itemStatus == ActionsItemStatus.ItemStatusOK)
@@ -435,18 +439,20 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 			}
 			else
 			{
-				imageTexture.mainTexture = new Texture2D(1, 1);
+				if(blankTexture == null)
+					blankTexture = new Texture2D(1, 1);
+				imageTexture.mainTexture = blankTexture;
 			}
 			
 			if(commodityStatus == ActionsCommodityStatus.ActionsCommodityStatusOK)
 			{
 				backgroundSprite.spriteName = "icon_bg";
-				neededLabel.color = Color.red;
+				neededLabel.color = Color.green;
 			}
 			else
 			{
 				backgroundSprite.spriteName = "no_item_bg";
-				neededLabel.color = Color.green;
+				neededLabel.color = Color.red;
 			}
 		}
 		

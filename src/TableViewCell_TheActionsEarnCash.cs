@@ -14,6 +14,8 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
     public List<ActionItemsGroup> actionItemsGroupList;
 
     List<JSONObject> serverItemsList;
+    // One blank texture for every slot without an image, so none is made per update.
+    static Texture2D blankTexture;
     bool cellLoaded;
 
     public override void UpdateCell(JSONObject serverInfo, GameObject tableDelegate)
@@ -206,7 +208,9 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
             else
             {
                 // A blank 1x1 texture replaces any previous image when the item has none.
-                imageTexture.mainTexture = new Texture2D(1,1);
+                if(blankTexture == null)
+                    blankTexture = new Texture2D(1,1);
+                imageTexture.mainTexture = blankTexture;
             }
 			
             if(itemStatus == ActionsItemStatus.ItemStatusOK)

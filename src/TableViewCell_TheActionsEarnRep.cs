@@ -90,7 +90,9 @@ public class TableViewCell_TheActionsEarnRep : TableViewCell_General, IDownloadI
 			{
 				// A blank 1x1 texture replaces any image left from earlier data when the item has
 				// no URL.
-				imageTexture.mainTexture = new Texture2D(1, 1);	
+				if (blankTexture == null)
+					blankTexture = new Texture2D(1, 1);
+				imageTexture.mainTexture = blankTexture;
 			}
 			
 			if (itemStatus == ActionsItemStatus.ItemStatusOK)
@@ -232,6 +234,8 @@ public class TableViewCell_TheActionsEarnRep : TableViewCell_General, IDownloadI
 	/// Methods
 	/// 
 	List<JSONObject> serverItemsList;
+	// One blank texture for every slot without an image, so none is made per update.
+	static Texture2D blankTexture;
 	bool cellLoaded;
 	
 	/// <summary>
