@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class AssignmentsTests
@@ -11,6 +13,8 @@ public class AssignmentsTests
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments");
 			Assert.Contains("[panel MainAssignments] Main Assignments", screen);
 			Assert.Contains("descriptionTextLabel: Earn $10,000 from actions.\n  statusLabel: In progress\n  name: Money maker", screen);
+			// a one-line description leaves the row at its own height
+			Assert.Equal(100, game.Active<TableViewCell_MainAssignments>().cellWidget.height);
 			screen = game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Contains("name: Welcome to the streets", screen);
 			Assert.DoesNotContain("Money maker", screen);
@@ -33,13 +37,33 @@ public class AssignmentsTests
 		}
 	}
 
+	// a quest with tasks and progress but no reward: the progress group sits below the tasks, not over them
+	[Fact]
+	public void ProgressGoesBelowTheTasksWithoutAReward()
+	{
+		Func<string, string> answer = file => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "answers", file + ".json"));
+		using (var game = new TestGame(("MQuests.view", answer("MQuests.view").Replace("\"reward\": \"$5,000 and 2 diamonds\", ", "")),
+			("MQuestsNew.view", answer("MQuestsNew.view").Replace("\"reward\": \"$2,500\",", "\"progress\": \"1 / 5\",")))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeMainAssignments", "call TableViewCell_MainAssignments#1.CellClicked");
+			Assert.Contains("tasksInfoLabel: Win 1 fight\n  progressInfoLabel: 0 / 1", screen);
+			AssignmentDetails details = game.Active<AssignmentDetails>();
+			Assert.True(details.progressGroup.transform.localPosition.y <= details.tasksGroup.transform.localPosition.y - details.tasksGroup.height);
+			screen = game.Do("call PanelsManager.ShowPanel PanelTypeNewAssignments", "call TableViewCell_NewAssignments.CellClicked");
+			Assert.Contains("tasksInfoLabel: Take 5 cash actions\n  progressInfoLabel: 1 / 5", screen);
+			AssignmentDetailsNew detailsNew = game.Active<AssignmentDetailsNew>();
+			Assert.True(detailsNew.progressGroup.transform.localPosition.y <= detailsNew.tasksGroup.transform.localPosition.y - detailsNew.tasksGroup.height);
+		}
+	}
+
 	[Fact]
 	public void NewAssignmentsUseTheirOwnServerClass()
 	{
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeNewAssignments", "call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Contains("noAssignmentsLabel: No assignments.", screen);
-			screen = game.Do("call GeneralTopMenuButton#1.ButtonClicked", "call TableViewCell_NewAssignments.CellClicked");
+			game.Do("call GeneralTopMenuButton#1.ButtonClicked");
+			Assert.Equal(100, game.Active<TableViewCell_NewAssignments>().cellWidget.height);
+			screen = game.Do("call TableViewCell_NewAssignments.CellClicked");
 			Assert.Equal("501", game.Sent("MQuestsNew/view").Parameters["qid_new"]);
 			Assert.DoesNotContain("progressInfoLabel", screen);
 			screen = game.Do("call AssignmentDetailsNew.ActionButtonPushed");
