@@ -14,14 +14,15 @@ public class TableView_ConversationDetails : GeneralTableWithArray
 	{
 		if (serverData.Count > 0) {
 			if (m_tableView.transform.childCount == 0)
-				tmpStr = string.Empty;
+				tmpStr = null;
 			for (int i = 0; i < serverData.Count; i++) {
 				JSONObject tmpObj = serverData [i];
 				int typeCodePos = 1;
 
-				// When the date changes, a header (prefab 0) is emitted first and i steps back, so
-				// the same message is processed again on the next pass as a normal row.
-				if ((i == 0) && tmpStr.Equals (string.Empty) || !tmpStr.Equals (GetStringForKey (tmpObj, "sent_date"))) {
+				// On an empty table or when the date changes (an empty date counts as a date), a header
+				// (prefab 0) is emitted first and i steps back, so the same message is processed again
+				// on the next pass as a normal row.
+				if (tmpStr == null || !tmpStr.Equals (GetStringForKey (tmpObj, "sent_date"))) {
 					tmpStr = GetStringForKey (tmpObj, "sent_date");
 					typeCodePos = 0;
 					i--;

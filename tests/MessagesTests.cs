@@ -66,6 +66,15 @@ public class MessagesTests
 	}
 
 	[Fact]
+	public void AConversationWhoseFirstMessageHasNoDateOpens()
+	{
+		using (var game = new TestGame(("MPMSystem.list_chat_4users", "{\"list\": [{\"sender_users_id\": \"{users_id2}\", \"chat_txt\": \"Old one\"}, {\"sender_users_id\": \"{users_id1}\", \"chat_txt\": \"Tomorrow.\", \"sent_date\": \"2024-05-01\"}]}"))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations", "call TableViewCell_ConversationsList.ShowConversationDetails");
+			Assert.Contains("[popup ConversationDetailsPopup]\n  messageTextLabel: Old one\n  playerNameLabel: BigTony\n  text: 2024-05-01\n  messageTextLabel: Tomorrow.\n", screen);
+		}
+	}
+
+	[Fact]
 	public void LiveChatPostsAndEachMessageShowsOnce()
 	{
 		using (var game = new TestGame()) {
