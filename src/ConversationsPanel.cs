@@ -111,6 +111,7 @@ public class ConversationsPanel : GeneralPanel, IPopup
                 {
                     totalPagesNo = total_pages;
                     ConstructThePagesMenu(totalPagesNo);
+                    pagesMenuReset = false;
                 }
             }
         }

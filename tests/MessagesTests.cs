@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class MessagesTests
@@ -36,8 +37,11 @@ public class MessagesTests
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations");
 			Assert.Contains("nickname: Maria", screen);
+			// a page press keeps the page menu as it is
+			Component page2 = game.host.Find("GeneralTopMenuButton#2");
 			game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Equal("2", game.Sent("MPMSystem/list_chats_unity").Parameters["pages"]);
+			Assert.True(page2 != null);
 			Assert.False(game.Active<ConversationsPanel>().deleteButton.isEnabled);
 			game.Do("type TableViewCell_ConversationsList#1.checkbox true", "type TableViewCell_ConversationsList#2.checkbox true", "call ConversationsPanel.DeleteButtonPushed");
 			GameServer.Request delete = game.Sent("MPMSystem/delete_conversation_all");
