@@ -60,11 +60,11 @@ public class People_BlockedUsers_Panel : GeneralPanel
 		// Page 1 replaces the table and later pages append to it.
 		if(currentPage == 1)
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		}
 		else
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(GetListForKey(serverData, "list"));
 		}
 		isLoading = false;
 		if(serverData.HasField("list") && serverData.GetField("list").list != null)

@@ -58,11 +58,11 @@ public class People_UsersMentored_Panel : GeneralPanel
 		// Rows and rowsCount both come from the reply's "list" field.
 		if(currentPage == 1)
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		}
 		else
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(GetListForKey(serverData, "list"));
 		}
 		isLoading = false;
 		if(serverData.HasField("list") && serverData.GetField("list").list != null)

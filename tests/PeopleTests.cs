@@ -58,14 +58,32 @@ public class PeopleTests
 	}
 
 	[Fact]
+	public void FriendsAndFoesWithoutAListShowNoPlayers()
+	{
+		using (var game = new TestGame(("MUsers.list_foes_unity", "{}"))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleFriendsFoes", "call GeneralTopMenuButton#2.ButtonClicked");
+			Assert.DoesNotContain("BigTony", screen);
+			Assert.Contains("No players", screen);
+			game.Answer("MUsers.list_friends_unity", "{}");
+			screen = game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call GeneralTopMenuButton#1.ButtonClicked");
+			Assert.DoesNotContain("Rookie", screen);
+			Assert.Contains("No players", screen);
+		}
+	}
+
+	[Fact]
 	public void UnblockingReloadsTheBlockedList()
 	{
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleBlockedUsers");
 			Assert.Contains("titleText: Troll", screen);
-			game.Do("call TableViewCell_BlockedUsers#2.UnblockPlayer");
+			// the last one unblocked: the reply has no list
+			game.Answer("MPMBlock.get_blocked_unity", "{}");
+			screen = game.Do("call TableViewCell_BlockedUsers#2.UnblockPlayer");
 			Assert.Equal("91", game.Sent("MPMBlock/unblock").Parameters["another_users_id"]);
 			Assert.Equal("MPMBlock/get_blocked_unity", game.host.server.Requests.Select(r => r.Class + "/" + r.Event).Last());
+			Assert.DoesNotContain("Troll", screen);
+			Assert.Contains("No blocked users", screen);
 		}
 	}
 
@@ -86,6 +104,18 @@ public class PeopleTests
 			game.Do("wait 0.1");
 			Assert.Equal("2", game.Sent("MUserMentor/list_mentored_users_unity").Parameters["pages"]);
 			Assert.Equal(50, panel.GetComponentsInChildren<TableViewCell_Top>().Length);
+		}
+	}
+
+	[Fact]
+	public void MentoredUsersWithoutAListShowTheLabel()
+	{
+		using (var game = new TestGame()) {
+			Assert.Contains("titleText: Newbie", game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleUsersMentored"));
+			game.Answer("MUserMentor.list_mentored_users_unity", "{}");
+			string screen = game.Do("call PanelsManager.ShowPanel PanelTypePeopleUsersMentored");
+			Assert.DoesNotContain("Newbie", screen);
+			Assert.Contains("No users mentored", screen);
 		}
 	}
 
