@@ -209,7 +209,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 	
 	public void MUsers_list_friends_unity(JSONObject serverData)
 	{
-		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		selectedTab = 0;
 		acceptButton.gameObject.SetActive(false);
 		isLoading = false;
@@ -227,7 +227,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 	
 	public void MUsers_list_foes_unity(JSONObject serverData)
 	{
-		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		selectedTab = 1;
 		acceptButton.gameObject.SetActive(false);
 		InJailMenu.SetActive(true);
