@@ -98,6 +98,9 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			outOfJailCheckBox.isChecked = false;
 		}
+		// A new filter starts at page 1 with the page buttons rebuilt for its count.
+		currentPage = 1;
+		pagesMenuReset = true;
 		ReloadTable ();
 	}
 	
@@ -107,6 +110,8 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			inJailCheckBox.isChecked = false;
 		}
+		currentPage = 1;
+		pagesMenuReset = true;
 		ReloadTable ();
 	}
 	
@@ -196,8 +201,8 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 			else
 			{
 				pagesScrolableMenu.SetActive(true);
-				// The page buttons are rebuilt only after a tab change or first open, not on each
-				// page switch.
+				// The page buttons are rebuilt only after a tab or filter change or first open, not
+				// on each page switch.
 				if(pagesMenuReset)
 				{
 					ConstructThePagesMenu(totalPagesNo);

@@ -58,6 +58,19 @@ public class PeopleTests
 	}
 
 	[Fact]
+	public void AJailFilterStartsTheFoesAtPageOne()
+	{
+		using (var game = new TestGame(("MUsers.list_foes_unity.unknown", "{\"list\": [{\"id\": \"67\", \"nickname\": \"Snitch\"}], \"total_pages\": \"3\"}"))) {
+			game.Do(Start, "call PanelsManager.ShowPanel PanelTypePeopleFriendsFoes", "call GeneralTopMenuButton#2.ButtonClicked", "call GeneralTopMenuButton#7.ButtonClicked");
+			Assert.Equal("3", game.Sent("MUsers/list_foes_unity").Parameters["pages"]);
+			string screen = game.Do("type People_FriendsFoes_Panel.inJailCheckBox true");
+			Assert.Equal("1", game.Sent("MUsers/list_foes_unity").Parameters["pages"]);
+			Assert.Contains("title: 1", screen);
+			Assert.DoesNotContain("title: 3", screen);
+		}
+	}
+
+	[Fact]
 	public void FriendsAndFoesWithoutAListShowNoPlayers()
 	{
 		using (var game = new TestGame(("MUsers.list_foes_unity", "{}"))) {
