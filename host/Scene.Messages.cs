@@ -30,8 +30,10 @@ public static partial class Scene
 		Add<UILabel>(details.messageTextField.gameObject, "text");
 		details.messageTextField.onChange.Add(new EventDelegate(details, "TextFieldValueChanged") { parameters = new object[] { details.messageTextField } });
 
+		// live chat: moving its scroll bar tells the panel whether the player reads older messages
 		LiveChatPanel chat = Add<LiveChatPanel>(panels, "LiveChat");
 		TopMenu(chat.TopMenu);
+		chat.tableScrollBar.onChange.Add(new EventDelegate(chat, "TableScrolled"));
 		ScrollTable<GeneralTableWithArray>(chat.gameObject, Cell<TableViewCell_LiveChat>());
 	}
 }

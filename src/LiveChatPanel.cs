@@ -142,11 +142,12 @@ public class LiveChatPanel : GeneralPanel {
 						Invoke("CheckScroll", 0.2f);
 				} else {
 
-						// In case we need to scroll down after loading the new cell
+						// In case we need to scroll down after loading the new cell; a player who scrolled
+						// up to read is left where he is
 						if(forceScrollDown && tableScrollView.shouldMoveVertically) {
 								
 								Invoke("ScrollDown", 0.2f);
-						} else {
+						} else if(forceScrollDown) {
 									
 								Invoke("ScrollUp", 0.2f);
 						}

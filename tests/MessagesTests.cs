@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +88,12 @@ public class MessagesTests
 			Assert.Equal("2024-05-02 21:00:00", game.Sent("MChat/get_global_chat").Parameters["last_msg"]);
 			Assert.Contains("titleText: BigTony\n  subTitleText: Anyone selling weed downtown?\n  postTime: 21:00\n  titleText: Tony\n  subTitleText: hi all\n", screen + "\n");
 			Assert.Equal(2, screen.Split("weed downtown").Length);
+
+			// polling goes on after a reply with no new messages, and leaves a player who scrolled up where he reads
+			int polls = game.host.server.Requests.Count(r => r.Event == "get_global_chat");
+			game.Do("type LiveChatPanel.tableScrollBar 0.5", "wait 4");
+			Assert.True(game.host.server.Requests.Count(r => r.Event == "get_global_chat") > polls);
+			Assert.Equal(0.5f, game.Active<LiveChatPanel>().tableScrollBar.value);
 
 			screen = game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call LiveChatPanel.SendMsgPressed yo", "wait 4", "wait 4");
 			Assert.Equal("yo", game.Sent("MChat/post_message_crew").Parameters["chat_txt"]);
