@@ -8,6 +8,7 @@ public class TableViewCell_LiveChat  : TableViewCell_General, IDownloadImage
 	public UIWidget cellWidget;
 
 	private int baseMessageTextHeight = 18;
+	private int baseCellHeight;
 	
 	
 	void Start()
@@ -30,10 +31,12 @@ public class TableViewCell_LiveChat  : TableViewCell_General, IDownloadImage
 	private void UpdateGroupPositionAndCellHeight()
 	{
 		int messageTextHeight = messageTextLabel.height;
-		// The cell grows by how far the label exceeds its 18-pixel single-line base; it adds to
-		// the current height, so repeated updates keep accumulating.
+		// The cell grows by how far the label exceeds its 18-pixel single-line base, from the
+		// cell's height before its first update, so repeated updates do not accumulate.
 		int differenceOffset = messageTextHeight - baseMessageTextHeight;
-		cellWidget.height = cellWidget.height + differenceOffset;
+		if (baseCellHeight == 0)
+			baseCellHeight = cellWidget.height;
+		cellWidget.height = baseCellHeight + differenceOffset;
 	}
 
 	public void GoToProfileButtonPushed()
