@@ -71,9 +71,8 @@ public class TableViewCell_Player : TableViewCell_General
 		
 		GeneralScript.Log("TableViewCell_Player/ GOT AVATAR: " + texture);
 		
-		// The sprite rect is fixed at 128x128, so the texture must be at least that large or
-		// Sprite.Create fails.
-		Sprite avatarSprite = Sprite.Create(texture, new Rect(0, 0, 128, 128), Vector2.zero);
+		// The sprite takes up to 128x128 of the texture, so a smaller avatar is shown whole.
+		Sprite avatarSprite = Sprite.Create(texture, new Rect(0, 0, Mathf.Min(128, texture.width), Mathf.Min(128, texture.height)), Vector2.zero);
 		avatarImg.sprite = avatarSprite;
 	}
 
