@@ -33,6 +33,8 @@ public class TableViewCell_TheWorldPlayers : TableViewCell_General, IDownloadIma
 	public override void UpdateCell(JSONObject serverInfo)
 	{
 		base.UpdateCell(serverInfo);
+		// New data is loaded again, now or once the cell comes into view.
+		cellLoaded = false;
 		
 		// Defers loading of cell and catches when it is visible by the user
 		Vector3 localPosition = this.transform.localPosition;

@@ -13,6 +13,8 @@ public class TableViewCell_Top : TableViewCell_General, IDownloadImage
 	public override void UpdateCell(JSONObject detObj)
 	{
 		cellDetails = detObj;
+		// New data is loaded again, now or once the row comes into view.
+		cellLoaded = false;
 		Vector3 tmp = transform.localPosition;//for some reason the y position is set when the cell is already added, not before so that we can use it at start to see if it is the one that we need to start with
 		// This compares the row's own y against the view height plus the table's offset. Rows
 		// outside that range stay blank here and are loaded by LateUpdate.
@@ -80,8 +82,8 @@ public class TableViewCell_Top : TableViewCell_General, IDownloadImage
 	
 	void LateUpdate()
 	{
-		// cellLoaded stops this from loading more than once. UpdateCell still reloads whenever the
-		// row is in range.
+		// cellLoaded stops this from loading the same data more than once; UpdateCell clears it
+		// for new data.
 		if(!cellLoaded)
 		{
 			Vector3 tmp = transform.localPosition;//for some reason the y position is set when the cell is already added, not before so that we can use it at start to see if it is the one that we need to start with
