@@ -103,9 +103,9 @@ public class ForumPosts : GeneralScript, IPopup {
     }
     public void MDiscussion_post_reply (JSONObject serverData)
     {
-        // After a reply, it jumps to the last known page and scrolls the bar to 1, so the new post
-        // is in view.
-        InternalRefreshDataForValues(1, totalPagesNo.ToString(), true);
+        // After a reply, it jumps to the last known page (page 1 when the thread had no page count)
+        // and scrolls the bar to 1, so the new post is in view.
+        InternalRefreshDataForValues(1, Math.Max(1, totalPagesNo).ToString(), true);
     }
 
     //construct the pages menu from raw data
