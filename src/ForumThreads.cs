@@ -91,6 +91,8 @@ public class ForumThreads : GeneralScript, IPopup {
 
             threadsTableGO.SetActive(false);
             noDataFoundLabelGO.SetActive(true);
+            pagesScrolableMenu.SetActive(false);
+            totalPagesNo = 0;
         }
         pagesMenuReset = false;
     }
