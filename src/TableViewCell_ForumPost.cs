@@ -33,7 +33,7 @@ public class TableViewCell_ForumPost : TableViewCell_General, IDownloadImage {
 		int currentMessageTextHeight = messageTextLabel.height;
 		if (currentMessageTextHeight > cellWidget.height)
 		{
-			cellWidget.height += currentMessageTextHeight;
+			cellWidget.height += (currentMessageTextHeight-baseMessageTextHeight);
 		}
 		else
 		{
