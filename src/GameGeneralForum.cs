@@ -149,9 +149,8 @@ public class GameGeneralForum : GeneralPanel {
     //received by childs
     public void ButtonClicked (string typeID)
     {
-        // This compares an int with a string, so it is always true and every press switches the
-        // subpanel.
-        if (!activeMenuID.Equals(typeID))
+        // Pressing the entry already shown changes nothing.
+        if (!activeMenuID.ToString().Equals(typeID))
         {
             activeMenuID = Convert.ToInt32(typeID);
             ShowSubpanelWithID(activeMenuID.ToString(), false, new Dictionary<string, string>());
