@@ -76,9 +76,9 @@ public class People_BlockedUsers_Panel : GeneralPanel
 			rowsCount = 0;
 		}
 		
-		// The no-data label follows only the latest page, so an empty later page shows it even
-		// though earlier rows remain.
-		if(rowsCount == 0)
+		// The no-data label shows only when the first page is empty; an empty later page leaves the
+		// earlier rows and the label as they are.
+		if(rowsCount == 0 && currentPage == 1)
 		{
 			noDataLabel.gameObject.SetActive(true);
 		}
