@@ -98,6 +98,9 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			outOfJailCheckBox.isChecked = false;
 		}
+		// A new filter starts at page 1 with the page buttons rebuilt for its count.
+		currentPage = 1;
+		pagesMenuReset = true;
 		ReloadTable ();
 	}
 	
@@ -107,6 +110,8 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			inJailCheckBox.isChecked = false;
 		}
+		currentPage = 1;
+		pagesMenuReset = true;
 		ReloadTable ();
 	}
 	
@@ -196,8 +201,8 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 			else
 			{
 				pagesScrolableMenu.SetActive(true);
-				// The page buttons are rebuilt only after a tab change or first open, not on each
-				// page switch.
+				// The page buttons are rebuilt only after a tab or filter change or first open, not
+				// on each page switch.
 				if(pagesMenuReset)
 				{
 					ConstructThePagesMenu(totalPagesNo);
@@ -209,7 +214,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 	
 	public void MUsers_list_friends_unity(JSONObject serverData)
 	{
-		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		selectedTab = 0;
 		acceptButton.gameObject.SetActive(false);
 		isLoading = false;
@@ -227,7 +232,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 	
 	public void MUsers_list_foes_unity(JSONObject serverData)
 	{
-		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+		this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		selectedTab = 1;
 		acceptButton.gameObject.SetActive(false);
 		InJailMenu.SetActive(true);

@@ -58,11 +58,11 @@ public class People_UsersMentored_Panel : GeneralPanel
 		// Rows and rowsCount both come from the reply's "list" field.
 		if(currentPage == 1)
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTable(GetListForKey(serverData, "list"));
 		}
 		else
 		{
-			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(serverData.GetField("list").list);
+			this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_AddCells(GetListForKey(serverData, "list"));
 		}
 		isLoading = false;
 		if(serverData.HasField("list") && serverData.GetField("list").list != null)
@@ -74,8 +74,9 @@ public class People_UsersMentored_Panel : GeneralPanel
 			rowsCount = 0;
 		}
 		
-		// The no-data label follows only the latest page, even if earlier pages have rows.
-		if(rowsCount == 0)
+		// The no-data label shows only when the first page is empty; an empty later page leaves the
+		// earlier rows and the label as they are.
+		if(rowsCount == 0 && currentPage == 1)
 		{
 			noDataLabel.gameObject.SetActive(true);
 		}

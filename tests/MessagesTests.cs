@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class MessagesTests
@@ -36,8 +38,11 @@ public class MessagesTests
 		using (var game = new TestGame()) {
 			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations");
 			Assert.Contains("nickname: Maria", screen);
+			// a page press keeps the page menu as it is
+			Component page2 = game.host.Find("GeneralTopMenuButton#2");
 			game.Do("call GeneralTopMenuButton#2.ButtonClicked");
 			Assert.Equal("2", game.Sent("MPMSystem/list_chats_unity").Parameters["pages"]);
+			Assert.True(page2 != null);
 			Assert.False(game.Active<ConversationsPanel>().deleteButton.isEnabled);
 			game.Do("type TableViewCell_ConversationsList#1.checkbox true", "type TableViewCell_ConversationsList#2.checkbox true", "call ConversationsPanel.DeleteButtonPushed");
 			GameServer.Request delete = game.Sent("MPMSystem/delete_conversation_all");
@@ -66,6 +71,15 @@ public class MessagesTests
 	}
 
 	[Fact]
+	public void AConversationWhoseFirstMessageHasNoDateOpens()
+	{
+		using (var game = new TestGame(("MPMSystem.list_chat_4users", "{\"list\": [{\"sender_users_id\": \"{users_id2}\", \"chat_txt\": \"Old one\"}, {\"sender_users_id\": \"{users_id1}\", \"chat_txt\": \"Tomorrow.\", \"sent_date\": \"2024-05-01\"}]}"))) {
+			string screen = game.Do(Start, "call PanelsManager.ShowPanel PanelTypeConversations", "call TableViewCell_ConversationsList.ShowConversationDetails");
+			Assert.Contains("[popup ConversationDetailsPopup]\n  messageTextLabel: Old one\n  playerNameLabel: BigTony\n  text: 2024-05-01\n  messageTextLabel: Tomorrow.\n", screen);
+		}
+	}
+
+	[Fact]
 	public void LiveChatPostsAndEachMessageShowsOnce()
 	{
 		using (var game = new TestGame()) {
@@ -74,6 +88,12 @@ public class MessagesTests
 			Assert.Equal("2024-05-02 21:00:00", game.Sent("MChat/get_global_chat").Parameters["last_msg"]);
 			Assert.Contains("titleText: BigTony\n  subTitleText: Anyone selling weed downtown?\n  postTime: 21:00\n  titleText: Tony\n  subTitleText: hi all\n", screen + "\n");
 			Assert.Equal(2, screen.Split("weed downtown").Length);
+
+			// polling goes on after a reply with no new messages, and leaves a player who scrolled up where he reads
+			int polls = game.host.server.Requests.Count(r => r.Event == "get_global_chat");
+			game.Do("type LiveChatPanel.tableScrollBar 0.5", "wait 4");
+			Assert.True(game.host.server.Requests.Count(r => r.Event == "get_global_chat") > polls);
+			Assert.Equal(0.5f, game.Active<LiveChatPanel>().tableScrollBar.value);
 
 			screen = game.Do("call GeneralTopMenuButton#3.ButtonClicked", "call LiveChatPanel.SendMsgPressed yo", "wait 4", "wait 4");
 			Assert.Equal("yo", game.Sent("MChat/post_message_crew").Parameters["chat_txt"]);
