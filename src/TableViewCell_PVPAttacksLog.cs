@@ -17,6 +17,8 @@ public class TableViewCell_PVPAttacksLog : TableViewCell_General, IDownloadImage
 	public override void UpdateCell(JSONObject detObj)
 	{
 		cellDetails = detObj;
+		// New data is loaded again, now or once the row comes into view.
+		cellLoaded = false;
 		// Compares the distance of the row from the top with view height plus table offset, so
 		// rows far below are not loaded.
 		if (Mathf.Abs(transform.localPosition.y) < parentTable.GetComponent<UIPanel>().GetViewSize().y+parentTable.transform.localPosition.y) {
@@ -36,7 +38,7 @@ public class TableViewCell_PVPAttacksLog : TableViewCell_General, IDownloadImage
 	}
 	
 	/// <summary>
-	/// Polls each frame until the row is first visible, then stops; cellLoaded is never reset.
+	/// Polls each frame until the row is first visible, then stops until UpdateCell brings new data.
 	/// </summary>
 	void LateUpdate() {
 		if (!cellLoaded) {

@@ -17,6 +17,8 @@ public class TableViewCell_PVPPlayer : TableViewCell_General, IDownloadImage {
 	public override void UpdateCell(JSONObject detObj)
 	{
 		cellDetails = detObj;
+		// New data is loaded again, now or once the row comes into view.
+		cellLoaded = false;
 		if (Mathf.Abs(transform.localPosition.y) < parentTable.GetComponent<UIPanel>().GetViewSize().y+parentTable.transform.localPosition.y) {
 			cellLoaded = true;
 			DoUpdateCell();
