@@ -55,8 +55,8 @@ public class ReputationPanel : GeneralPanel
         
         int gapSpriteWidth = this.repStatusGrayBkSprite.width;
         // Integer math cuts off the fraction before the float conversion: 7 of 30 points gives 23,
-        // not 23.33. A zero next_rank_points throws here.
-        float repPercentFloatVal = repPoints*100/nextRankPoints;
+        // not 23.33. A zero next_rank_points (no next rank) shows a full bar.
+        float repPercentFloatVal = nextRankPoints > 0 ? repPoints*100/nextRankPoints : 100;
         // Example: a 200-wide gray bar at 23 percent gives a red bar 46 wide. The value is not
         // capped, so points above the target make the red bar wider than the gray one.
         int actualSpriteGetWidth = (int)(gapSpriteWidth*repPercentFloatVal/100f);

@@ -87,6 +87,11 @@ public class BlingTests
 			Assert.Equal(Color.black, ((TableViewCell_ReputationItems)game.host.Find("TableViewCell_ReputationItems#3")).itemNameLabel.color);
 			screen = game.Do("call TableViewCell_ReputationItems#1.ShowItemDescription");
 			Assert.Contains("itemDescriptionLabel: Won at level 0.", screen);
+			// the top rank has no next rank: a full bar
+			game.Answer("MUserReputations.get_reputation_details", "{\"rank_name\": \"Kingpin\", \"rep_points\": \"5000\", \"next_rank_points\": \"0\"}");
+			screen = game.Do("call PanelsManager.ShowPanel PanelTypeHomeView", "call PanelsManager.ShowPanel PanelTypeReputation");
+			Assert.Contains("rank_name: Kingpin", screen);
+			Assert.Equal(game.Active<ReputationPanel>().repStatusGrayBkSprite.width, game.Active<ReputationPanel>().repStatusRedBkSprite.width);
 		}
 	}
 
