@@ -87,7 +87,7 @@ public class BankPanel : GeneralPanel, IPopup, IUploadImage
 		SoundManager.instance.PlayBankDepositWithdrawSound ();
 
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
-		parameters.Add("amount", cashValue.ToString());
+		parameters.Add("amount", cashValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
 		ServerManager.instance.DoRequest(gameObject, "MUtils", "bank_deposit", parameters);	
 	}
@@ -112,7 +112,7 @@ public class BankPanel : GeneralPanel, IPopup, IUploadImage
 		SoundManager.instance.PlayBankDepositWithdrawSound ();
 
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
-		parameters.Add("amount", cashValue.ToString());
+		parameters.Add("amount", cashValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		
 		ServerManager.instance.DoRequest(gameObject, "MUtils", "bank_withdraw", parameters);	
 	}
