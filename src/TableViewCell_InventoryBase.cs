@@ -57,8 +57,8 @@ public class TableViewCell_InventoryBase : TableViewCell_General, IPopup {
 				}
 			}
 			tmpObj.Clear();
-			// The ALL row's total is count times price in int, so very large totals can overflow.
-			tmpString = "Sell ALL " + itemName + "s for $" +(itemsCount*sellPrice).ToString("n0");
+			// The ALL row's total is count times price in long, so very large totals don't wrap.
+			tmpString = "Sell ALL " + itemName + "s for $" +((long)itemsCount*sellPrice).ToString("n0");
 			tmpObj.AddField("text",tmpString);
 			// Amount "0" stands for all items.
 			tmpObj.AddField("amount","0");
