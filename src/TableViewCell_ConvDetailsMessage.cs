@@ -15,11 +15,13 @@ public class TableViewCell_ConvDetailsMessage : TableViewCell_General
 	[Header("Default Values")]
 	public int baseMessageTextHeight;
 
+	// What the text added to the row last time, so a later update applies only the change.
+	private int addedHeight;
+
 	public override void UpdateCell(JSONObject detObj, GameObject parentObj)
 	{
 		base.UpdateCell(detObj, parentObj);
-		// The height is adjusted after a delay so the label has laid out its text first; calling
-		// UpdateCell again before it runs adds the difference twice.
+		// The height is adjusted after a delay so the label has laid out its text first.
 		Invoke("UpdateGroupPositionAndCellHeight", 0.1f);
 		UpdateLabels();
 	}
@@ -28,7 +30,8 @@ public class TableViewCell_ConvDetailsMessage : TableViewCell_General
 	{
 		int height = messageTextLabel.height;
 		// Grows the row by how much the text exceeds its default height; shorter text shrinks it.
-		cellWidget.height += height - baseMessageTextHeight;
+		cellWidget.height += height - baseMessageTextHeight - addedHeight;
+		addedHeight = height - baseMessageTextHeight;
 	}
 
 	private void UpdateLabels()

@@ -13,6 +13,9 @@ public class TableViewCell_ForumPost : TableViewCell_General, IDownloadImage {
 	[Header ("Default Values")]
 	public int baseMessageTextHeight;
 
+	// What the text added to the row last time, so a later update applies only the change.
+	private int addedHeight;
+
 	/// <summary>
 	/// The font size is set before the base update and the height pass, so the label height read
 	/// afterwards reflects the player's forum font.
@@ -33,12 +36,13 @@ public class TableViewCell_ForumPost : TableViewCell_General, IDownloadImage {
 		int currentMessageTextHeight = messageTextLabel.height;
 		if (currentMessageTextHeight > cellWidget.height)
 		{
-			cellWidget.height += (currentMessageTextHeight-baseMessageTextHeight);
+			cellWidget.height += (currentMessageTextHeight-baseMessageTextHeight) - addedHeight;
 		}
 		else
 		{
-			cellWidget.height += (currentMessageTextHeight-baseMessageTextHeight); 
+			cellWidget.height += (currentMessageTextHeight-baseMessageTextHeight) - addedHeight; 
 		}
+		addedHeight = currentMessageTextHeight-baseMessageTextHeight;
 	}
 
 	void UpdateLabels()

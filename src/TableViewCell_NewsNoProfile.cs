@@ -19,6 +19,9 @@ public class TableViewCell_NewsNoProfile : TableViewCell_General {
 	public int deltaSpaceBetweenNewsAndGroup; 
 	public int baseNewsTextHeight;
 
+	// What the text added to the row last time, so a later update applies only the change.
+	private int addedHeight;
+
 	public override void UpdateCell(JSONObject detObj, GameObject parentObj)
 	{
 		base.UpdateCell(detObj, parentObj);
@@ -55,7 +58,8 @@ public class TableViewCell_NewsNoProfile : TableViewCell_General {
 			posGroup.y = currentPosYForGroup;
 			dateAndDeleteButtonGroup.transform.localPosition = posGroup;
 			int widthHeightDiffBaseLabel = baseYForGroup - currentPosYForGroup;
-			cellWidget.height += widthHeightDiffBaseLabel;
+			cellWidget.height += widthHeightDiffBaseLabel - addedHeight;
+			addedHeight = widthHeightDiffBaseLabel;
 		} 
 	}
 
