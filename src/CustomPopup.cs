@@ -24,13 +24,14 @@ public class CustomPopup : SimplePopup
 	}
 
 	/// <summary>
-	/// Resets the extra button, buttonType and the buttons' labels and actions first, so a reused
-	/// popup does not keep the previous call's buttons or action.
+	/// Resets the extra button, buttonType, OK's visibility and the buttons' labels and actions
+	/// first, so a reused popup does not keep the previous call's buttons or action.
 	/// </summary>
 	public override void UpdatePopup(JSONObject data) 
 	{
 		ExtraButton.SetActive(false);
 		buttonType = PopupButtonType.PopupButtonTypeNone;
+		OKButton.SetActive(true);
 		OKButton.GetComponentInChildren<UILabel>().text = "OK";
 		OKButton.GetComponent<GeneralButton>().extraID = string.Empty;
 		CancelButton.GetComponentInChildren<UILabel>().text = "Cancel";

@@ -99,7 +99,8 @@ public class BootTests
 			("MUserStats.refill_health_cash", "{\"result\": \"NO\", \"details\": \"Not enough cash.\", \"result_title\": \"Hospital\"}"),
 			("MUserStats.refill_health_rc", "{\"result\": \"OK\", \"show_captcha\": \"1\"}"),
 			("MUserStats.refill_heat_cash", "{\"data\": {\"result\": \"OK\"}, \"alerts\": [{\"title\": \"Broke\", \"text\": \"Get diamonds.\", \"buttons\": [{\"btn_type\": \"buy_rc\", \"btn_title\": \"Buy diamonds\"}]}, {\"alert_type\": \"tutorial\", \"tutorial_info\": {\"text\": \"Welcome!\"}}]}"))) {
-			game.Do(Create);
+			// an earlier alert with only a cancel button hid OK; the offer that reuses the popup shows it again
+			game.Do(Create, "call PanelsManager.ShowPopup PopupTypeCustom \"{'title':'Busted','text':'You are in jail.','buttons':[{'btn_type':'cancel','btn_title':'Close'}]}\"");
 			string screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderStamina \"{}\"", "call HeaderStaminaPopup.RechargeWithDiamondsButtonPushed");
 			Assert.Contains("[popup CustomPopup]\n  CancelButton: Pay Health Diamonds\n  titleLbl: Result\n  textLbl: You need more health.\n  OKButton: Pay Health Cash", screen);
 			screen = game.Do("call CustomPopup.OKClicked");
