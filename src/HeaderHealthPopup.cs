@@ -71,9 +71,11 @@ public class HeaderHealthPopup : GeneralPopup
 		{
 			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
 
-			// At zero or below the timer is not started, so the label keeps its previous text.
+			// At zero or below the timer is not started, so the label keeps its previous text. A
+			// countdown still pending from an earlier update is cancelled, so only one chain runs.
 			if(remainingSeconds > 0)
 			{
+				CancelInvoke("UpdateTimer");
 				UpdateTimer();
 			}
 		}

@@ -68,8 +68,10 @@ public class HeaderHeatPopup : GeneralPopup
 		{
 			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
 			
+			// A countdown still pending from an earlier update is cancelled, so only one chain runs.
 			if(remainingSeconds > 0)
 			{
+				CancelInvoke("UpdateTimer");
 				UpdateTimer();
 			}
 		}

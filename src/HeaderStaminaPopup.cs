@@ -48,9 +48,11 @@ public class HeaderStaminaPopup : GeneralPopup
 		{
 			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
 			
-			// Values of zero or below leave the label and button state from the previous display.
+			// Values of zero or below leave the label and button state from the previous display. A
+			// countdown still pending from an earlier update is cancelled, so only one chain runs.
 			if(remainingSeconds > 0)
 			{
+				CancelInvoke("UpdateTimer");
 				UpdateTimer();
 			}
 		}

@@ -27,6 +27,8 @@ public class SimpleWithTimerPopup : SimplePopup
 			remainingSeconds = (int)GetIntegerForKey(timerInfo, "seconds");
 			if (remainingSeconds > 0) {
 				timerLabel.gameObject.SetActive(true);
+				// A countdown still pending from an earlier update is cancelled, so only one chain runs.
+				CancelInvoke("UpdateTimer");
 				UpdateTimer();
 			}
 		}else {
@@ -44,8 +46,9 @@ public class SimpleWithTimerPopup : SimplePopup
 		timerLabel.text = ToReadableString(t);
 				
 		// The label shows the count before decrementing, so the first tick displays the full
-		// seconds value.
+		// seconds value; the chain stops once zero has been shown.
 		remainingSeconds--;
-		Invoke("UpdateTimer", 1);
+		if (remainingSeconds >= 0)
+			Invoke("UpdateTimer", 1);
 	}
 }

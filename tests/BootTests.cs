@@ -81,6 +81,23 @@ public class BootTests
 	}
 
 	[Fact]
+	public void PopupTimersCountDownOnceASecondAndStopAtZero()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Create);
+			// shown again while counting: one countdown, not two
+			foreach (string popup in new[] { "HeaderHealth", "HeaderStamina", "HeaderHeat" }) {
+				string show = "call PanelsManager.ShowPopup PopupType" + popup + " \"{'price_cash':'500','price_diamonds':'2','regen_time':'100'}\"";
+				Assert.Contains("timerLabel: 1m 30s", game.Do(show, "wait 1", show, "wait 10"));
+				game.Do("call " + popup + "Popup.HidePopup");
+			}
+			Func<int, string> raid = seconds => "call PanelsManager.ShowPopup PopupTypeSimpleWithTimer \"{'link':{'args':{'title':'Raid','text':'Police raid soon'}},'timer':{'seconds':'" + seconds + "'}}\"";
+			Assert.Contains("timerLabel: 00:00:00", game.Do(raid(3), "wait 6"));
+			Assert.Contains("timerLabel: 00:01:30", game.Do(raid(100), "wait 1", raid(100), "wait 10"));
+		}
+	}
+
+	[Fact]
 	public void HelpShowsThePageOfTheCurrentPanel()
 	{
 		using (var game = new TestGame()) {
