@@ -49,9 +49,8 @@ public class PoliceStationPanel : GeneralPanel
         UpdatePanel(serverData);
 
         unitPrice = (int) GetIntegerForKey(serverData, "Unit Heat Price");
-        // The slider range runs 50 units past the current heat. For example, Heat 30 gives maxHeat
-        // 80.
-        this.maxHeat = (int) GetIntegerForKey(serverData, "Heat") + 50;
+        // The slider range runs up to the current heat. For example, Heat 30 gives maxHeat 30.
+        this.maxHeat = (int) GetIntegerForKey(serverData, "Heat");
 
         heatSlider.value = 0;
 

@@ -63,11 +63,11 @@ public class ServicesTests
 			string screen = game.Do(Start, Services, "call HomeViewPanel_Services.PoliceButtonPushed");
 			Assert.Contains("Heat: 10", screen);
 			Assert.Contains("Unit Heat Price: 40", screen);
-			Assert.Contains("costLbl: $2400", screen);
-			screen = game.Do("type PoliceStationPanel.heatSlider 0.25", "call PoliceStationPanel.PlusPushed");
-			Assert.Contains("costLbl: $640", screen);
+			Assert.Contains("costLbl: $400", screen);
+			screen = game.Do("type PoliceStationPanel.heatSlider 0.5", "call PoliceStationPanel.PlusPushed");
+			Assert.Contains("costLbl: $240", screen);
 			game.Do("call PoliceStationPanel.PayHeat");
-			Assert.Equal("16", game.Sent("MUtils/user_pay_bail").Parameters["heat_units"]);
+			Assert.Equal("6", game.Sent("MUtils/user_pay_bail").Parameters["heat_units"]);
 			screen = game.Do("call PoliceStationPanel.GoToJail");
 			Assert.NotNull(game.Sent("MUtils/get_in_jail_do"));
 			Assert.Contains("inJailLabel: You are in jail", screen);
