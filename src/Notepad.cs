@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Notepad whose text is loaded from and saved to the server.
@@ -32,9 +33,10 @@ public class Notepad : GeneralPanel {
 	
 	public void MUtils_get_notepad(JSONObject serverData) {
 		
-		// Undoes the server's escaping: "\\\\" is collapsed first so later replacements act on the
-		// unescaped text; "\\t" and "\\/" are removed, not converted.
-		notesTextField.value = GetStringForKey(serverData, "notes").Replace("\\\\", "\\").Replace("\\n", "\n").Replace("\\t", string.Empty).Replace("\\/", string.Empty);	
+		// Undoes the server's escaping in one pass, so an unescaped backslash is never read again as
+		// the start of an escape: "\\\\" gives a backslash, "\\n" a line break, "\\/" a slash, and
+		// "\\t" is removed.
+		notesTextField.value = Regex.Replace(GetStringForKey(serverData, "notes"), @"\\([\\nt/])", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "t" ? string.Empty : m.Groups[1].Value);	
 		// Scrolls to the top after loading.
 		notesTextFieldSlider.value = 0.0f;
 	}

@@ -151,6 +151,9 @@ public class ServicesTests
 			Assert.Contains("notesText: Pay Vinnie 500/week", screen);
 			Assert.Equal("Pay Vinnie 500/week", game.Sent("MUtils/save_notepad").Parameters["notes"]);
 			Assert.Equal(2, game.host.server.Requests.FindAll(r => r.Event == "get_notepad").Count);
+			// a server that escapes the slash
+			game.Answer("MUtils.get_notepad", "{\"notes\": \"Rent 500\\/week\"}");
+			Assert.Contains("notesText: Rent 500/week", game.Do("call PanelsManager.ShowPanel PanelTypeInfoLinksNotepad"));
 		}
 	}
 }
