@@ -231,6 +231,10 @@ public class PanelsManager : GeneralScript
 					mainScrollView.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
 				}
 			}else {
+				// The outgoing panel goes back to the parent it came from here too, so it does not
+				// stay in the scroll view.
+				activePanel.transform.SetParent(activeParentTranform,false);
+				activeParentTranform = panel.transform.parent;
 				mainView.SetActive(false);
 				activePanel = panel;
 				activePanelType = panelType;

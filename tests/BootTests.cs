@@ -30,6 +30,19 @@ public class BootTests
 	}
 
 	[Fact]
+	public void AnAccountScreenPutsThePanelItReplacesBack()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Create, "call PanelsManager.ShowPanel PanelTypeSettings", "call SettingsPanel.ResetaccountButtonPressed", "call ConfirmPopup.OKClicked");
+			Assert.Contains("[panel CreateAccount]", game.host.Screen());
+			string screen = game.Do(Create, "call PanelsManager.ShowPanel PanelTypeSettings", "call PanelsManager.ShowPanel PanelTypeHomeView_Services");
+			Assert.Contains("[panel HomeView_Services]", screen);
+			// the scroll view holds only the panel shown
+			Assert.Equal(new[] { "HomeView_Services" }, PanelsManager.instance.mainScrollView.transform.Cast<Transform>().Select(t => t.name));
+		}
+	}
+
+	[Fact]
 	public void InfoLinksOpenTheGameUrls()
 	{
 		using (var game = new TestGame()) {
