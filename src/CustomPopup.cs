@@ -11,11 +11,23 @@ public class CustomPopup : SimplePopup
 	public GameObject CancelButton;
 	public GameObject ExtraButton;
 
+	/// <summary>
+	/// Set on a copy that PanelsManager opens for a later alert of one list; the copy goes when it
+	/// closes.
+	/// </summary>
+	[HideInInspector] public bool destroyOnClose;
+
 	PopupButtonType buttonType;
 
 	void Awake()
 	{
 		buttonType = PopupButtonType.PopupButtonTypeNone;
+	}
+
+	void OnDisable()
+	{
+		if (destroyOnClose)
+			Destroy(gameObject);
 	}
 
 	public override PopupType GetPopupType()

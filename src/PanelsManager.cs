@@ -358,20 +358,29 @@ public class PanelsManager : GeneralScript
 	}
 
 	/// <summary>
-	/// Every non-empty alert opens its own popup. Tutorial alerts pass on only their tutorial_info
-	/// field, and the last popup shown becomes activePopup.
+	/// Every non-empty alert opens its own popup: the second and later alerts of the list open in a
+	/// copy of the custom popup, which goes when it closes. Tutorial alerts pass on only their
+	/// tutorial_info field, and the last popup shown becomes activePopup.
 	/// </summary>
 	public void ShowPopups(List<JSONObject> popupsArr)
 	{
 		foreach (var alert in popupsArr)
 			Log (alert.ToString());
 		
+		bool alertShown = false;
 		foreach (var alert in popupsArr) {
 			if (!IsNullOrEmpty (alert.ToString())) {
 				if (GetStringForKey (alert, "alert_type") == "tutorial") {
 					ShowPopup(PopupType.PopupTypeTutorial, alert.GetField("tutorial_info"),"default");
+				}else if (alertShown) {
+					activePopup = (GameObject)Instantiate(FindPopup(PopupType.PopupTypeCustom));
+					activePopup.transform.SetParent(popupsParent.transform, false);
+					activePopup.GetComponent<CustomPopup>().destroyOnClose = true;
+					activePopup.GetComponent<GeneralPopup>().UpdateTitle("Result");
+					activePopup.GetComponent<GeneralPopup>().UpdatePopup(alert);
 				}else {
 					ShowPopup (PopupType.PopupTypeCustom, alert,"default");
+					alertShown = true;
 				}
 			}
 		}

@@ -128,7 +128,7 @@ public class BootTests
 			("MUserStats.refill_stamina", "{\"result\": \"You need more health.\", \"extra_buttons\": [\"health_cash\", \"health_rc\"]}"),
 			("MUserStats.refill_health_cash", "{\"result\": \"NO\", \"details\": \"Not enough cash.\", \"result_title\": \"Hospital\"}"),
 			("MUserStats.refill_health_rc", "{\"result\": \"OK\", \"show_captcha\": \"1\"}"),
-			("MUserStats.refill_heat_cash", "{\"data\": {\"result\": \"OK\"}, \"alerts\": [{\"title\": \"Broke\", \"text\": \"Get diamonds.\", \"buttons\": [{\"btn_type\": \"buy_rc\", \"btn_title\": \"Buy diamonds\"}]}, {\"alert_type\": \"tutorial\", \"tutorial_info\": {\"text\": \"Welcome!\"}}]}"))) {
+			("MUserStats.refill_heat_cash", "{\"data\": {\"result\": \"OK\"}, \"alerts\": [{\"title\": \"Broke\", \"text\": \"Get diamonds.\", \"buttons\": [{\"btn_type\": \"buy_rc\", \"btn_title\": \"Buy diamonds\"}]}, {\"title\": \"Level up\", \"text\": \"You reached level 2.\"}, {\"alert_type\": \"tutorial\", \"tutorial_info\": {\"text\": \"Welcome!\"}}]}"))) {
 			// an earlier alert with only a cancel button hid OK; the offer that reuses the popup shows it again
 			game.Do(Create, "call PanelsManager.ShowPopup PopupTypeCustom \"{'title':'Busted','text':'You are in jail.','buttons':[{'btn_type':'cancel','btn_title':'Close'}]}\"");
 			string screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderStamina \"{}\"", "call HeaderStaminaPopup.RechargeWithDiamondsButtonPushed");
@@ -153,6 +153,12 @@ public class BootTests
 
 			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHeat \"{}\"", "call HeaderHeatPopup.RechargeWithMoneyButtonPushed");
 			Assert.Contains("titleLbl: Broke\n  textLbl: Get diamonds.\n  OKButton: Buy diamonds", screen);
+			// a second alert of the same list opens in a copy of the popup, which goes when it closes
+			Assert.Contains("[popup CustomPopup(Clone)]\n  CancelButton: Cancel\n  titleLbl: Level up\n  textLbl: You reached level 2.", screen);
+			screen = game.Do("call CustomPopup#2.HidePopup");
+			Assert.DoesNotContain("Level up", screen);
+			Assert.Contains("titleLbl: Broke", screen);
+			Assert.Single(PanelsManager.instance.popupsParent.GetComponentsInChildren<CustomPopup>(true));
 			Assert.Contains("[popup TutorialPopup]\n  textLbl: Welcome!", screen);
 			screen = game.Do("call TutorialPopup.SkipTutorial");
 			Assert.NotNull(game.Sent("MTutorial/skip_tutorial"));
