@@ -38,9 +38,9 @@ public class TableView_WConfigurationEdit : GeneralTableWithArray, IWepConfigEdi
 				// REASON THE SCALING GETS SOME WEIRD NEW VALUES EVENT THOUGH WE HAVE
 				// SET THE PREFABS TO HAVE (1,1,1) in the prefabs, this is a Unity bug!!!
 				TableViewCell_WConfigurationEdit tmpCellScript = newCell.GetComponent<TableViewCell_WConfigurationEdit>();
-				// Each cell reports its value changes to the panel on the delegate object, not to
-				// this table.
-				tmpCellScript.wepConfigEditCellInterface = tableDelegate.GetComponent<WeaponsConfigurationEditPanel>();
+				// Each cell reports its value changes to the panel on the delegate object; a table
+				// built without a delegate takes them itself.
+				tmpCellScript.wepConfigEditCellInterface = tableDelegate != null ? tableDelegate.GetComponent<WeaponsConfigurationEditPanel>() : (IWepConfigEditCell)this;
 
 			}
 			m_tableView.Reposition();
