@@ -144,9 +144,9 @@ public class Calculator : GeneralPanel {
 
         } else if (btnValue == "=" && !firstRowActive) {
 
-            // Only a second operand of exactly "0" is caught; other zero forms such as "0.0" reach
-            // the division.
-            if (activeOperation == "/" && activeString == "0") {
+            // Any second operand that reads as zero is caught, such as "0", "0." or "-0".
+            double divisor;
+            if (activeOperation == "/" && double.TryParse(activeString, out divisor) && divisor == 0) {
 
                 ResetCalc();
                 secondRowLbl.text = Translate("Can not divide by 0");
