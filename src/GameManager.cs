@@ -461,5 +461,7 @@ public class GameManager : GeneralScript {
 		m_uploadImageInterface = sender;
 		// The sender receives only the "data" field of the JSON reply.
 		m_uploadImageInterface.ImageUploaded(returnValue.GetField("data"));
+		www.Dispose();
+		www = null;
 	}
 }
