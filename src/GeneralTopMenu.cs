@@ -34,8 +34,8 @@ public class GeneralTopMenu : GeneralScript {
 
     //this is the delegate called every time the scrollview is done moving.  
     void MenuFinishedMoving() {
-	// Below 0.2 only the right arrow shows, above 0.8 only the left one, and in between neither
-	// does.
+	// Below 0.2 only the right arrow shows, above 0.8 only the left one, and in between both do,
+	// as the menu can scroll either way.
 	if(mainSlider.value < 0.2f ){
 	    leftArrow.gameObject.SetActive(false);
 	    rightArrow.gameObject.SetActive(true);
@@ -45,8 +45,8 @@ public class GeneralTopMenu : GeneralScript {
 	    rightArrow.gameObject.SetActive(false);
 	}	
 	else{
-	    leftArrow.gameObject.SetActive(false);
-	    rightArrow.gameObject.SetActive(false);
+	    leftArrow.gameObject.SetActive(true);
+	    rightArrow.gameObject.SetActive(true);
 	}	    
     }
 
@@ -139,7 +139,8 @@ public class GeneralTopMenu : GeneralScript {
 
 	float parentViewWidth = gameObject.GetComponent<UIPanel>().GetViewSize().x;
 	    
-	if(totalWidth < parentViewWidth){	    
+	// With no buttons there is no width to share out, so the default cell width stays.
+	if(totalWidth < parentViewWidth && buttonsList.Length > 0){	    
 	    //in case we have little buttons, we need to recalculate the cell width of the grid.
 	    float	newWidth = parentViewWidth/ buttonsList.Length - 5;
 	    int counter = 0;
