@@ -77,11 +77,14 @@ public class TableViewCell_WConfigurationEdit : TableViewCell_General, IDownload
 
     private void UpdateButtons()
     {
-        // Zero is checked first, so with none owned minus is off and plus stays on.
+        // Zero is checked first, so minus is off; plus stays on unless none are owned.
         if (newUsedItems == 0)
         {
             DisableButton(minusButton);
-            EnableButton(plusButton);
+            if (totalOwnItems > 0)
+                EnableButton(plusButton);
+            else
+                DisableButton(plusButton);
         }
         else if (newUsedItems == totalOwnItems)
         {
