@@ -288,6 +288,7 @@ public class ServerManager : GeneralScript, IPopup
 	{
 		LogWarning ("Server error: "+errorTxt);
 		requestInProgress = false;
+		loadingView.SetActive (false);
 		SimplePopup popup = (SimplePopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeSimple, "Server network error. Please check your connection and press Retry.", "retry", "Retry", "Cancel", "Result");
 		popup.popupInterface = this;
 	}

@@ -194,6 +194,8 @@ public class BootTests
 			game.host.server.Stop();
 			game.Do("call SimplePopup.CancelClicked", "call HeaderPanel.HelpButtonPressed", "call SimplePopup.CancelClicked");
 			Assert.Contains("textLbl: Server network error. Please check your connection and press Retry.", game.Do("call HeaderPanel.HelpButtonPressed"));
+			// the failed request's loading view goes
+			Assert.False(ServerManager.instance.loadingView.activeSelf);
 		}
 	}
 
