@@ -11,11 +11,23 @@ public class CustomPopup : SimplePopup
 	public GameObject CancelButton;
 	public GameObject ExtraButton;
 
+	/// <summary>
+	/// Set on a copy that PanelsManager opens for a later alert of one list; the copy goes when it
+	/// closes.
+	/// </summary>
+	[HideInInspector] public bool destroyOnClose;
+
 	PopupButtonType buttonType;
 
 	void Awake()
 	{
 		buttonType = PopupButtonType.PopupButtonTypeNone;
+	}
+
+	void OnDisable()
+	{
+		if (destroyOnClose)
+			Destroy(gameObject);
 	}
 
 	public override PopupType GetPopupType()
@@ -24,13 +36,14 @@ public class CustomPopup : SimplePopup
 	}
 
 	/// <summary>
-	/// Resets the extra button, buttonType and the buttons' labels and actions first, so a reused
-	/// popup does not keep the previous call's buttons or action.
+	/// Resets the extra button, buttonType, OK's visibility and the buttons' labels and actions
+	/// first, so a reused popup does not keep the previous call's buttons or action.
 	/// </summary>
 	public override void UpdatePopup(JSONObject data) 
 	{
 		ExtraButton.SetActive(false);
 		buttonType = PopupButtonType.PopupButtonTypeNone;
+		OKButton.SetActive(true);
 		OKButton.GetComponentInChildren<UILabel>().text = "OK";
 		OKButton.GetComponent<GeneralButton>().extraID = string.Empty;
 		CancelButton.GetComponentInChildren<UILabel>().text = "Cancel";

@@ -30,6 +30,19 @@ public class BootTests
 	}
 
 	[Fact]
+	public void AnAccountScreenPutsThePanelItReplacesBack()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Create, "call PanelsManager.ShowPanel PanelTypeSettings", "call SettingsPanel.ResetaccountButtonPressed", "call ConfirmPopup.OKClicked");
+			Assert.Contains("[panel CreateAccount]", game.host.Screen());
+			string screen = game.Do(Create, "call PanelsManager.ShowPanel PanelTypeSettings", "call PanelsManager.ShowPanel PanelTypeHomeView_Services");
+			Assert.Contains("[panel HomeView_Services]", screen);
+			// the scroll view holds only the panel shown
+			Assert.Equal(new[] { "HomeView_Services" }, PanelsManager.instance.mainScrollView.transform.Cast<Transform>().Select(t => t.name));
+		}
+	}
+
+	[Fact]
 	public void InfoLinksOpenTheGameUrls()
 	{
 		using (var game = new TestGame()) {
@@ -81,6 +94,23 @@ public class BootTests
 	}
 
 	[Fact]
+	public void PopupTimersCountDownOnceASecondAndStopAtZero()
+	{
+		using (var game = new TestGame()) {
+			game.Do(Create);
+			// shown again while counting: one countdown, not two
+			foreach (string popup in new[] { "HeaderHealth", "HeaderStamina", "HeaderHeat" }) {
+				string show = "call PanelsManager.ShowPopup PopupType" + popup + " \"{'price_cash':'500','price_diamonds':'2','regen_time':'100'}\"";
+				Assert.Contains("timerLabel: 1m 30s", game.Do(show, "wait 1", show, "wait 10"));
+				game.Do("call " + popup + "Popup.HidePopup");
+			}
+			Func<int, string> raid = seconds => "call PanelsManager.ShowPopup PopupTypeSimpleWithTimer \"{'link':{'args':{'title':'Raid','text':'Police raid soon'}},'timer':{'seconds':'" + seconds + "'}}\"";
+			Assert.Contains("timerLabel: 00:00:00", game.Do(raid(3), "wait 6"));
+			Assert.Contains("timerLabel: 00:01:30", game.Do(raid(100), "wait 1", raid(100), "wait 10"));
+		}
+	}
+
+	[Fact]
 	public void HelpShowsThePageOfTheCurrentPanel()
 	{
 		using (var game = new TestGame()) {
@@ -98,8 +128,9 @@ public class BootTests
 			("MUserStats.refill_stamina", "{\"result\": \"You need more health.\", \"extra_buttons\": [\"health_cash\", \"health_rc\"]}"),
 			("MUserStats.refill_health_cash", "{\"result\": \"NO\", \"details\": \"Not enough cash.\", \"result_title\": \"Hospital\"}"),
 			("MUserStats.refill_health_rc", "{\"result\": \"OK\", \"show_captcha\": \"1\"}"),
-			("MUserStats.refill_heat_cash", "{\"data\": {\"result\": \"OK\"}, \"alerts\": [{\"title\": \"Broke\", \"text\": \"Get diamonds.\", \"buttons\": [{\"btn_type\": \"buy_rc\", \"btn_title\": \"Buy diamonds\"}]}, {\"alert_type\": \"tutorial\", \"tutorial_info\": {\"text\": \"Welcome!\"}}]}"))) {
-			game.Do(Create);
+			("MUserStats.refill_heat_cash", "{\"data\": {\"result\": \"OK\"}, \"alerts\": [{\"title\": \"Broke\", \"text\": \"Get diamonds.\", \"buttons\": [{\"btn_type\": \"buy_rc\", \"btn_title\": \"Buy diamonds\"}]}, {\"title\": \"Level up\", \"text\": \"You reached level 2.\"}, {\"alert_type\": \"tutorial\", \"tutorial_info\": {\"text\": \"Welcome!\"}}]}"))) {
+			// an earlier alert with only a cancel button hid OK; the offer that reuses the popup shows it again
+			game.Do(Create, "call PanelsManager.ShowPopup PopupTypeCustom \"{'title':'Busted','text':'You are in jail.','buttons':[{'btn_type':'cancel','btn_title':'Close'}]}\"");
 			string screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderStamina \"{}\"", "call HeaderStaminaPopup.RechargeWithDiamondsButtonPushed");
 			Assert.Contains("[popup CustomPopup]\n  CancelButton: Pay Health Diamonds\n  titleLbl: Result\n  textLbl: You need more health.\n  OKButton: Pay Health Cash", screen);
 			screen = game.Do("call CustomPopup.OKClicked");
@@ -122,6 +153,12 @@ public class BootTests
 
 			screen = game.Do("call PanelsManager.ShowPopup PopupTypeHeaderHeat \"{}\"", "call HeaderHeatPopup.RechargeWithMoneyButtonPushed");
 			Assert.Contains("titleLbl: Broke\n  textLbl: Get diamonds.\n  OKButton: Buy diamonds", screen);
+			// a second alert of the same list opens in a copy of the popup, which goes when it closes
+			Assert.Contains("[popup CustomPopup(Clone)]\n  CancelButton: Cancel\n  titleLbl: Level up\n  textLbl: You reached level 2.", screen);
+			screen = game.Do("call CustomPopup#2.HidePopup");
+			Assert.DoesNotContain("Level up", screen);
+			Assert.Contains("titleLbl: Broke", screen);
+			Assert.Single(PanelsManager.instance.popupsParent.GetComponentsInChildren<CustomPopup>(true));
 			Assert.Contains("[popup TutorialPopup]\n  textLbl: Welcome!", screen);
 			screen = game.Do("call TutorialPopup.SkipTutorial");
 			Assert.NotNull(game.Sent("MTutorial/skip_tutorial"));
@@ -157,6 +194,8 @@ public class BootTests
 			game.host.server.Stop();
 			game.Do("call SimplePopup.CancelClicked", "call HeaderPanel.HelpButtonPressed", "call SimplePopup.CancelClicked");
 			Assert.Contains("textLbl: Server network error. Please check your connection and press Retry.", game.Do("call HeaderPanel.HelpButtonPressed"));
+			// the failed request's loading view goes
+			Assert.False(ServerManager.instance.loadingView.activeSelf);
 		}
 	}
 
