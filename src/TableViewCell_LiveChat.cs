@@ -8,7 +8,8 @@ public class TableViewCell_LiveChat  : TableViewCell_General, IDownloadImage
 	public UIWidget cellWidget;
 
 	private int baseMessageTextHeight = 18;
-	private int baseCellHeight;
+	// What the text added to the row last time, so a later update applies only the change.
+	private int addedHeight;
 	
 	
 	void Start()
@@ -31,12 +32,10 @@ public class TableViewCell_LiveChat  : TableViewCell_General, IDownloadImage
 	private void UpdateGroupPositionAndCellHeight()
 	{
 		int messageTextHeight = messageTextLabel.height;
-		// The cell grows by how far the label exceeds its 18-pixel single-line base, from the
-		// cell's height before its first update, so repeated updates do not accumulate.
+		// The cell grows by how far the label exceeds its 18-pixel single-line base.
 		int differenceOffset = messageTextHeight - baseMessageTextHeight;
-		if (baseCellHeight == 0)
-			baseCellHeight = cellWidget.height;
-		cellWidget.height = baseCellHeight + differenceOffset;
+		cellWidget.height = cellWidget.height + differenceOffset - addedHeight;
+		addedHeight = differenceOffset;
 	}
 
 	public void GoToProfileButtonPushed()
