@@ -70,7 +70,7 @@ public class CreateAccountScript : GeneralPanel
 
     public void MUsers_create_new_user_auth_tutorial(JSONObject serverData)
     {
-        int userId = (int)GetIntegerForKey(serverData, "id");
+        int userId = GetIntegerForKey(serverData, "id");
 
         // A non-positive id means no account was created, so the user is not initialised.
         if (userId > 0)

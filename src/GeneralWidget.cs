@@ -40,7 +40,7 @@ public class GeneralWidget : GeneralScript {
 		//is the server key in the server response
 		if(serverInfo.keys.Contains(genCheckbox.serverKey)){
 		    //set the actual information
-		    int checkVal = (int)GetIntegerForKey(serverInfo, genCheckbox.serverKey);
+		    int checkVal = GetIntegerForKey(serverInfo, genCheckbox.serverKey);
 		    // Only the value 1 checks the box; any other number unchecks it.
 		    genCheckbox.UpdateCheckbox(checkVal == 1 ? true : false);
 		}

@@ -36,7 +36,7 @@ public class HeaderHealthPopup : GeneralPopup
 
 		if(data.HasField("price_cash"))
 		{
-			int priceCash = (int)GetIntegerForKey(data, "price_cash");
+			int priceCash = GetIntegerForKey(data, "price_cash");
 
 			moneyAmountLabel.text = "$" + priceCash.ToString("n0");
 
@@ -53,7 +53,7 @@ public class HeaderHealthPopup : GeneralPopup
 
 		if(data.HasField("price_diamonds"))
 		{
-			int priceDiamonds = (int)GetIntegerForKey(data, "price_diamonds");
+			int priceDiamonds = GetIntegerForKey(data, "price_diamonds");
 
 			diamondsAmountLabel.text = priceDiamonds.ToString("n0");
 
@@ -69,7 +69,7 @@ public class HeaderHealthPopup : GeneralPopup
 
 		if(data.HasField("regen_time"))
 		{
-			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
+			remainingSeconds = GetIntegerForKey(data, "regen_time");
 
 			// At zero or below the timer is not started, so the label keeps its previous text. A
 			// countdown still pending from an earlier update is cancelled, so only one chain runs.

@@ -33,7 +33,7 @@ public class HeaderHeatPopup : GeneralPopup
 		
 		if(data.HasField("price_cash"))
 		{
-			int priceCash = (int)GetIntegerForKey(data, "price_cash");
+			int priceCash = GetIntegerForKey(data, "price_cash");
 			
 			moneyAmountLabel.text = "$" + priceCash.ToString("n0");
 			
@@ -49,7 +49,7 @@ public class HeaderHeatPopup : GeneralPopup
 		
 		if(data.HasField("price_diamonds"))
 		{
-			int priceDiamonds = (int)GetIntegerForKey(data, "price_diamonds");
+			int priceDiamonds = GetIntegerForKey(data, "price_diamonds");
 			
 			diamondsAmountLabel.text = priceDiamonds.ToString("n0");
 			
@@ -66,7 +66,7 @@ public class HeaderHeatPopup : GeneralPopup
 		// A missing regen_time shows an error text instead of a countdown.
 		if(data.HasField("regen_time"))
 		{
-			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
+			remainingSeconds = GetIntegerForKey(data, "regen_time");
 			
 			// A countdown still pending from an earlier update is cancelled, so only one chain runs.
 			if(remainingSeconds > 0)

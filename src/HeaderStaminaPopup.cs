@@ -30,7 +30,7 @@ public class HeaderStaminaPopup : GeneralPopup
 		
 		if(data.HasField("price_diamonds"))
 		{
-			int priceDiamonds = (int)GetIntegerForKey(data, "price_diamonds");
+			int priceDiamonds = GetIntegerForKey(data, "price_diamonds");
 			
 			diamondsAmountLabel.text = priceDiamonds.ToString("n0");
 			
@@ -46,7 +46,7 @@ public class HeaderStaminaPopup : GeneralPopup
 		
 		if(data.HasField("regen_time"))
 		{
-			remainingSeconds = (int)GetIntegerForKey(data, "regen_time");
+			remainingSeconds = GetIntegerForKey(data, "regen_time");
 			
 			// Values of zero or below leave the label and button state from the previous display. A
 			// countdown still pending from an earlier update is cancelled, so only one chain runs.

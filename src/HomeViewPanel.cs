@@ -31,7 +31,7 @@ public class HomeViewPanel : GeneralPanel {
             PanelsManager.instance.UpdateAnnoucementPanel(serverData.GetField("top_banners"));
         }
         // Ads are never shown on the first home load.
-        if (firstStart > 0 && (int)GetIntegerForKey(serverData, "show_ad") == 1)
+        if (firstStart > 0 && GetIntegerForKey(serverData, "show_ad") == 1)
         {
             if (Advertisement.IsReady())
             {

@@ -27,12 +27,12 @@ public class SettingsPanel : GeneralPanel, IPopup
     {
         UpdatePanel(serverData);
 
-        forumFontSize = (int) GetIntegerForKey(serverData, "forumFontSize");
+        forumFontSize = GetIntegerForKey(serverData, "forumFontSize");
 
         resetText = GetStringForKey(serverData, "reset_text");
         // Only exactly 1 turns avatars on. Any other value, including a missing key, turns them
         // off.
-        if ((int)GetIntegerForKey(serverData, "turnOnOffAvatar") == 1)
+        if (GetIntegerForKey(serverData, "turnOnOffAvatar") == 1)
         {
             UserManager.instance.showAvatars = true;
         }
@@ -41,7 +41,7 @@ public class SettingsPanel : GeneralPanel, IPopup
             UserManager.instance.showAvatars = false;
         }
 
-        if ((int)GetIntegerForKey(serverData, "sound") == 1)
+        if (GetIntegerForKey(serverData, "sound") == 1)
         {
             UserManager.instance.soundON = true;
         }
@@ -154,7 +154,7 @@ public class SettingsPanel : GeneralPanel, IPopup
     {
         // Only do_reset 1 leads to account creation. Otherwise the server's details text is shown
         // and nothing changes.
-        if ((int)GetIntegerForKey(serverData, "do_reset") == 1)
+        if (GetIntegerForKey(serverData, "do_reset") == 1)
         {
             PanelsManager.instance.ShowPanel(PanelType.PanelTypeCreateAccount, "1");
         }

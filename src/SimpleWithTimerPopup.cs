@@ -24,7 +24,7 @@ public class SimpleWithTimerPopup : SimplePopup
 		
 		if (info.HasField("timer")) {
 			JSONObject timerInfo = info.GetField("timer");
-			remainingSeconds = (int)GetIntegerForKey(timerInfo, "seconds");
+			remainingSeconds = GetIntegerForKey(timerInfo, "seconds");
 			if (remainingSeconds > 0) {
 				timerLabel.gameObject.SetActive(true);
 				// A countdown still pending from an earlier update is cancelled, so only one chain runs.

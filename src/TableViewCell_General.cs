@@ -54,7 +54,7 @@ public class TableViewCell_General : GeneralScript
 			GeneralCheckbox tmpCheckbox = child.GetComponent<GeneralCheckbox>();
 			if(tmpCheckbox && serverInfo.keys.Contains(tmpCheckbox.serverKey))
 			{
-				int tmpInt = (int)GetIntegerForKey(serverInfo, tmpCheckbox.serverKey);
+				int tmpInt = GetIntegerForKey(serverInfo, tmpCheckbox.serverKey);
 				
 				// Only the value 1 checks the box; any other number unchecks it.
 				tmpCheckbox.UpdateCheckbox(tmpInt == 1 ? true: false);
