@@ -27,9 +27,9 @@ public class TableViewCell_General : GeneralScript
         
         // Rows sit under a container that sits under the table, so the grandparent holds
         // GeneralTableView; a missing parent throws here.
-        if(base.transform.parent.transform.parent && base.transform.parent.transform.parent != null)
+        if(transform.parent.transform.parent && transform.parent.transform.parent != null)
         {
-		   parentTable = (GeneralTableView)base.transform.parent.transform.parent.GetComponent<GeneralTableView>();
+		   parentTable = transform.parent.transform.parent.GetComponent<GeneralTableView>();
         }
         else
         {
@@ -38,7 +38,7 @@ public class TableViewCell_General : GeneralScript
 		
 		// Only direct children are scanned, so nested labels or checkboxes are not filled
 		// automatically.
-		foreach(Transform child in base.transform)
+		foreach(Transform child in transform)
 		{
 			GeneralLabel tmpLabel = child.GetComponent<GeneralLabel>();
 			if(tmpLabel && serverInfo.keys.Contains(tmpLabel.serverKey))
@@ -49,7 +49,7 @@ public class TableViewCell_General : GeneralScript
 			}
 		}
 		
-		foreach(Transform child in base.transform)
+		foreach(Transform child in transform)
 		{
 			GeneralCheckbox tmpCheckbox = child.GetComponent<GeneralCheckbox>();
 			if(tmpCheckbox && serverInfo.keys.Contains(tmpCheckbox.serverKey))
