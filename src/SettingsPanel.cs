@@ -140,9 +140,9 @@ public class SettingsPanel : GeneralPanel, IPopup
     {
         // The identifier "reset" must match the check in ConfirmButtonClicked, or confirming does
         // nothing.
-        ConfirmPopup panel = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, resetText, "reset", "Reset", "Cancel", "Result");
+        ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, resetText, "reset", "Reset", "Cancel", "Result");
         // Without this, the confirm result is not routed back to this panel.
-        panel.popupInterface = this;
+        confirmPopup.popupInterface = this;
     }
 
     public void DoResetAccount()
