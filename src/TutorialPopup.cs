@@ -13,21 +13,21 @@ public class TutorialPopup : GeneralPopup {
 		GeneralScript.Log("SCREEN WIDTH: " + Screen.width);
 
 		// Slide distance in UI units between the shown and hidden positions.
-		float from = 300f;
-		int mitra = 0;
+		float slideDistance = 300f;
+		int shownX = 0;
 
 		float ratio = (float) Screen.width / (float) Screen.height;
 
 		// On screens wider than 0.6 width/height the panel shifts right, e.g. ratio 0.75 gives
 		// (0.75-0.56)*290 = 55.
 		if (ratio > 0.6f) {
-			mitra = (int)((ratio - 0.56f) * 290f);
+			shownX = (int)((ratio - 0.56f) * 290f);
 		}
 
-		GeneralScript.Log("DIFF WIDTH: " + mitra);
+		GeneralScript.Log("DIFF WIDTH: " + shownX);
 
-		GetComponent<TweenPosition>().from = new Vector3(mitra, transform.position.y, transform.position.z);
-		GetComponent<TweenPosition>().to = new Vector3(mitra + from, transform.position.y, transform.position.z);
+		GetComponent<TweenPosition>().from = new Vector3(shownX, transform.position.y, transform.position.z);
+		GetComponent<TweenPosition>().to = new Vector3(shownX + slideDistance, transform.position.y, transform.position.z);
 
 		// Plays reverse so the panel starts at the shown position.
 		GetComponent<TweenPosition>().PlayReverse();
