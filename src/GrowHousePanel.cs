@@ -132,7 +132,7 @@ public class GrowHousePanel : GeneralPanel, IPopup
 			remainingTime = activationDate - serverTime;
 		}
 		
-		int currentLevel = (int)GetIntegerForKey(serverData,"production_level");
+		int currentLevel = GetIntegerForKey(serverData,"production_level");
 		currentLevelLabel.text = "Current Level   " + currentLevel.ToString();
 				
 		// Level 0 means no grow house is owned; only the buy button is shown.
@@ -158,7 +158,7 @@ public class GrowHousePanel : GeneralPanel, IPopup
 		}
 		
 		stopStartProductionButton.gameObject.GetComponentInChildren<UILabel>().text = "Stop Production";
-		JSONObject commodityData = GameManager.instance.GetCommodity((int)GetIntegerForKey(serverData,"commodities_id"));
+		JSONObject commodityData = GameManager.instance.GetCommodity(GetIntegerForKey(serverData,"commodities_id"));
 		growHouseHelpText.text = "You produce " + GetStringForKey(serverData,"bags_per_hour") + " units of " + GetStringForKey(commodityData,"name") + " every hour";
 		
 		commodityInProductionLabel.text = "Producing: " + GetStringForKey(commodityData,"name");

@@ -53,10 +53,10 @@ public class HospitalPanel: GeneralPanel {
 	public void MUtils_hospital_details_unity(JSONObject serverData){
 		UpdatePanel(serverData);
 		//Parsing all needed data
-		currentHealth = (int)GetIntegerForKey(serverData,"Health");
+		currentHealth = GetIntegerForKey(serverData,"Health");
 		// Start resets this to 0, but the value shown here replaces it once the details arrive.
-		unitPrice = (int)GetIntegerForKey(serverData,"Unit Health Price");
-		maxHealth = (int)GetIntegerForKey(serverData,"Maximum User Health");
+		unitPrice = GetIntegerForKey(serverData,"Unit Health Price");
+		maxHealth = GetIntegerForKey(serverData,"Maximum User Health");
 
 		SetupPanelDependingOnServerValues();
 	}

@@ -60,8 +60,8 @@ public class StreetCredPanel : GeneralPanel
     {
         // The button is disabled only when both flags are 0; any other value for either one
         // enables it.
-        if((int)this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_all_bonuses") == 0 &&
-            (int)this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_login_bonus") == 0)
+        if(this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_all_bonuses") == 0 &&
+            this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_login_bonus") == 0)
         {
             this.DisableButton(this.calculateCredButton);
         }
@@ -74,11 +74,11 @@ public class StreetCredPanel : GeneralPanel
     public void CalculateCredButtonPushed()
     {
         // When both are allowed, collect-all comes first; only one request is sent per press.
-        if((int)this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_all_bonuses") == 1)
+        if(this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_all_bonuses") == 1)
         {
             this.DoCollectAllBonuses();
         }
-        else if((int)this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_login_bonus") == 1)
+        else if(this.GetIntegerForKey(this.serverDataJSONObject, "can_run_collect_login_bonus") == 1)
         {
             this.DoCollectLoginBonuse();
         }

@@ -22,7 +22,7 @@ public class TableViewCell_StorageCommodity : TableViewCell_General, IDownloadIm
     {
         base.UpdateCell(serverInfo,tableDelegate);
 
-        int commodityUID = (int)GetIntegerForKey(cellDetails, "id");
+        int commodityUID = GetIntegerForKey(cellDetails, "id");
         // Static commodity data such as image and id comes from GameManager; per-user values such
         // as quantity and can_trade come from the row data.
         commodityDataJSON = GameManager.instance.GetCommodity(commodityUID);
@@ -84,7 +84,7 @@ public class TableViewCell_StorageCommodity : TableViewCell_General, IDownloadIm
 
     void UpdateButtons()
     {
-        if((int)GetIntegerForKey(cellDetails,"can_trade") == 0)
+        if(GetIntegerForKey(cellDetails,"can_trade") == 0)
         {
             //disable trade button
             tradeButton.gameObject.SetActive(false);
