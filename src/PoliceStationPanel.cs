@@ -48,9 +48,9 @@ public class PoliceStationPanel : GeneralPanel
         }
         UpdatePanel(serverData);
 
-        unitPrice = (int) GetIntegerForKey(serverData, "Unit Heat Price");
+        unitPrice = GetIntegerForKey(serverData, "Unit Heat Price");
         // The slider range runs up to the current heat. For example, Heat 30 gives maxHeat 30.
-        this.maxHeat = (int) GetIntegerForKey(serverData, "Heat");
+        this.maxHeat = GetIntegerForKey(serverData, "Heat");
 
         heatSlider.value = 0;
 
@@ -59,10 +59,10 @@ public class PoliceStationPanel : GeneralPanel
 
     public void PayHeat() //this has to be string so it can be serialized
     {
-        Dictionary<string, string> dict3 = new Dictionary<string, string>();
-        dict3.Add("heat_units", unitsPayed.ToString());
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
+        parameters.Add("heat_units", unitsPayed.ToString());
 
-        ServerManager.instance.DoRequest(gameObject, "MUtils", "user_pay_bail", dict3);
+        ServerManager.instance.DoRequest(gameObject, "MUtils", "user_pay_bail", parameters);
     }
 
     public void MUtils_user_pay_bail(JSONObject serverData)
