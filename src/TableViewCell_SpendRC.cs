@@ -39,11 +39,11 @@ public class TableViewCell_SpendRC : TableViewCell_General, IPopup, IDownloadIma
         
         // A zero increment_value means a fixed purchase, so the slider fields are left untouched
         // and the slider is not updated here.
-        incrementValue = (int)GetIntegerForKey(cellDetails, "increment_value");
+        incrementValue = GetIntegerForKey(cellDetails, "increment_value");
         if(incrementValue > 0)
         {
-            maxValue = (int)GetIntegerForKey(cellDetails, "max_value");
-            currentValue = (int)GetIntegerForKey(cellDetails, "current_value");
+            maxValue = GetIntegerForKey(cellDetails, "max_value");
+            currentValue = GetIntegerForKey(cellDetails, "current_value");
             // Remaining headroom is maxValue - currentValue; the slider only works while it is
             // above zero.
             if(currentValue < maxValue)
@@ -74,7 +74,7 @@ public class TableViewCell_SpendRC : TableViewCell_General, IPopup, IDownloadIma
     {
         // Fixed purchases confirm straight away; slider purchases first ask the server for a
         // confirmation text built from the chosen amount.
-        if((int)GetIntegerForKey(cellDetails, "increment_value") == 0)
+        if(GetIntegerForKey(cellDetails, "increment_value") == 0)
         {
             ConfirmPopup popup = PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, GetStringForKey(cellDetails, "confirm_message"), GetStringForKey(cellDetails, "Function Name"), "OK", "Cancel", "Result") as ConfirmPopup;
             popup.popupInterface = this;
@@ -127,8 +127,8 @@ public class TableViewCell_SpendRC : TableViewCell_General, IPopup, IDownloadIma
     {
         sliderInt = (int)(value * (maxValue - currentValue));
         // Divides by incrementValue, which is only set above zero when the slider is active.
-        float newSliderInt = Mathf.Round(((float)sliderInt / (float)incrementValue));
-        sliderInt = (int)(newSliderInt)*incrementValue;
+        float steps = Mathf.Round(((float)sliderInt / (float)incrementValue));
+        sliderInt = (int)(steps)*incrementValue;
         UpdateValue();
     }
     
@@ -168,17 +168,17 @@ public class TableViewCell_SpendRC : TableViewCell_General, IPopup, IDownloadIma
     {
         if(okClicked)
         {
-            if((int)GetIntegerForKey(cellDetails, "increment_value") == 0)
+            if(GetIntegerForKey(cellDetails, "increment_value") == 0)
             {
                 // Send server request
                 ServerManager.instance.DoRequest(gameObject, "MUsers", GetStringForKey(cellDetails, "Function Name")  , null, "MUsers_did_buy_stats_unity", true);
             }
             else
             {
-                Dictionary<string, string> paramsDict2 = new Dictionary<string, string>();
-                paramsDict2.Add("amount", GetSliderValue());
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                parameters.Add("amount", GetSliderValue());
                 // Send server request
-                ServerManager.instance.DoRequest(gameObject, "MUsers", sender.identifier, paramsDict2, "MUsers_did_buy_stats_unity", true);
+                ServerManager.instance.DoRequest(gameObject, "MUsers", sender.identifier, parameters, "MUsers_did_buy_stats_unity", true);
             }
         }
     }
