@@ -72,10 +72,10 @@ public class SpendRCPanel : GeneralPanel
     
     public void ButtonClicked(string typeID)
     {
-        Dictionary<string, string> dict3 = new Dictionary<string, string>();
-        dict3.Add("type", typeID);
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
+        parameters.Add("type", typeID);
         
-        ServerManager.instance.DoRequest(gameObject, "MUsers", "cp_actions_by_type_unity", dict3);
+        ServerManager.instance.DoRequest(gameObject, "MUsers", "cp_actions_by_type_unity", parameters);
 
         // ReloadTable repeats this type. Before the first click it stays empty and reloading does
         // nothing.
