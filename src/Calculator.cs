@@ -153,31 +153,31 @@ public class Calculator : GeneralPanel {
 
             } else {
 
-                double val1 = 0;
-                double val2 = 0;
+                double firstOperand = 0;
+                double secondOperand = 0;
 
                 // The operator's last character is cut off, e.g. "12+" parses as 12.
-                if (double.TryParse(firstRowLbl.text.Substring(0, (firstRowLbl.text.Length - 1)), out val1)) {
+                if (double.TryParse(firstRowLbl.text.Substring(0, (firstRowLbl.text.Length - 1)), out firstOperand)) {
 
-                    if (double.TryParse(secondRowLbl.text, out val2)) {
+                    if (double.TryParse(secondRowLbl.text, out secondOperand)) {
 
                         double result = 0;
 
                         if (activeOperation == "+") {
 
-                            result = val1 + val2;
+                            result = firstOperand + secondOperand;
 
                         } else if (activeOperation == "-") {
 
-                            result = val1 - val2;
+                            result = firstOperand - secondOperand;
 
                         } else if (activeOperation == "*") {
 
-                            result = val1 * val2;
+                            result = firstOperand * secondOperand;
 
                         } else if (activeOperation == "/") {
 
-                            result = val1 / val2;
+                            result = firstOperand / secondOperand;
                         }
 
                         // The result becomes the new first number, so it can feed the next
