@@ -25,7 +25,7 @@ public class TableViewCell_IAP : TableViewCell_General, IDownloadImage {
 		} else {
 			subTitleText.text = string.Empty;
 		}
-		bgTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"bg_image"),(IDownloadImage) this);
+		bgTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"bg_image"),this);
 	}
 
 	public override void CellClicked()
