@@ -56,8 +56,8 @@ public class Notepad : GeneralPanel {
 		
 		Dictionary<string, string> paramsDic = new Dictionary<string, string>();
 		// Sends the label's displayed text, not the notesStr argument.
-		string strr = notesTextField.GetComponentInChildren<UILabel>().text;
-		paramsDic.Add("notes", strr);
+		string notes = notesTextField.GetComponentInChildren<UILabel>().text;
+		paramsDic.Add("notes", notes);
 		
 		ServerManager.instance.DoRequest(gameObject, "MUtils", "save_notepad", paramsDic);
 	}
