@@ -87,10 +87,10 @@ public class StoragePanel : GeneralPanel, IPopup
     /// </summary>
     public void GetDataForHiredHustlersHistory()
     {
-        JSONObject server = new JSONObject();
-        server.AddField("class", "MUtils");
-        server.AddField("event", "get_user_hustlers_history_unity");
-        PanelsManager.instance.ShowPopup(PopupType.PopupTypeWebView, server, "default");
+        JSONObject request = new JSONObject();
+        request.AddField("class", "MUtils");
+        request.AddField("event", "get_user_hustlers_history_unity");
+        PanelsManager.instance.ShowPopup(PopupType.PopupTypeWebView, request, "default");
     }
 	
 	/// <summary>
