@@ -46,13 +46,13 @@ public class BuyAndEquipItemsType1Popup : GeneralPopup, IDownloadImage {
         itemIconTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(data, "item_image"), this, false);
         itemNameLabel.text = itemName;
         // Texts
-        int equiped = (int)GetIntegerForKey(data, "equiped");
-        int required = (int)GetIntegerForKey(data, "required");
-        int total = (int)GetIntegerForKey(data, "total");
+        int equiped = GetIntegerForKey(data, "equiped");
+        int required = GetIntegerForKey(data, "required");
+        int total = GetIntegerForKey(data, "total");
         int available = total - equiped;
         int needed = required - equiped;
         int toBuy = needed - available;
-        int totalPrice = toBuy * (int)GetIntegerForKey(data, "item_price");
+        int totalPrice = toBuy * GetIntegerForKey(data, "item_price");
         toBuyValueLabel.text = toBuy.ToString("n0");
         itemPriceValueLabel.text = "$" + GetIntegerForKey(data, "item_price").ToString("n0");
         totalPriceValueLabel.text = "$"+ totalPrice.ToString("n0");

@@ -44,10 +44,10 @@ public class BuyItemsType1Popup : GeneralPopup, IDownloadImage {
         itemIconTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(data, "item_image"), this, false);
         itemNameLabel.text = itemName;
         // Texts
-        int quantity = (int)GetIntegerForKey(data, "required") - (int)GetIntegerForKey(data, "equiped");
+        int quantity = GetIntegerForKey(data, "required") - GetIntegerForKey(data, "equiped");
         quantityValueLabel.text = quantity.ToString("n0");
         itemPriceValueLabel.text = "$" + GetIntegerForKey(data, "item_price").ToString("n0");
-        int totalPrice = quantity * (int)GetIntegerForKey(data, "item_price");
+        int totalPrice = quantity * GetIntegerForKey(data, "item_price");
         totalPriceValueLabel.text = "$" + totalPrice.ToString("n0");
     }
 

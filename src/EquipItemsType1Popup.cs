@@ -48,7 +48,7 @@ public class EquipItemsType1Popup : GeneralPopup, IDownloadImage
 		string requiredNo = GetStringForKey(data, "required");
 		// Unequipped is total minus equipped, for example total 5 and equipped 2 gives 3. It can
 		// be negative if the server sends equipped greater than total.
-		int unequipNo = (int)GetIntegerForKey(data, "total") - (int)GetIntegerForKey(data, "equiped");
+		int unequipNo = GetIntegerForKey(data, "total") - GetIntegerForKey(data, "equiped");
 
 		unequippedValueLabel.text = unequipNo.ToString();
 		equippedValueLabel.text = equipNo;

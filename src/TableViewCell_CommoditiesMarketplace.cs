@@ -24,7 +24,7 @@ public class TableViewCell_CommoditiesMarketplace : TableViewCell_General, IDown
         
         // The countdown starts from the server's seconds, not from the parsed dates, so it ignores
         // device clock skew.
-        remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
+        remainingTime = TimeSpan.FromSeconds(GetIntegerForKey(cellDetails, "time_remaining"));
         // Starts the once-per-second self-rescheduling countdown, cancelling one still pending from
         // an earlier fill of this row so only one runs.
         CancelInvoke("UpdateTimer");
@@ -64,8 +64,8 @@ public class TableViewCell_CommoditiesMarketplace : TableViewCell_General, IDown
     {
         // Product is computed in long, so quantity times unit price above about 2.1 billion does
         // not wrap; 5 units at 1200 shows "$6,000".
-        int quantity = (int)GetIntegerForKey(cellDetails, "quantity");
-        int unitPrice = (int)GetIntegerForKey(cellDetails, "unit_price");
+        int quantity = GetIntegerForKey(cellDetails, "quantity");
+        int unitPrice = GetIntegerForKey(cellDetails, "unit_price");
         
         totalPriceValueLabel.text = "$" + ((long)quantity * unitPrice).ToString("n0");
     }
@@ -74,7 +74,7 @@ public class TableViewCell_CommoditiesMarketplace : TableViewCell_General, IDown
     {
         // The commodity image comes from the game's local commodity table, while the avatar URL
         // comes from the entry itself.
-        JSONObject commodity = GameManager.instance.GetCommodity((int)GetIntegerForKey(cellDetails, "commodities_id"));
+        JSONObject commodity = GameManager.instance.GetCommodity(GetIntegerForKey(cellDetails, "commodities_id"));
         
         string imageURL = GetStringForKey(cellDetails, "avatar");
         

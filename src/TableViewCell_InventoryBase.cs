@@ -23,7 +23,7 @@ public class TableViewCell_InventoryBase : TableViewCell_General, IPopup {
 	/// otherwise fixed bundles are offered.
 	/// </summary>
 	public void SellButtonPushed() {
-		int sellPrice = (int)GetIntegerForKey(cellDetails,"sell");
+		int sellPrice = GetIntegerForKey(cellDetails,"sell");
 		if (sellPrice == 0) {
 			TextFieldType2Popup popup = (TextFieldType2Popup) PanelsManager.instance.ShowPopup(PopupType.PopupTypeTextFieldType2,new JSONObject(JSONObject.Type.OBJECT),"sell_weapons_market");
 			popup.popupInterface = this;
@@ -32,7 +32,7 @@ public class TableViewCell_InventoryBase : TableViewCell_General, IPopup {
 			JSONObject dataToSend = new JSONObject(JSONObject.Type.ARRAY);
 			JSONObject tmpObj = new JSONObject (JSONObject.Type.OBJECT);
 			string itemName = GetStringForKey(cellDetails,"name");
-			int itemsCount = (int) GetIntegerForKey(cellDetails,"total_amount");
+			int itemsCount = GetIntegerForKey(cellDetails,"total_amount");
 			// With sell 1200 and 12 owned the rows are 1 for $1,200, 5 for $6,000, 10 for $12,000
 			// and ALL for $14,400.
 			string tmpString = "Sell 1 " + itemName + " for $" + sellPrice.ToString("n0");

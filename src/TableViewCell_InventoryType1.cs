@@ -31,13 +31,13 @@ public class TableViewCell_InventoryType1 : TableViewCell_InventoryBase, IDownlo
 	void UpdateLabels()
 	{
 		attDefValueLabel.text = GetStringForKey(cellDetails,"attack") + "/" + GetStringForKey(cellDetails,"defence");
-		totalOwned = (int) GetIntegerForKey(cellDetails,"total_amount");
-		equippedAmount = (int) GetIntegerForKey(cellDetails,"equiped_amount");
+		totalOwned = GetIntegerForKey(cellDetails,"total_amount");
+		equippedAmount = GetIntegerForKey(cellDetails,"equiped_amount");
 		// With 7 owned and 3 equipped, 4 are unequipped, the label reads "3/7", and equip stays
 		// enabled.
 		unequippedAmount = totalOwned-equippedAmount;
 		equipedValueLabel.text = equippedAmount.ToString("n0") + "/" + totalOwned.ToString("n0");
-		int sellPrice = (int) GetIntegerForKey(cellDetails,"sell");
+		int sellPrice = GetIntegerForKey(cellDetails,"sell");
 		// A price of 0 means there is no direct price and shows as N/A.
 		if (sellPrice == 0) {
 			priceValueLabel.text = "N/A";
@@ -50,7 +50,7 @@ public class TableViewCell_InventoryType1 : TableViewCell_InventoryBase, IDownlo
 	{
 		string itemImageKey = GetStringForKey(cellDetails,"image");
 		// Item images use the "default" identifier and the false flag, unlike avatars.
-		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey,(IDownloadImage) this,false,"default");
+		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey,this,false,"default");
 	}
 	
 	void UpdateButtons()

@@ -27,7 +27,7 @@ public class TableViewCell_InventoryType2 : TableViewCell_InventoryBase, IDownlo
 	void UpdateLabels()
 	{
 		attDefValueLabel.text = GetStringForKey(cellDetails,"attack") + "/" + GetStringForKey(cellDetails,"defence");
-		sellPrice = (int) GetIntegerForKey(cellDetails,"sell");
+		sellPrice = GetIntegerForKey(cellDetails,"sell");
 		if (sellPrice == 0) {
 			priceValueLabel.text = "N/A";
 		} else {
@@ -38,7 +38,7 @@ public class TableViewCell_InventoryType2 : TableViewCell_InventoryBase, IDownlo
 	void UpdateIcons()
 	{
 		string itemImageKey = GetStringForKey(cellDetails,"image");
-		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey, (IDownloadImage) this, false, "default");
+		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey, this, false, "default");
 	}	
 
 	void UpdateButtons()

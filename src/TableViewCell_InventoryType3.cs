@@ -24,7 +24,7 @@ public class TableViewCell_InventoryType3 : TableViewCell_InventoryBase, IDownlo
 	
 	void UpdateLabels()
 	{
-		sellPrice = (int) GetIntegerForKey(cellDetails,"sell");
+		sellPrice = GetIntegerForKey(cellDetails,"sell");
 		// A price of 0 shows N/A, matching the market path in SellButtonPushed.
 		if (sellPrice == 0) {
 			priceValueLabel.text = "N/A";
@@ -36,7 +36,7 @@ public class TableViewCell_InventoryType3 : TableViewCell_InventoryBase, IDownlo
 	void UpdateIcons()
 	{
 		string itemImageKey = GetStringForKey(cellDetails,"image");
-		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey, (IDownloadImage) this, false, "default");
+		itemImageTexture.mainTexture = GameManager.instance.GetImage(itemImageKey, this, false, "default");
 	}
 	
 	void UpdateButtons()

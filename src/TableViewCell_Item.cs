@@ -18,7 +18,7 @@ public class TableViewCell_Item : TableViewCell_General, IDownloadImage, IPopup
         titleText.text = GetStringForKey(cellDetails, "name");
 		subTitleText.text = "$" + GetIntegerForKey(cellDetails, "buy").ToString("N0");
 		
-		int intType = (int)GetIntegerForKey(cellDetails, "item_types_id");
+		int intType = GetIntegerForKey(cellDetails, "item_types_id");
 		// Type 3 shows transport and vehicle equip counts, type 4 shows no stats, and every other
 		// type shows slots and equipped amount.
 		if(intType == 3)
@@ -64,7 +64,7 @@ public class TableViewCell_Item : TableViewCell_General, IDownloadImage, IPopup
     {
         // Only when the server sets show_equip to 1 is the player asked whether to equip;
         // otherwise the list is not refreshed here.
-        if((int)GetIntegerForKey(serverData, "show_equip") == 1)
+        if(GetIntegerForKey(serverData, "show_equip") == 1)
         {
             ConfirmPopup tmpPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, GetStringForKey(serverData, "confirm_result"), "equip_item");
             tmpPopup.popupInterface = this;

@@ -32,7 +32,7 @@ public class TableViewCell_ItemSlider : TableViewCell_General, IDownloadImage, I
         titleText.text = GetStringForKey(cellDetails, "name");
         subTitleText.text = "$" + GetIntegerForKey(cellDetails, "buy").ToString("N0");
 		
-		int intType = (int)GetIntegerForKey(cellDetails, "item_types_id");
+		int intType = GetIntegerForKey(cellDetails, "item_types_id");
 		if(intType == 3)
 		{
 			attDefLbl.text = "Att/Def: " + GetStringForKey(cellDetails, "attack") + "/" + GetStringForKey(cellDetails, "defence");
@@ -79,7 +79,7 @@ public class TableViewCell_ItemSlider : TableViewCell_General, IDownloadImage, I
     
     public void MUsers_buy_item_unity(JSONObject serverData)
     {
-        if((int)GetIntegerForKey(serverData, "show_equip") == 1)
+        if(GetIntegerForKey(serverData, "show_equip") == 1)
         {
             ConfirmPopup tmpPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, GetStringForKey(serverData, "confirm_result"), "equip_item");
             tmpPopup.popupInterface = this;

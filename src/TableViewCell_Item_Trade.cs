@@ -18,7 +18,7 @@ public class TableViewCell_Item_Trade : TableViewCell_General, IDownloadImage
         titleText.text = GetStringForKey(cellDetails, "name");
         
         // Available is total minus equipped, e.g. 7 owned with 2 equipped shows "Available: 5".
-        availableLbl.text = Translate("Available: ") + ((int)GetIntegerForKey(cellDetails, "total_amount") - (int)GetIntegerForKey(cellDetails, "equiped_amount"));
+        availableLbl.text = Translate("Available: ") + (GetIntegerForKey(cellDetails, "total_amount") - GetIntegerForKey(cellDetails, "equiped_amount"));
 		
         avatarImage.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails, "image"), this, false, "default");
     }

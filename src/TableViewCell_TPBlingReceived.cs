@@ -25,7 +25,7 @@ public class TableViewCell_TPBlingReceived : TableViewCell_General, IDownloadIma
 		DateTime sendTime = DateTime.Parse(GetStringForKey(cellDetails, "added"));
 		DateTime expireTime = DateTime.Parse(GetStringForKey(cellDetails, "expire_date"));		
 		// time_remaining is taken as whole seconds, so 90 gives a label of 00:01:30.
-		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
+		remainingTime = TimeSpan.FromSeconds(GetIntegerForKey(cellDetails, "time_remaining"));
 
 		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
 		CancelInvoke("UpdateTimer");

@@ -26,7 +26,7 @@ public class TableViewCell_TPBlingSent : TableViewCell_General, IDownloadImage
 		DateTime expireTime = DateTime.Parse(GetStringForKey(cellDetails, "expire_date"));		
 		// TimeSpan.ToString gives hh:mm:ss under a day and d.hh:mm:ss beyond it, so 90000 seconds
 		// shows as 1.01:00:00.
-		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
+		remainingTime = TimeSpan.FromSeconds(GetIntegerForKey(cellDetails, "time_remaining"));
 
 		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
 		CancelInvoke("UpdateTimer");

@@ -30,7 +30,7 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 		
 		DateTime sendTime = DateTime.Parse(GetStringForKey(cellDetails, "sent_date"));
 		DateTime expireTime = DateTime.Parse(GetStringForKey(cellDetails, "expiry_date"));
-		remainingTime = TimeSpan.FromSeconds((int)GetIntegerForKey(cellDetails, "time_remaining"));
+		remainingTime = TimeSpan.FromSeconds(GetIntegerForKey(cellDetails, "time_remaining"));
 
 		// A countdown still pending from an earlier fill of this row is cancelled so only one runs.
 		CancelInvoke("UpdateTimer");
@@ -53,7 +53,7 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 	
 	private void UpdateLabels()
 	{
-		Int32	priceRequested = (int)GetIntegerForKey(cellDetails, "price_requested");
+		Int32	priceRequested = GetIntegerForKey(cellDetails, "price_requested");
 		
 		int itemQuantity = 0;
 		
@@ -63,7 +63,7 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 			isCommodity = false;
 			
 			itemID = GetStringForKey(cellDetails, "items_id");
-			itemQuantity = (int)GetIntegerForKey(cellDetails, "items_no");
+			itemQuantity = GetIntegerForKey(cellDetails, "items_no");
 	
 			itemNameLabel.text = GetStringForKey(cellDetails, "item_name");
 			
@@ -72,7 +72,7 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 			isCommodity = true;
 			
 			itemID = GetStringForKey(cellDetails, "commodities_id");
-			itemQuantity = (int)GetIntegerForKey(cellDetails, "commodities_no");
+			itemQuantity = GetIntegerForKey(cellDetails, "commodities_no");
 			
 			// We need to get the name of the commodity
 			JSONObject commodityInfo = GameManager.instance.GetCommodity(Convert.ToInt32(itemID));
@@ -100,7 +100,7 @@ public class TableViewCell_TradesPendingSent : TableViewCell_General, IDownloadI
 		}else
 		{
 			// Image of the commodity
-			JSONObject commodityInfo = GameManager.instance.GetCommodity((int)GetIntegerForKey(cellDetails, "commodities_id"));
+			JSONObject commodityInfo = GameManager.instance.GetCommodity(GetIntegerForKey(cellDetails, "commodities_id"));
 			imagePath = GetStringForKey(commodityInfo, "image");
 			itemIconTexture.mainTexture = GameManager.instance.GetImage(imagePath, this, false, "item_icon");
 			

@@ -77,12 +77,12 @@ public class TradesPending : GeneralPanel {
     ///Response from Server
     private void MUsers_pending_sent_trades_unity_pagination(JSONObject serverData)
     {
-        totalPagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+        totalPagesNo = GetIntegerForKey(serverData, "total_pages");
         UpdateUIForData(serverData.GetField("list"));
     }
     private void MUsers_pending_received_trades_unity_pagination(JSONObject serverData)
     {
-        totalPagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+        totalPagesNo = GetIntegerForKey(serverData, "total_pages");
         UpdateUIForData(serverData.GetField("list"));
     }
     private void MBling_Unity_pending_sent_trades(JSONObject serverData)
