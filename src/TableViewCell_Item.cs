@@ -18,16 +18,16 @@ public class TableViewCell_Item : TableViewCell_General, IDownloadImage, IPopup
         titleText.text = GetStringForKey(cellDetails, "name");
 		subTitleText.text = "$" + GetIntegerForKey(cellDetails, "buy").ToString("N0");
 		
-		int intType = GetIntegerForKey(cellDetails, "item_types_id");
+		int itemType = GetIntegerForKey(cellDetails, "item_types_id");
 		// Type 3 shows transport and vehicle equip counts, type 4 shows no stats, and every other
 		// type shows slots and equipped amount.
-		if(intType == 3)
+		if(itemType == 3)
 		{
 			attDefLbl.text = "Att/Def: " + GetStringForKey(cellDetails, "attack") + "/" + GetStringForKey(cellDetails, "defence");
         	slotsLbl.text = "Transport: " + GetStringForKey(cellDetails, "transport");
         	titleRightLbl.text = "Equipped: " + GetStringForKey(cellDetails, "equiped_vehicle") + "/" + GetStringForKey(cellDetails, "total_amount");
 		}
-		else if(intType == 4)
+		else if(itemType == 4)
 		{
 			attDefLbl.text = string.Empty;
         	slotsLbl.text = string.Empty;

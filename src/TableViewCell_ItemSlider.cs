@@ -32,14 +32,14 @@ public class TableViewCell_ItemSlider : TableViewCell_General, IDownloadImage, I
         titleText.text = GetStringForKey(cellDetails, "name");
         subTitleText.text = "$" + GetIntegerForKey(cellDetails, "buy").ToString("N0");
 		
-		int intType = GetIntegerForKey(cellDetails, "item_types_id");
-		if(intType == 3)
+		int itemType = GetIntegerForKey(cellDetails, "item_types_id");
+		if(itemType == 3)
 		{
 			attDefLbl.text = "Att/Def: " + GetStringForKey(cellDetails, "attack") + "/" + GetStringForKey(cellDetails, "defence");
         	slotsLbl.text = "Transport: " + GetStringForKey(cellDetails, "transport");
         	titleRightLbl.text = "Equipped: " + GetStringForKey(cellDetails, "equiped_vehicle") + "/" + GetStringForKey(cellDetails, "total_amount");
 		}
-		else if(intType == 4)
+		else if(itemType == 4)
 		{
 			attDefLbl.text = string.Empty;
         	slotsLbl.text = string.Empty;
