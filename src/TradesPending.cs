@@ -196,15 +196,15 @@ public class TradesPending : GeneralPanel {
 
     private void ConstructThePagesMenu (int pagesNo)
     {
-        JSONObject topMenuButtonsList2 = new JSONObject(JSONObject.Type.ARRAY);
+        JSONObject pageButtonsList = new JSONObject(JSONObject.Type.ARRAY);
         for (var i=1; i<=pagesNo; i++)
         {
             JSONObject dataDict = new JSONObject(JSONObject.Type.OBJECT);
             dataDict.AddField("id", i.ToString());
             dataDict.AddField("title", i.ToString());
-            topMenuButtonsList2.Add(dataDict);
+            pageButtonsList.Add(dataDict);
         }
-        pagesScrolableMenu.GetComponent<GeneralTopMenu>().UpdateTopMenu(topMenuButtonsList2, gameObject);
+        pagesScrolableMenu.GetComponent<GeneralTopMenu>().UpdateTopMenu(pageButtonsList, gameObject);
 
         // If the stored page is past the new total, the last page is selected instead. For
         // example, page 5 with 3 pages selects index 2.
