@@ -149,8 +149,7 @@ public class TradePlayersListTableController : GeneralScript
 
 	public void ProcessServerData(JSONObject serverData)
 	{
-		JSONObject rankingPlayersList = serverData["list"];
-		List<JSONObject> playersList = rankingPlayersList.list;
+		List<JSONObject> playersList = serverData["list"].list;
 		// An empty first page clears the table and shows no-results; an empty later page keeps the
 		// rows already loaded, and paging stops (Update cleared showNext before asking).
 		if (playersList.Count == 0 && currentPage == 1) {
