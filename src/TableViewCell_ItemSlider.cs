@@ -32,14 +32,14 @@ public class TableViewCell_ItemSlider : TableViewCell_General, IDownloadImage, I
         titleText.text = GetStringForKey(cellDetails, "name");
         subTitleText.text = "$" + GetIntegerForKey(cellDetails, "buy").ToString("N0");
 		
-		int intType = (int)GetIntegerForKey(cellDetails, "item_types_id");
-		if(intType == 3)
+		int itemType = GetIntegerForKey(cellDetails, "item_types_id");
+		if(itemType == 3)
 		{
 			attDefLbl.text = "Att/Def: " + GetStringForKey(cellDetails, "attack") + "/" + GetStringForKey(cellDetails, "defence");
         	slotsLbl.text = "Transport: " + GetStringForKey(cellDetails, "transport");
         	titleRightLbl.text = "Equipped: " + GetStringForKey(cellDetails, "equiped_vehicle") + "/" + GetStringForKey(cellDetails, "total_amount");
 		}
-		else if(intType == 4)
+		else if(itemType == 4)
 		{
 			attDefLbl.text = string.Empty;
         	slotsLbl.text = string.Empty;
@@ -79,7 +79,7 @@ public class TableViewCell_ItemSlider : TableViewCell_General, IDownloadImage, I
     
     public void MUsers_buy_item_unity(JSONObject serverData)
     {
-        if((int)GetIntegerForKey(serverData, "show_equip") == 1)
+        if(GetIntegerForKey(serverData, "show_equip") == 1)
         {
             ConfirmPopup tmpPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, GetStringForKey(serverData, "confirm_result"), "equip_item");
             tmpPopup.popupInterface = this;
