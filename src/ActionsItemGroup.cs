@@ -65,10 +65,10 @@ public class ActionsItemGroup : GeneralScript, IDownloadImage, IPopup {
 
 	void UpdateItemStatus()
 	{
-		equippedItems = (int)GetIntegerForKey(groupData, "equiped");
-		requiredItems = (int)GetIntegerForKey(groupData, "required");
+		equippedItems = GetIntegerForKey(groupData, "equiped");
+		requiredItems = GetIntegerForKey(groupData, "required");
 		// Items owned but not on the player, e.g. total 5 with 2 equipped gives 3 unequipped.
-		unequippedItems = (int)GetIntegerForKey(groupData, "total") - equippedItems;
+		unequippedItems = GetIntegerForKey(groupData, "total") - equippedItems;
 		// Shortfall, e.g. required 4 with 1 equipped gives 3; it is zero or negative once the need
 		// is met.
 		neededToBeEquipped = requiredItems - equippedItems;

@@ -34,7 +34,7 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 
 	private void UpdateLabels()
 	{
-		int cashEarning = (int)GetIntegerForKey(cellDetails, "action_cash");
+		int cashEarning = GetIntegerForKey(cellDetails, "action_cash");
 		
 		// Range is 70% to 130% of action_cash, truncated toward zero; 1000 gives "$700 - $1,300".
 		int cashEarningMin = (int)((float) cashEarning * 0.7F);
@@ -45,7 +45,7 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 
 	private void UpdateIcons()
 	{
-		int crewRequired = (int) GetIntegerForKey(cellDetails, "crew_required");
+		int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
 		// Only exactly zero gets the no-crew sprite; any other value, negative included, shows the
 		// crew icon.
 		if(crewRequired == 0)
@@ -269,11 +269,11 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 
 		private void UpdateItemStatus()
 		{
-			equippedItems = (int) delegateRef.GetIntegerForKey(groupDataJSON, "equiped");
-			requiredItems = (int) delegateRef.GetIntegerForKey(groupDataJSON, "required");
+			equippedItems = delegateRef.GetIntegerForKey(groupDataJSON, "equiped");
+			requiredItems = delegateRef.GetIntegerForKey(groupDataJSON, "required");
 			// Unequipped count is total owned minus equipped, e.g. total 5, equipped 2 gives 3
 			// spare.
-			unequippedItems = (int) delegateRef.GetIntegerForKey(groupDataJSON, "total") - equippedItems;
+			unequippedItems = delegateRef.GetIntegerForKey(groupDataJSON, "total") - equippedItems;
 			
 			neededToBeEquipped = requiredItems - equippedItems;
 			
@@ -423,7 +423,7 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 			delegateRef = newDelegate;
 			// The row data is copied so later edits to it do not alter the source JSON.
 			groupDataJSON = newData.Copy();
-			commodityDataJSON = GameManager.instance.GetCommodity((int)delegateRef.GetIntegerForKey(groupDataJSON, "commodities_id"));
+			commodityDataJSON = GameManager.instance.GetCommodity(delegateRef.GetIntegerForKey(groupDataJSON, "commodities_id"));
 			
 			UpdateData();
 			UpdateCommodityStatus();
@@ -468,8 +468,8 @@ public class TableViewCell_JailActionsEarnCash : TableViewCell_General, IDownloa
 		
 		private void UpdateCommodityStatus()
 		{
-			commoditiesOwn = (int) delegateRef.GetIntegerForKey(groupDataJSON, "owned");
-			requiredCommodity = (int) delegateRef.GetIntegerForKey(groupDataJSON, "value");
+			commoditiesOwn = delegateRef.GetIntegerForKey(groupDataJSON, "owned");
+			requiredCommodity = delegateRef.GetIntegerForKey(groupDataJSON, "value");
 			
 			// Owning at least the required amount counts as satisfied; otherwise the slot offers
 			// the marketplace.

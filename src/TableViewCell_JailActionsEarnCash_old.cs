@@ -27,7 +27,7 @@ public class TableViewCell_JailActionsEarnCash_old : TableViewCell_General
 	
 	private void UpdateLabels()
 	{
-		int cashEarning = (int)GetIntegerForKey(cellDetails, "action_cash");
+		int cashEarning = GetIntegerForKey(cellDetails, "action_cash");
 		
 		// Same 70%–130% cash range as the current cell: 1000 shows "$700 - $1,300".
 		int cashEarningMin = (int)((float) cashEarning * 0.7F);
@@ -38,7 +38,7 @@ public class TableViewCell_JailActionsEarnCash_old : TableViewCell_General
 
 	private void UpdateIcons()
 	{
-		int crewRequired = (int) GetIntegerForKey(cellDetails, "crew_required");
+		int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
 		// Zero means no crew; any other value shows the crew icon.
 		if(crewRequired == 0)
 		{

@@ -59,7 +59,7 @@ public class TableViewCell_TheActionsBase : TableViewCell_General
     
     public virtual void UpdateIcons()
     {
-        int crewRequired = (int)GetIntegerForKey(cellDetails, "crew_required");
+        int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
         if(crewRequired == 0)
             crewRequirementsIcon.spriteName = "no_crew_icon";
         else

@@ -55,7 +55,7 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
 
     void UpdateLabels()
     {
-        int cashActionMargine = (int)GetIntegerForKey(cellDetails, "action_cash");
+        int cashActionMargine = GetIntegerForKey(cellDetails, "action_cash");
 
         // Shows a range from 70% to 130% of action_cash, truncated, e.g. 1000 gives "$700 -
         // $1,300".
@@ -66,7 +66,7 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
 
     void UpdateIcons()
     {
-        int crewRequired = (int)GetIntegerForKey(cellDetails, "crew_required");
+        int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
         if(crewRequired == 0)
             crewRequirementsIcon.spriteName = "no_crew_icon";
         else
@@ -240,9 +240,9 @@ public class TableViewCell_TheActionsEarnCash : TableViewCell_General, IDownload
         /// </summary>
         void UpdateItemStatus()
         {
-            equippedItems = (int)delegateRef.GetIntegerForKey(groupData,"equiped");
-            requiredItems = (int) delegateRef.GetIntegerForKey(groupData,"required");
-            unequippedItems = (int)delegateRef.GetIntegerForKey(groupData,"total") - equippedItems;
+            equippedItems = delegateRef.GetIntegerForKey(groupData,"equiped");
+            requiredItems = delegateRef.GetIntegerForKey(groupData,"required");
+            unequippedItems = delegateRef.GetIntegerForKey(groupData,"total") - equippedItems;
             neededToBeEquipped = requiredItems - equippedItems;
 
             if(equippedItems >= requiredItems)

@@ -26,7 +26,7 @@ public class TableViewCell_TheActionsEarnCash_old : TableViewCell_General
 
     void UpdateLabels()
     {
-        int cashActionMargine = (int)GetIntegerForKey(cellDetails, "action_cash");
+        int cashActionMargine = GetIntegerForKey(cellDetails, "action_cash");
 
         // Payout range is 70% to 130% of action_cash, truncated, e.g. 1000 shows "$700 - $1,300".
         int minCash = (int)(cashActionMargine * 0.7f);
@@ -36,7 +36,7 @@ public class TableViewCell_TheActionsEarnCash_old : TableViewCell_General
 
     void UpdateIcons()
     {
-        int crewRequired = (int)GetIntegerForKey(cellDetails, "crew_required");
+        int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
         if(crewRequired == 0)
             crewRequirementsIcon.spriteName = "no_crew_icon";
         else

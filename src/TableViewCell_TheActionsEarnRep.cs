@@ -120,9 +120,9 @@ public class TableViewCell_TheActionsEarnRep : TableViewCell_General, IDownloadI
 		{
 			// Example: equiped 1, required 3, total 2 gives unequipped 1 and needed 2, so status
 			// is BuyAndEquip; with total 3 it is Equip.
-			equippedItems 		= (int)delegateRef.GetIntegerForKey(groupData, "equiped");
-			requiredItems 		= (int)delegateRef.GetIntegerForKey(groupData, "required");
-			unequippedItems 	= (int)delegateRef.GetIntegerForKey(groupData, "total") - equippedItems;
+			equippedItems 		= delegateRef.GetIntegerForKey(groupData, "equiped");
+			requiredItems 		= delegateRef.GetIntegerForKey(groupData, "required");
+			unequippedItems 	= delegateRef.GetIntegerForKey(groupData, "total") - equippedItems;
 			neededToBeEquipped	= requiredItems - equippedItems;
 			
 			// Always assume that the equipped item count is never more than the required item count
@@ -287,12 +287,12 @@ public class TableViewCell_TheActionsEarnRep : TableViewCell_General, IDownloadI
 	public void UpdateLabels()
 	{
 		// Stamina may arrive negative, so its magnitude is shown with thousands separators.
-		repEarnValueLbl.text = Mathf.Abs((int)GetIntegerForKey(cellDetails, "action_stamina")).ToString("n0");
+		repEarnValueLbl.text = Mathf.Abs(GetIntegerForKey(cellDetails, "action_stamina")).ToString("n0");
 	}
 	
 	void UpdateIcons()
 	{
-		int crewRequired = (int)GetIntegerForKey(cellDetails, "crew_required");
+		int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
 		
 		// Any nonzero crew_required shows the crew icon.
 		if (crewRequired == 0)

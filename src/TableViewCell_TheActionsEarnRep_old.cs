@@ -27,13 +27,13 @@ public class TableViewCell_TheActionsEarnRep_old : TableViewCell_General
 	
 	public void UpdateLabels()
 	{
-		repEarnValueLbl.text = Mathf.Abs((int)GetIntegerForKey(cellDetails, "action_stamina")).ToString("n0");
+		repEarnValueLbl.text = Mathf.Abs(GetIntegerForKey(cellDetails, "action_stamina")).ToString("n0");
 	}
 	
 	void UpdateIcons()
 	{
 		// Zero means no crew is needed; anything else shows the crew icon.
-		int crewRequired = (int)GetIntegerForKey(cellDetails, "crew_required");
+		int crewRequired = GetIntegerForKey(cellDetails, "crew_required");
 
 		if (crewRequired == 0)
 		{
