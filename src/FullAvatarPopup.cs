@@ -26,8 +26,8 @@ public class FullAvatarPopup : GeneralPopup, IDownloadImage
 			// The returned texture is not assigned. The image only appears through ImageLoaded.
 			Texture2D avatarTexture = GameManager.instance.GetImage(GetStringForKey(avatarInfo, "avatar_path"), this, true, string.Empty);
 
-			imageTexture.width = (int)GetIntegerForKey(avatarInfo, "size_x");
-			imageTexture.height = (int)GetIntegerForKey(avatarInfo, "size_y");
+			imageTexture.width = GetIntegerForKey(avatarInfo, "size_x");
+			imageTexture.height = GetIntegerForKey(avatarInfo, "size_y");
 		}
 	}
 

@@ -47,9 +47,8 @@ public class ReputationPanel : GeneralPanel
     
     private void UpdateLabelsAndSprites()
     {
-        // Values are cast from GetIntegerForKey's result to int before the math.
-        int repPoints = (int)this.GetIntegerForKey(this.serverDataJSONObject, "rep_points");
-        int nextRankPoints = (int)this.GetIntegerForKey(this.serverDataJSONObject, "next_rank_points");
+        int repPoints = this.GetIntegerForKey(this.serverDataJSONObject, "rep_points");
+        int nextRankPoints = this.GetIntegerForKey(this.serverDataJSONObject, "next_rank_points");
         
         this.repStatusValueLabel.text = repPoints.ToString("n0") + "/" + nextRankPoints.ToString("n0");
         

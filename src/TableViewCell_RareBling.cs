@@ -21,10 +21,10 @@ public class TableViewCell_RareBling : TableViewCell_General, IDownloadImage, IP
 	{
 		infoTextLabel.text = "You will receive " + GetStringForKey(cellDetails, "cred") + " when you aquire this item.";
 		int equippedValue = 0;
-		int totalAvailable = (int) GetIntegerForKey(cellDetails, "quantity");
+		int totalAvailable = GetIntegerForKey(cellDetails, "quantity");
 		// Shows 1 when the player has the item or can unequip it, otherwise 0, out of the
 		// available quantity.
-		if((int) GetIntegerForKey(cellDetails, "have_it")  == 1 || (int) GetIntegerForKey(cellDetails, "can_unequip")  == 1)
+		if(GetIntegerForKey(cellDetails, "have_it")  == 1 || GetIntegerForKey(cellDetails, "can_unequip")  == 1)
 		{
 			equippedValue = 1; 
 		}
@@ -40,7 +40,7 @@ public class TableViewCell_RareBling : TableViewCell_General, IDownloadImage, IP
 	private void UpdateButtons()
 	{
 		// Only an exact value of 1 enables trading.
-		if((int) GetIntegerForKey(cellDetails, "can_trade") == 1)
+		if(GetIntegerForKey(cellDetails, "can_trade") == 1)
 		{
 			EnableButton(tradeButton);
 		}
