@@ -28,7 +28,7 @@ public class TableView_TheActionsEarnCash : GeneralTableView {
 		foreach (var theDataObject in serverArr) {
 
 
-			var newCell = (GameObject)Instantiate (m_cellPrefabs [(int)listPositionIndex], m_tableView.transform.position, m_tableView.transform.rotation);
+			var newCell = (GameObject)Instantiate (m_cellPrefabs [listPositionIndex], m_tableView.transform.position, m_tableView.transform.rotation);
 			newCell.GetComponent<UIWidget> ().leftAnchor.target = scrollView.transform;
 			newCell.GetComponent<UIWidget> ().leftAnchor.absolute = 4;
 			newCell.GetComponent<UIWidget> ().rightAnchor.target = scrollView.transform;
