@@ -37,13 +37,13 @@ public class OtherPlayerBlings : GeneralPanel, IDownloadImage {
 	public void MBling_Unity_user_blings(JSONObject serverData){
 		// Reply keys "1" to "4" are mapped to groups in a different order: group 0 gets "3", group
 		// 1 gets "2", group 2 gets "1", group 3 gets "4".
-		JSONObject attData = serverData.GetField("1");
-		JSONObject defData = serverData.GetField("2");
+		JSONObject houseData = serverData.GetField("1");
+		JSONObject carData = serverData.GetField("2");
 		JSONObject watchData = serverData.GetField("3");
 		JSONObject businessData = serverData.GetField("4");
 		groupsList[0].UpdateGroup(watchData, "watch_image", this);
-		groupsList[1].UpdateGroup(defData, "car_image", this);
-		groupsList[2].UpdateGroup(attData, "house_image", this);
+		groupsList[1].UpdateGroup(carData, "car_image", this);
+		groupsList[2].UpdateGroup(houseData, "house_image", this);
 		groupsList[3].UpdateGroup(businessData, "business_image", this);
 		UpdateLabels();
 	}
