@@ -395,11 +395,11 @@ public class OtherPlayerProfilePanel : GeneralPanel, IPopup, IDownloadImage
 
 	void UpdateLabels(JSONObject serverData)
 	{
-		DateTime lastAccessDateTime = DateTime.Parse(GetStringForKey(serverData, "account_created"));
-		DateTime lastAccessDateTimeUTC = lastAccessDateTime.ToUniversalTime ();
-		DateTime lastAccessLocalDateTime = lastAccessDateTimeUTC.ToLocalTime();
+		DateTime accountCreatedDateTime = DateTime.Parse(GetStringForKey(serverData, "account_created"));
+		DateTime accountCreatedDateTimeUTC = accountCreatedDateTime.ToUniversalTime ();
+		DateTime accountCreatedLocalDateTime = accountCreatedDateTimeUTC.ToLocalTime();
 
-		accountCreatedValueLabel.text = lastAccessLocalDateTime.ToShortDateString();
+		accountCreatedValueLabel.text = accountCreatedLocalDateTime.ToShortDateString();
 
 		SetupHeat(serverData);	
 
