@@ -65,7 +65,7 @@ public class CasinoPokerPanel : GeneralPanel, IPopup {
 		
 		for (int i=0; i<5; i++) {
 			cardsReceived.TryGetValue((i+1).ToString(), out card);
-			cards[i].SetupCard((int)GetIntegerForKey(card, "type"), (int)GetIntegerForKey(card, "number"));
+			cards[i].SetupCard(GetIntegerForKey(card, "type"), GetIntegerForKey(card, "number"));
 			if (flip) {
 				cards[i].FlipCard();
 			} else {

@@ -199,7 +199,7 @@ public class CasinoSlotsPanel : GeneralPanel, IPopup
 			
 			// Type 1 is shown as local currency with no decimals. Any other type is shown as
 			// diamonds.
-			if ((int)this.GetIntegerForKey(serverData, "type") == 1)
+			if (this.GetIntegerForKey(serverData, "type") == 1)
 			{
 				this.yourBetLabel.text = "Your Bet: " + this.GetIntegerForKey(serverData, "amount_bet").ToString("C0");
 				this.youWinx2Label.text = this.GetIntegerForKey(serverData, "amount_win_2").ToString("C0");
@@ -237,10 +237,10 @@ public class CasinoSlotsPanel : GeneralPanel, IPopup
 		// Server row values are zero-based, while sprite names start at 01. For example, row_1 = 0
 		// gives "slot_thing_01@2x". Random.Range(1, 10) on ints yields 1 to 9, so filler sprites
 		// use 01 to 09.
-		this.activeSprites[0].spriteName = "slot_thing_" + ((int)this.GetIntegerForKey(serverData, "row_1") + 1).ToString("D2") + "@2x";
-		this.activeSprites[1].spriteName = "slot_thing_" + ((int)this.GetIntegerForKey(serverData, "row_2") + 1).ToString("D2") + "@2x";
-		this.activeSprites[2].spriteName = "slot_thing_" + ((int)this.GetIntegerForKey(serverData, "row_3") + 1).ToString("D2") + "@2x";
-		this.activeSprites[3].spriteName = "slot_thing_" + ((int)this.GetIntegerForKey(serverData, "row_4") + 1).ToString("D2") + "@2x";
+		this.activeSprites[0].spriteName = "slot_thing_" + (this.GetIntegerForKey(serverData, "row_1") + 1).ToString("D2") + "@2x";
+		this.activeSprites[1].spriteName = "slot_thing_" + (this.GetIntegerForKey(serverData, "row_2") + 1).ToString("D2") + "@2x";
+		this.activeSprites[2].spriteName = "slot_thing_" + (this.GetIntegerForKey(serverData, "row_3") + 1).ToString("D2") + "@2x";
+		this.activeSprites[3].spriteName = "slot_thing_" + (this.GetIntegerForKey(serverData, "row_4") + 1).ToString("D2") + "@2x";
 
 		this.SpinThem();
 
@@ -264,7 +264,7 @@ public class CasinoSlotsPanel : GeneralPanel, IPopup
 
 	private void ShowEndGame()
 	{
-		if ((int)this.GetIntegerForKey(this.lastServerData, "win") > 0)
+		if (this.GetIntegerForKey(this.lastServerData, "win") > 0)
 		{
 			this.winLoseSprite.spriteName = "casino_win@2x";
 			// The message arrives with JSON escape sequences still in it, so escaped slashes,

@@ -95,7 +95,7 @@ public class ConversationsPanel : GeneralPanel, IPopup
             // reset slider for long tables
             tableVerticalSlider.value = 0;
 
-            int total_pages = (int)GetIntegerForKey(serverData, "total_pages");
+            int total_pages = GetIntegerForKey(serverData, "total_pages");
 
             if (total_pages == 0)
             {

@@ -64,7 +64,7 @@ public class ForumPosts : GeneralScript, IPopup {
             noDataFoundLabelGO.SetActive(false);
             gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(GetListForKey(serverData, "list"), gameObject);
 
-            int tablePagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+            int tablePagesNo = GetIntegerForKey(serverData, "total_pages");
             if (tablePagesNo == 0)
             {
                 ///hide pages menu

@@ -63,7 +63,7 @@ public class ForumThreads : GeneralScript, IPopup {
             gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(dataList, gameObject);
             tableVerticalSlider.value = 0f;
 
-            int tablePagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+            int tablePagesNo = GetIntegerForKey(serverData, "total_pages");
             if (tablePagesNo == 0)
             {
                 ///hide pages menu

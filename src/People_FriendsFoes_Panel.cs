@@ -226,7 +226,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			rowsCount = serverData.GetField("list").list.Count;
 		}
-		totalPagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+		totalPagesNo = GetIntegerForKey(serverData, "total_pages");
 		UpdateScreen();
 	}
 	
@@ -246,7 +246,7 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 		{
 			rowsCount = serverData.GetField("list").list.Count;
 		}	
-		totalPagesNo = (int)GetIntegerForKey(serverData, "total_pages");
+		totalPagesNo = GetIntegerForKey(serverData, "total_pages");
 		UpdateScreen();
 	}
 	

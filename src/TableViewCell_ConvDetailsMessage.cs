@@ -37,7 +37,7 @@ public class TableViewCell_ConvDetailsMessage : TableViewCell_General
 	private void UpdateLabels()
 	{
 		// The player's own messages show the local nickname instead of the one from the server.
-		if ((int)GetIntegerForKey(cellDetails, "sender_users_id") == UserManager.instance.GetUserID())
+		if (GetIntegerForKey(cellDetails, "sender_users_id") == UserManager.instance.GetUserID())
 		{
 			playerNameLabel.text = UserManager.instance.nickname;
 		}

@@ -37,7 +37,7 @@ public class TableViewCell_ConversationsList : TableViewCell_General, IDownloadI
 
 	private void AdditionalUpdates()
 	{
-		int num = (int)GetIntegerForKey(cellDetails, "new_messages");
+		int num = GetIntegerForKey(cellDetails, "new_messages");
 		// Hidden first so a reused row does not keep an old highlight.
 		newMsgBackgroundGO.SetActive(false);
 		if (num > 0)
@@ -49,7 +49,7 @@ public class TableViewCell_ConversationsList : TableViewCell_General, IDownloadI
 	public void GoToProfileButtonPushed()
 	{
 		// Zero or missing ids open no profile.
-		if ((int)GetIntegerForKey(cellDetails, "other_user_id") > 0)
+		if (GetIntegerForKey(cellDetails, "other_user_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "other_user_id"));
 		}

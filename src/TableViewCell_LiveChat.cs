@@ -41,7 +41,7 @@ public class TableViewCell_LiveChat  : TableViewCell_General, IDownloadImage
 	public void GoToProfileButtonPushed()
 	{
 		// Rows with no positive user id, such as system messages, open no profile.
-		if ((int) GetIntegerForKey(cellDetails, "users_id") > 0)
+		if (GetIntegerForKey(cellDetails, "users_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "users_id"));
 		}

@@ -30,7 +30,7 @@ public class TableViewCell_Lottery : TableViewCell_General
 
 		// prize_type 1 means a diamond prize shown as a plain count; any other type is shown as
 		// currency.
-		if ((int) GetIntegerForKey(cellDetails, "prize_type") == 1)
+		if (GetIntegerForKey(cellDetails, "prize_type") == 1)
 		{
 			grandPrizeLbl.text = "Grand Prize:" + GetStringForKey(cellDetails, "prize") + " Diamonds";
 		}

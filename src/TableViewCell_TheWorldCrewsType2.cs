@@ -20,7 +20,7 @@ public class TableViewCell_TheWorldCrewsType2 : TableViewCell_General, IDownload
 		// Reset first so a reused cell does not keep the icon; only an is_don of exactly 1 shows
 		// it.
 		donIconGO.SetActive(false);
-		if ((int)GetIntegerForKey(cellDetails, "is_don") == 1)
+		if (GetIntegerForKey(cellDetails, "is_don") == 1)
 		{
 			donIconGO.SetActive(true);
 		}

@@ -89,7 +89,7 @@ public class TableViewCell_TheWorldPlayers : TableViewCell_General, IDownloadIma
 			attackButton.isEnabled = false;
 		}
 		
-		int playerLevelID = (int)GetIntegerForKey(cellDetails, "level_id");
+		int playerLevelID = GetIntegerForKey(cellDetails, "level_id");
 		// Both badges are cleared first for reused cells; level 3 or higher shows don, level 2
 		// shows capo, lower shows none.
 		capoIconGO.SetActive(false);
