@@ -61,7 +61,7 @@ public class TableViewCell_ForumPost : TableViewCell_General, IDownloadImage {
 	void UpdateAvatar()
 	{
 		string avatarIconKey = GetStringForKey(cellDetails,"avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarIconKey,(IDownloadImage) this);
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarIconKey,this);
 	}
 	
 

@@ -45,7 +45,7 @@ public class TableViewCell_ForumThread : TableViewCell_General, IDownloadImage, 
 	void UpdateAvatar()
 	{
 		string avatarIconKey = GetStringForKey(cellDetails,"avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarIconKey,(IDownloadImage) this);
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarIconKey,this);
 	}
 
 	/// <summary>

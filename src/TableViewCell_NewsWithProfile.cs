@@ -17,7 +17,7 @@ public class TableViewCell_NewsWithProfile : TableViewCell_NewsNoProfile, IDownl
 	void UpdateAvatar()
 	{
 		string avatarKey = GetStringForKey(cellDetails,"avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarKey,(IDownloadImage) this);
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarKey,this);
 	}
 	
 	/// <summary>
