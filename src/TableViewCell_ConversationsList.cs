@@ -31,16 +31,16 @@ public class TableViewCell_ConversationsList : TableViewCell_General, IDownloadI
 
 	private void UpdateAvatar()
 	{
-		string stringForKey = GetStringForKey(cellDetails, "avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(stringForKey, this);
+		string avatarKey = GetStringForKey(cellDetails, "avatar");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(avatarKey, this);
 	}
 
 	private void AdditionalUpdates()
 	{
-		int num = GetIntegerForKey(cellDetails, "new_messages");
+		int newMessages = GetIntegerForKey(cellDetails, "new_messages");
 		// Hidden first so a reused row does not keep an old highlight.
 		newMsgBackgroundGO.SetActive(false);
-		if (num > 0)
+		if (newMessages > 0)
 		{
 			newMsgBackgroundGO.SetActive(true);
 		}
@@ -57,10 +57,10 @@ public class TableViewCell_ConversationsList : TableViewCell_General, IDownloadI
 
 	public void ShowConversationDetails()
 	{
-		JSONObject jSONObject = new JSONObject(JSONObject.Type.OBJECT);
-		jSONObject.AddField("other_user_id", GetStringForKey(cellDetails, "other_user_id"));
-		jSONObject.AddField("nickname", GetStringForKey(cellDetails, "nickname"));
-		tableOwner.SendMessage("ShowConversationDetailsPopup", jSONObject);
+		JSONObject convData = new JSONObject(JSONObject.Type.OBJECT);
+		convData.AddField("other_user_id", GetStringForKey(cellDetails, "other_user_id"));
+		convData.AddField("nickname", GetStringForKey(cellDetails, "nickname"));
+		tableOwner.SendMessage("ShowConversationDetailsPopup", convData);
 	}
 
 	public void CheckboxSelected(UIToggle sender)
