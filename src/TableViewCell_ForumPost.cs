@@ -50,11 +50,11 @@ public class TableViewCell_ForumPost : TableViewCell_General, IDownloadImage {
 		// DateTime.Parse uses the device culture and throws FormatException on a string it cannot
 		// read.
 		DateTime postedDate = DateTime.Parse(GetStringForKey(cellDetails,"posted_date"));
-		DateTime localDate;
+		DateTime utcDate;
 		// A parsed value of kind Unspecified is treated as local by ToUniversalTime, so the round
 		// trip back to local time leaves the wall-clock value as it was.
-		localDate = postedDate.ToUniversalTime();
-		DateTime createdDate = localDate.ToLocalTime();
+		utcDate = postedDate.ToUniversalTime();
+		DateTime createdDate = utcDate.ToLocalTime();
 		createdOnLabel.text = createdDate.ToString();
 	}
 

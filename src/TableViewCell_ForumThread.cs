@@ -31,14 +31,14 @@ public class TableViewCell_ForumThread : TableViewCell_General, IDownloadImage, 
 		// Both dates are parsed with the device culture; an unreadable posted_date or
 		// last_reply_date throws before the labels are set.
 		DateTime postedDate = DateTime.Parse(GetStringForKey(cellDetails,"posted_date"));
-		DateTime localDate;
-		localDate = postedDate.ToUniversalTime();
-		DateTime createdDate = localDate.ToLocalTime();
+		DateTime utcDate;
+		utcDate = postedDate.ToUniversalTime();
+		DateTime createdDate = utcDate.ToLocalTime();
 		createdOnLabel.text = createdDate.ToString();
 		
 		DateTime lastPostDate = DateTime.Parse(GetStringForKey(cellDetails,"last_reply_date"));
-		localDate = lastPostDate.ToUniversalTime();
-		DateTime lastDate = localDate.ToLocalTime();
+		utcDate = lastPostDate.ToUniversalTime();
+		DateTime lastDate = utcDate.ToLocalTime();
 		lastPostDateLabel.text = lastDate.ToString ();
 	}
 	
