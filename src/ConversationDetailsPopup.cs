@@ -108,14 +108,14 @@ public class ConversationDetailsPopup : GeneralPopup {
     {
         List<JSONObject> list = serverData.GetField("list").list;
 
-        List<JSONObject> list2 = new List<JSONObject>();
+        List<JSONObject> tableRows = new List<JSONObject>();
 
         foreach (JSONObject data in list) {
 			data.AddField ("nickname", GetStringForKey(conversationReceivedData, "nickname"));
-            list2.Add(data);
+            tableRows.Add(data);
         }
         GameObject tableGO = this.gameObject.GetComponentInChildren<GeneralTableView>().gameObject;
-        tableGO.GetComponent<GeneralTableView>().TableView_UpdatTableWithOwnerRef(list2, this.gameObject);
+        tableGO.GetComponent<GeneralTableView>().TableView_UpdatTableWithOwnerRef(tableRows, this.gameObject);
         if (serverData != null && serverData.GetField("list").list.Count > 0)
         {
             lastMsgDate = GetStringForKey(serverData.GetField("list").list[serverData.GetField("list").list.Count - 1], "sent_date");
@@ -154,12 +154,12 @@ public class ConversationDetailsPopup : GeneralPopup {
         {
             List<JSONObject> list = serverData.GetField("list").list;
 
-            List<JSONObject> list2 = new List<JSONObject>();
+            List<JSONObject> tableRows = new List<JSONObject>();
 
             foreach (JSONObject data in list)
             {
                 data.AddField("nickname", GetStringForKey(conversationReceivedData, "nickname"));
-                list2.Add(data);
+                tableRows.Add(data);
             }
 
             if (forceScrollDown && tableScrollView.shouldMoveVertically)
@@ -168,7 +168,7 @@ public class ConversationDetailsPopup : GeneralPopup {
             }
 
             GameObject tableGO = this.gameObject.GetComponentInChildren<GeneralTableView>().gameObject;
-            tableGO.GetComponent<GeneralTableView>().TableView_AddCells(list2);
+            tableGO.GetComponent<GeneralTableView>().TableView_AddCells(tableRows);
 
             if (serverData != null && serverData.GetField("list").list.Count > 0)
             {
