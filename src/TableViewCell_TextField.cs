@@ -40,9 +40,9 @@ public class TableViewCell_TextField : TableViewCell_General,IPopup
     {
         if(okClicked)
         {
-            Dictionary<string, string> paramsDict2 = new Dictionary<string, string>();
-            paramsDict2.Add(GetStringForKey(cellDetails, "param_name"), mainTextField.value);
-            ServerManager.instance.DoRequest(gameObject, "MUsers", GetStringForKey(cellDetails, "Function Name") , paramsDict2, string.Empty, true);
+            Dictionary<string, string> serverRequest = new Dictionary<string, string>();
+            serverRequest.Add(GetStringForKey(cellDetails, "param_name"), mainTextField.value);
+            ServerManager.instance.DoRequest(gameObject, "MUsers", GetStringForKey(cellDetails, "Function Name") , serverRequest, string.Empty, true);
         }
     }
 }
