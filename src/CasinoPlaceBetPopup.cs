@@ -34,10 +34,10 @@ public class CasinoPlaceBetPopup : ConfirmPopup {
     }
     public void MCasino_list_bet_values(JSONObject serverData)
     {
-        System.Collections.ArrayList cashArray = GetArrayForKey(serverData, "cash");
-        cashValues = GetIntArrayFromArrayList(cashArray);
-        cashArray = GetArrayForKey(serverData, "rc");
-        rcValues = GetIntArrayFromArrayList(cashArray);
+        System.Collections.ArrayList valuesArray = GetArrayForKey(serverData, "cash");
+        cashValues = GetIntArrayFromArrayList(valuesArray);
+        valuesArray = GetArrayForKey(serverData, "rc");
+        rcValues = GetIntArrayFromArrayList(valuesArray);
         ResetSlider();
     }
     #endregion
