@@ -80,17 +80,17 @@ public class ConversationsPanel : GeneralPanel, IPopup
 
     public void MPMSystem_list_chats_unity(JSONObject serverData)
     {
-        List<JSONObject> additionalMessagesList = new List<JSONObject>();
-        additionalMessagesList = GetListForKey(serverData, "list");
+        List<JSONObject> conversations = new List<JSONObject>();
+        conversations = GetListForKey(serverData, "list");
 
         // An empty list hides the table and the delete and paging widget and shows the no-data
         // message instead.
-        if (additionalMessagesList.Count > 0)
+        if (conversations.Count > 0)
         {
             noDataAvailableGO.SetActive(false);
             deleteAndPaginationWidget.SetActive(true);
             conversationsListTableGO.SetActive(true);
-            this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(additionalMessagesList, this.gameObject);
+            this.gameObject.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(conversations, this.gameObject);
 
             // reset slider for long tables
             tableVerticalSlider.value = 0;
