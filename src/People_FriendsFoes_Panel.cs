@@ -71,12 +71,12 @@ public class People_FriendsFoes_Panel : GeneralPanel, IPopup
 	
 	public void ButtonClicked(string typeID)
 	{
-		int number = 0;
+		int pageNumber = 0;
 		// Page buttons send numeric ids and list tabs send server function names, so a number only
 		// changes the page.
-		if(int.TryParse(typeID, out number))
+		if(int.TryParse(typeID, out pageNumber))
 		{
-			currentPage = number;
+			currentPage = pageNumber;
 		}
 		else
 		{
