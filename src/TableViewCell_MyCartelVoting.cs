@@ -25,8 +25,8 @@ public class TableViewCell_MyCartelVoting : TableViewCell_General, IDownloadImag
 
 	private void UpdateAvatar()
 	{
-		string stringForKey = GetStringForKey(cellDetails, "avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(stringForKey, this);
+		string imageURL = GetStringForKey(cellDetails, "avatar");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(imageURL, this);
 	}
 
 	private void UpdateButtons()
@@ -57,10 +57,10 @@ public class TableViewCell_MyCartelVoting : TableViewCell_General, IDownloadImag
 
 	public void GoToProfileButtonPushed()
 	{
-		double num = StringToDouble(cellID);
-		double userID = StringToDouble(UserManager.instance.crewID);
+		double crewID = StringToDouble(cellID);
+		double myCrewID = StringToDouble(UserManager.instance.crewID);
 		// The player's own crew is skipped.
-		if (num > 0.0 && num != userID)
+		if (crewID > 0.0 && crewID != myCrewID)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, cellID);
 		}
