@@ -33,8 +33,8 @@ public class TableViewCell_MyCartelInvSent : TableViewCell_General, IDownloadIma
 
 	private void UpdateAvatar()
 	{
-		string stringForKey = GetStringForKey(cellDetails, "avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(stringForKey, this);
+		string imageURL = GetStringForKey(cellDetails, "avatar");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(imageURL, this);
 	}
 
 	private void UpdateButtons()
@@ -59,8 +59,8 @@ public class TableViewCell_MyCartelInvSent : TableViewCell_General, IDownloadIma
 
 	public void CancelButtonPushed()
 	{
-		string params2 = "Are you sure you want to cancel the invitation?";
-		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "confirm_cancel");
+		string message = "Are you sure you want to cancel the invitation?";
+		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "confirm_cancel");
 		confirmPopup.popupInterface = this;
 		confirmPopup.UpdatePopupButtons("Yes", "No");
 		confirmPopup.UpdateTitleLabel("Cancel Invitation");
