@@ -35,8 +35,8 @@ public class TableViewCell_MyCartelInvReceived : TableViewCell_General, IDownloa
 
 	private void UpdateAvatar()
 	{
-		string stringForKey = GetStringForKey(cellDetails, "avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(stringForKey, this);
+		string imageURL = GetStringForKey(cellDetails, "avatar");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(imageURL, this);
 	}
 
 	private void UpdateButtons()
@@ -65,8 +65,8 @@ public class TableViewCell_MyCartelInvReceived : TableViewCell_General, IDownloa
 
 	public void CancelButtonPushed()
 	{
-		string params2 = "Are you sure you want to cancel the request?";
-		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "confirm_cancel");
+		string message = "Are you sure you want to cancel the request?";
+		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "confirm_cancel");
 		confirmPopup.popupInterface = this;
 		confirmPopup.UpdatePopupButtons("Yes", "No");
 		confirmPopup.UpdateTitleLabel("Cancel Request");
@@ -74,8 +74,8 @@ public class TableViewCell_MyCartelInvReceived : TableViewCell_General, IDownloa
 
 	public void AcceptButtonPushed()
 	{
-		string params2 = "Are you sure you want to accept the request?";
-		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "confirm_accept");
+		string message = "Are you sure you want to accept the request?";
+		ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "confirm_accept");
 		confirmPopup.popupInterface = this;
 		confirmPopup.UpdatePopupButtons("Yes", "No");
 		confirmPopup.UpdateTitleLabel("Accept Request");
