@@ -38,7 +38,7 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 	{
 		// The reply is routed by name to the method named MCartel_Unity_set_crew_privileges on
 		// this GameObject, so that method name must match module and action.
-		ServerManager.instance.DoRequest(base.gameObject, "MCartel_Unity", "set_crew_privileges", paramsDict, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MCartel_Unity", "set_crew_privileges", paramsDict, string.Empty);
 	}
 
 	public void MCartel_Unity_set_crew_privileges(JSONObject dataJSON)
@@ -50,7 +50,7 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 
 	private void DoMakePlayerNewLeader(Dictionary<string, string> paramsDict)
 	{
-		ServerManager.instance.DoRequest(base.gameObject, "MCartel_Unity", "give_up_don", paramsDict, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MCartel_Unity", "give_up_don", paramsDict, string.Empty);
 	}
 
 	public void MCartel_Unity_give_up_don(JSONObject dataJSON)
@@ -60,7 +60,7 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 
 	private void DoKickMember(Dictionary<string, string> paramsDict)
 	{
-		ServerManager.instance.DoRequest(base.gameObject, "MCartel_Unity", "kick_from_cartel_cw", paramsDict, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MCartel_Unity", "kick_from_cartel_cw", paramsDict, string.Empty);
 	}
 
 	public void MCartel_Unity_kick_from_cartel_cw(JSONObject dataJSON)
@@ -70,8 +70,8 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 
 	private void UpdateAvatar()
 	{
-		string stringForKey = GetStringForKey(cellDetails, "avatar");
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage(stringForKey, this);
+		string imageURL = GetStringForKey(cellDetails, "avatar");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage(imageURL, this);
 	}
 
 	private void UpdateIcons()
@@ -114,16 +114,16 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 
 	private void UpdateButtons()
 	{
-		bool boolForKey = GetBoolForKey(cellDetails, "is_don");
-		string stringForKey = GetStringForKey(cellDetails, "id");
+		bool isDon = GetBoolForKey(cellDetails, "is_don");
+		string crewID = GetStringForKey(cellDetails, "id");
 		// Level 3 or higher may manage anyone except their own row; level 2 may only kick, needs
 		// the crew kick right, and can never kick the don.
-		if (UserManager.instance.playerLevel >= 3 && !stringForKey.Equals(UserManager.instance.crewID))
+		if (UserManager.instance.playerLevel >= 3 && !crewID.Equals(UserManager.instance.crewID))
 		{
 			manageButton.SetActive(true);
 			kickMemberButton.SetActive(false);
 		}
-		else if (UserManager.instance.playerLevel == 2 && !stringForKey.Equals(UserManager.instance.crewID) && UserManager.instance.crewCanKick && !boolForKey)
+		else if (UserManager.instance.playerLevel == 2 && !crewID.Equals(UserManager.instance.crewID) && UserManager.instance.crewCanKick && !isDon)
 		{
 			manageButton.SetActive(false);
 			kickMemberButton.SetActive(true);
@@ -139,12 +139,12 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 	{
 		// The row id is truncated to int before comparing with the viewer's crewID, so ids beyond
 		// int range would not match.
-		double num = (int)GetIntegerForKey(cellDetails, "id");
-		double num2 = StringToDouble(UserManager.instance.crewID);
+		double crewID = (int)GetIntegerForKey(cellDetails, "id");
+		double myCrewID = StringToDouble(UserManager.instance.crewID);
 		// Zero or negative ids and the viewer's own row open no profile.
-		if (num > 0.0 && num != num2)
+		if (crewID > 0.0 && crewID != myCrewID)
 		{
-			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, num.ToString());
+			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, crewID.ToString());
 		}
 	}
 
@@ -160,8 +160,8 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 	{
 		// Same confirmation as the "kick" branch of the manage popup, so both paths end in the
 		// "kick_member" handler.
-		string params2 = "Are you sure you want to kick " + GetStringForKey(cellDetails, "name") + " crew ?";
-		ConfirmPopup popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "kick_member");
+		string message = "Are you sure you want to kick " + GetStringForKey(cellDetails, "name") + " crew ?";
+		ConfirmPopup popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "kick_member");
 		popup.popupInterface = this;
 		popup.UpdatePopupButtons("Yes", "No");
 		popup.UpdateTitleLabel("Kick Crew");
@@ -191,28 +191,28 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 				DoUpdateAttributes(paramsDict);
 				return;
 			}
-			string text = paramsDict["type"];
-			if (text != null)
+			string type = paramsDict["type"];
+			if (type != null)
 			{
-				string params2;
+				string message;
 				ConfirmPopup popup;
-				if (!(text == "new_leader"))
+				if (!(type == "new_leader"))
 				{
-					if (!(text == "kick"))
+					if (!(type == "kick"))
 					{
 						// Unknown types do nothing.
 						return;
 					}
-					params2 = "Are you sure you want to kick " + GetStringForKey(cellDetails, "name") + " crew ?";
-					popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "kick_member");
+					message = "Are you sure you want to kick " + GetStringForKey(cellDetails, "name") + " crew ?";
+					popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "kick_member");
 					popup.popupInterface = this;
 					popup.UpdatePopupButtons("Yes", "No");
 					popup.UpdateTitleLabel("Kick Crew");
 				}
 				else
 				{
-					params2 = "Are you sure you wanna give up Don position?";
-					popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, params2, "new_leader");
+					message = "Are you sure you wanna give up Don position?";
+					popup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, message, "new_leader");
 					popup.popupInterface = this;
 					popup.UpdatePopupButtons("Yes", "No");
 					popup.UpdateTitleLabel("Select new Don");
