@@ -33,7 +33,7 @@ public class TableViewCell_FormCartel: TableViewCell_General, IDownloadImage
 		string tmpStr = GetStringForKey (cellDetails, "avatar");
 		// GetImage supplies the initial texture; ImageLoaded replaces it once the download
 		// arrives.
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, (IDownloadImage)this, true,"default");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, this, true,"default");
 
 	}
 	public void GoToProfileButtonPushed()

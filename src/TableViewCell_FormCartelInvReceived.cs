@@ -35,7 +35,7 @@ public class TableViewCell_FormCartelInvReceived : TableViewCell_General, IDownl
 		string tmpStr = GetStringForKey (cellDetails, "avatar");
 		// GetImage supplies the initial texture; ImageLoaded replaces it once the download
 		// arrives.
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, (IDownloadImage)this, true,"default");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, this, true,"default");
 
 	}
 	public void GoToProfileButtonPushed()

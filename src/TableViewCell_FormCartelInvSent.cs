@@ -34,7 +34,7 @@ public class TableViewCell_FormCartelInvSent : TableViewCell_General, IDownloadI
 		string tmpStr = GetStringForKey (cellDetails, "avatar");
 		// GetImage supplies the initial texture; ImageLoaded replaces it once the download
 		// arrives.
-		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, (IDownloadImage)this, true,"default");
+		avatarImageTexture.mainTexture = GameManager.instance.GetImage (tmpStr, this, true,"default");
 
 	}
 	public void GoToProfileButtonPushed()
