@@ -77,21 +77,21 @@ public class FormOrJoinCrew : GeneralPanel, IUserManager
 
     private void ConstructTopMenu()
     {
-        JSONObject survivorsListButton = new JSONObject(JSONObject.Type.OBJECT);
-        survivorsListButton.AddField("id", "0");
-        survivorsListButton.AddField("title", "Forming a crew");
+        JSONObject formingCrewButton = new JSONObject(JSONObject.Type.OBJECT);
+        formingCrewButton.AddField("id", "0");
+        formingCrewButton.AddField("title", "Forming a crew");
 
-        JSONObject vehiclesListButton = new JSONObject(JSONObject.Type.OBJECT);
-        vehiclesListButton.AddField("id", "1");
-        vehiclesListButton.AddField("title", "Invitation Sent");
+        JSONObject invitationsSentButton = new JSONObject(JSONObject.Type.OBJECT);
+        invitationsSentButton.AddField("id", "1");
+        invitationsSentButton.AddField("title", "Invitation Sent");
 
         JSONObject invitationsListButton = new JSONObject(JSONObject.Type.OBJECT);
         invitationsListButton.AddField("id", "2");
         invitationsListButton.AddField("title", "Invitation Received");
 
         topMenuButtonsList = new JSONObject(JSONObject.Type.ARRAY);
-        topMenuButtonsList.Add(survivorsListButton);
-        topMenuButtonsList.Add(vehiclesListButton);
+        topMenuButtonsList.Add(formingCrewButton);
+        topMenuButtonsList.Add(invitationsSentButton);
         topMenuButtonsList.Add(invitationsListButton);
 
         topMenu.GetComponent<GeneralTopMenu>().UpdateTopMenu(topMenuButtonsList, this.gameObject);
