@@ -233,9 +233,9 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 		}
 
 
-		int isCartelSingle = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
+		int numberOfCrews = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
 		// A cartel with one crew can only be disbanded, so the same button switches to disband.
-		if(isCartelSingle==1){
+		if(numberOfCrews==1){
 			//If player is the Don and is alone in the Cartel he should do disband.
 			leaveDisbandCartelButtonLabel.text = "Disband Cartel";
 		}else{
@@ -285,15 +285,15 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 	
 	public void LeaveDisbandButtonPushed(){
 		
-		int isCartelSingle = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
+		int numberOfCrews = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
 		// This must match the caption chosen in UpdateButtons, so disband is asked only for a
 		// one-crew cartel.
-		if(isCartelSingle==1){
+		if(numberOfCrews==1){
 			//If player is the Don and is alone in the Cartel he should do disband.
 			
-			string titleString = "Are you sure you want to disband the cartel?";
+			string messageBodyString = "Are you sure you want to disband the cartel?";
 
-			ConfirmPopup popupConfirm = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, titleString, "disband_cartel", "OK", "Cancel", "Result");
+			ConfirmPopup popupConfirm = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, messageBodyString, "disband_cartel", "OK", "Cancel", "Result");
 			popupConfirm.popupInterface = this;
 			popupConfirm.UpdateTitleLabel("Disband Cartel");
 			popupConfirm.UpdatePopupButtons("Yes", "No");
@@ -302,9 +302,9 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 		}else{
 			//Player just leaves the cartel.
 			
-			string titleString = "Are you sure you want to leave the cartel?";
+			string messageBodyString = "Are you sure you want to leave the cartel?";
 
-			ConfirmPopup popupConfirm = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, titleString, "leave_cartel", "OK", "Cancel", "Result");
+			ConfirmPopup popupConfirm = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, messageBodyString, "leave_cartel", "OK", "Cancel", "Result");
 			popupConfirm.popupInterface = this;
 			popupConfirm.UpdatePopupButtons("Yes", "No");
 			
