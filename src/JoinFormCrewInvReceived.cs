@@ -219,8 +219,8 @@ public class JoinFormCrewInvReceived : JoinFormCrewInvBase, IPopup
 	{
 		// Only a reply whose accepted value isn't "0" moves on to My Crew. Otherwise nothing
 		// happens, and the list isn't reloaded either.
-		string jsonString = GetStringForKey( serverData, "accepted" );
-		if( !jsonString.Equals( "0" ) )
+		string accepted = GetStringForKey( serverData, "accepted" );
+		if( !accepted.Equals( "0" ) )
 		{
 			// show my crew panel on accepting the invitation & refresh the userManager info
 			PanelsManager.instance.ShowPanel( PanelType.PanelTypeMyCrew, "1" );
