@@ -84,7 +84,7 @@ public class MyCrewInvReceivedWidget : GeneralScript
 
 			for (int i = 0; i < playersTableDataList.Count; i++) {
 				var tmpDict = playersTableDataList [i];
-				cellType = 1; // Player - Invitation cell
+				cellType = (int)RequestCellType.ReqCellTypePlayer; // Player - Invitation cell
 				// The cell_type field is written into the server's own row object, which the table
 				// uses to pick the cell layout: 0 header, 1 player, 3 cartel.
 				tmpDict.AddField ("cell_type", cellType.ToString ());
@@ -133,7 +133,7 @@ public class MyCrewInvReceivedWidget : GeneralScript
 
 			for (int i = 0; i < cartelsTableDataList.Count; i++) {
 				var tmpDict = cartelsTableDataList [i];
-				cellType = 3; // Cartel - Invitation cell
+				cellType = (int)RequestCellType.ReqCellTypeCartel; // Cartel - Invitation cell
 				tmpDict.AddField ("cell_type", cellType.ToString ());
 				tableDataList.Add (tmpDict);
 			}

@@ -79,7 +79,7 @@ public class MyCrewInvSentWidget : GeneralScript
 			
 			for (int i=0; i<playersTableDataList.Count; i++) {
 				var tmpDict = playersTableDataList[i];
-				cellType = 1;
+				cellType = (int)RequestCellType.ReqCellTypePlayer;
 				// Type 1 selects the player invitation cell; headers use 0 and cartel rows use 3.
 				tmpDict.AddField ("cell_type", cellType.ToString ());
 				tableDataList.Add (tmpDict);
@@ -125,7 +125,7 @@ public class MyCrewInvSentWidget : GeneralScript
 			
 			for (int i=0; i<cartelsTableDataList.Count; i++) {
 				var tmpDict = cartelsTableDataList[i];
-				cellType = 3;
+				cellType = (int)RequestCellType.ReqCellTypeCartel;
 				tmpDict.AddField ("cell_type", cellType.ToString ());
 				tableDataList.Add (tmpDict);
 			}
