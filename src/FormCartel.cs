@@ -125,8 +125,8 @@ public class FormCartel : GeneralPanel, IUserManager {
 	
 	void ShowSubpanelWithID(string newSubPanelID, bool withReloadData) {
 		for(int i=0; i<subpanesGOList.Count; ++i) {
-			SubpanelObject obj = subpanesGOList[i];
-			obj.ShowHideSubpanelForActiveID(newSubPanelID,withReloadData,gameObject);
+			SubpanelObject subpanelObj = subpanesGOList[i];
+			subpanelObj.ShowHideSubpanelForActiveID(newSubPanelID,withReloadData,gameObject);
 		}
 	}
 
