@@ -69,7 +69,7 @@ public class CrewCartelManageMemberPopup : GeneralPopup {
 	}
 
 	private void UpdateCheckboxes() {
-		int canBank = (int)GetIntegerForKey (receivedDataJSONObject, "can_bank");
+		int canBank = GetIntegerForKey (receivedDataJSONObject, "can_bank");
 		if (canBank == 1) {
 			if (canAccessBankCheckbox.value) {
                 ShowBankDailyAmountContainer(true);
@@ -84,13 +84,13 @@ public class CrewCartelManageMemberPopup : GeneralPopup {
 				canAccessBankCheckbox.value = false;
 			}
 		}
-		int canKick = (int)GetIntegerForKey (receivedDataJSONObject, "can_kick");
+		int canKick = GetIntegerForKey (receivedDataJSONObject, "can_kick");
 		if (canKick == 1) {
 			canKickCheckbox.value = true;
 		} else {
 			canKickCheckbox.value = false;
 		}
-		int canInvite = (int)GetIntegerForKey (receivedDataJSONObject, "can_invite");
+		int canInvite = GetIntegerForKey (receivedDataJSONObject, "can_invite");
 		if (canInvite == 1) {
 			canInviteCheckbox.value = true;
 		} else {
@@ -113,7 +113,7 @@ public class CrewCartelManageMemberPopup : GeneralPopup {
     }
 
 	private void UpdateDailyWithdrawAmountValue() {
-		int bankDayLimit = (int)GetIntegerForKey (receivedDataJSONObject, "bank_day_limit");
+		int bankDayLimit = GetIntegerForKey (receivedDataJSONObject, "bank_day_limit");
         dailyBankLimitTextField.value = bankDayLimit.ToString();
 	}
 

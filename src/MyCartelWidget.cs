@@ -74,7 +74,7 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 
 
 		//New News
-		newsNotification.UpdateWithNo((int)GetIntegerForKey(serverData, "news_no"));
+		newsNotification.UpdateWithNo(GetIntegerForKey(serverData, "news_no"));
 		
 
 		// These three read receivedDataJSON, so they must run after it is assigned.
@@ -183,8 +183,8 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 
 
 		JSONObject reputation = receivedDataJSON["reputation"];
-		int repPoints = (int)GetIntegerForKey(reputation, "rep_points");
-		int totalRepPoints = (int)GetIntegerForKey(reputation, "next_level_rank_points");
+		int repPoints = GetIntegerForKey(reputation, "rep_points");
+		int totalRepPoints = GetIntegerForKey(reputation, "next_level_rank_points");
 
 
 
@@ -233,7 +233,7 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 		}
 
 
-		int numberOfCrews = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
+		int numberOfCrews = GetIntegerForKey(receivedDataJSON, "No Crews");
 		// A cartel with one crew can only be disbanded, so the same button switches to disband.
 		if(numberOfCrews==1){
 			//If player is the Don and is alone in the Cartel he should do disband.
@@ -285,7 +285,7 @@ public class MyCartelWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImag
 	
 	public void LeaveDisbandButtonPushed(){
 		
-		int numberOfCrews = (int)GetIntegerForKey(receivedDataJSON, "No Crews");
+		int numberOfCrews = GetIntegerForKey(receivedDataJSON, "No Crews");
 		// This must match the caption chosen in UpdateButtons, so disband is asked only for a
 		// one-crew cartel.
 		if(numberOfCrews==1){

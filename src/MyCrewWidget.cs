@@ -55,7 +55,7 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 		// itself.
 		receivedDataJSON = serverData [0];
 		UpdateWidget (receivedDataJSON);
-		newsNotification.UpdateWithNo((int)GetIntegerForKey(serverData, "news_no"));
+		newsNotification.UpdateWithNo(GetIntegerForKey(serverData, "news_no"));
 
 		// These run after receivedDataJSON is set, since all three read it.
 		UpdateAvatar ();
@@ -143,8 +143,8 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 	{
 		// update crew level labels
 		var reputationJSON = receivedDataJSON ["reputation"];
-		var playerRepPoints = (int)GetIntegerForKey (reputationJSON, "rep_points");
-		var nextRankLevelPoints = (int)GetIntegerForKey (reputationJSON, "next_level_rank_points");
+		var playerRepPoints = GetIntegerForKey (reputationJSON, "rep_points");
+		var nextRankLevelPoints = GetIntegerForKey (reputationJSON, "next_level_rank_points");
 		var currentPointsPerNextLevelPoints = playerRepPoints + "/" + nextRankLevelPoints;
 		averageRepValueLabel.text = currentPointsPerNextLevelPoints;
 		
@@ -177,7 +177,7 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 			descriptionButton.gameObject.SetActive (true);
 		}
 
-		var numberOfMembers = (int)GetIntegerForKey (receivedDataJSON, "no_members");
+		var numberOfMembers = GetIntegerForKey (receivedDataJSON, "no_members");
 		// A sole member disbands the crew; otherwise the member leaves it. The button handler
 		// checks the same count.
 		if (numberOfMembers == 1) {
@@ -224,7 +224,7 @@ public class MyCrewWidget : GeneralWidget, IDownloadImage, IPopup, IUploadImage
 	{
 		// The member count is read again from the last details reply, so it matches the button
 		// label set in UpdateButtons.
-		var numberOfMembers = (int)GetIntegerForKey (receivedDataJSON, "no_members");
+		var numberOfMembers = GetIntegerForKey (receivedDataJSON, "no_members");
 		if (numberOfMembers == 1) {
 			var messageBodyString = "Are you sure you want to disband the crew?";
 			var confirmPopup = PanelsManager.instance.ShowPopup (PopupType.PopupTypeConfirm, messageBodyString, "disband_crew", "OK", "Cancel", "Result") as ConfirmPopup;

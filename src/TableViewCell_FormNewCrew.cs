@@ -48,7 +48,7 @@ public class TableViewCell_FormNewCrew : TableViewCell_General, IDownloadImage
 	public void GoToProfileButtonPushed()
 	{
 		// An id of zero or below means there is no player to open, so the tap does nothing.
-		if((int)GetIntegerForKey(cellDetails, "request_users_id") > 0)
+		if(GetIntegerForKey(cellDetails, "request_users_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "request_users_id"));
 		}

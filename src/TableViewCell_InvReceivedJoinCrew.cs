@@ -44,7 +44,7 @@ public class TableViewCell_InvReceivedJoinCrew : TableViewCell_General, IDownloa
 	public void GoToProfileButtonPushed()
 	{
 		// A crew id of zero or below means no crew to open.
-		if((int)GetIntegerForKey(cellDetails, "crew_id") > 0)
+		if(GetIntegerForKey(cellDetails, "crew_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, GetStringForKey(cellDetails, "crew_id"));
 		}

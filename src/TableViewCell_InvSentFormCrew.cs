@@ -42,7 +42,7 @@ public class TableViewCell_InvSentFormCrew : TableViewCell_General, IDownloadIma
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		if((int)GetIntegerForKey(cellDetails, "users_id") > 0)
+		if(GetIntegerForKey(cellDetails, "users_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeOtherPlayerProfile, GetStringForKey(cellDetails, "users_id"));
 		}

@@ -42,7 +42,7 @@ public class TableViewCell_InvSentJoinCrew : TableViewCell_General, IDownloadIma
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		if((int)GetIntegerForKey(cellDetails, "crew_id") > 0)
+		if(GetIntegerForKey(cellDetails, "crew_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, GetStringForKey(cellDetails, "crew_id"));
 		}

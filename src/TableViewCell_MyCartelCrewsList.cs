@@ -139,7 +139,7 @@ public class TableViewCell_MyCartelCrewsList : TableViewCell_General, IDownloadI
 	{
 		// The row id is truncated to int before comparing with the viewer's crewID, so ids beyond
 		// int range would not match.
-		double crewID = (int)GetIntegerForKey(cellDetails, "id");
+		double crewID = GetIntegerForKey(cellDetails, "id");
 		double myCrewID = StringToDouble(UserManager.instance.crewID);
 		// Zero or negative ids and the viewer's own row open no profile.
 		if (crewID > 0.0 && crewID != myCrewID)

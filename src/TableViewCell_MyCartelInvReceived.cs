@@ -57,7 +57,7 @@ public class TableViewCell_MyCartelInvReceived : TableViewCell_General, IDownloa
 	public void GoToProfileButtonPushed()
 	{
 		// A crew_id of zero or a missing one opens no profile.
-		if ((int)GetIntegerForKey(cellDetails, "crew_id") > 0)
+		if (GetIntegerForKey(cellDetails, "crew_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, GetStringForKey(cellDetails, "crew_id"));
 		}

@@ -51,7 +51,7 @@ public class TableViewCell_MyCartelInvSent : TableViewCell_General, IDownloadIma
 
 	public void GoToProfileButtonPushed()
 	{
-		if ((int)GetIntegerForKey(cellDetails, "crew_id") > 0)
+		if (GetIntegerForKey(cellDetails, "crew_id") > 0)
 		{
 			PanelsManager.instance.ShowPanel(PanelType.PanelTypeCrewProfile, GetStringForKey(cellDetails, "crew_id"));
 		}

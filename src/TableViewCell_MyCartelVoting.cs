@@ -45,7 +45,7 @@ public class TableViewCell_MyCartelVoting : TableViewCell_General, IDownloadImag
 	private void UpdateIcons()
 	{
 		// The don icon follows "is_capo"; any nonzero value shows it.
-		if ((int)GetIntegerForKey(cellDetails, "is_capo") == 0)
+		if (GetIntegerForKey(cellDetails, "is_capo") == 0)
 		{
 			isDonSprite.SetActive(false);
 		}

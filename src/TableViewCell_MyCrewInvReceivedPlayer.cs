@@ -44,7 +44,7 @@ public class TableViewCell_MyCrewInvReceivedPlayer : TableViewCell_General, IDow
 	public void GoToProfileButtonPushed()
 	{
 		// The int result is widened to double; ids up to 2^31 compare exactly with GetUserID.
-		double nUserID = (int)GetIntegerForKey(cellDetails, "users_id");
+		double nUserID = GetIntegerForKey(cellDetails, "users_id");
 		
 		// The profile is not opened when the row is the current player.
 		if(nUserID > 0 && UserManager.instance.GetUserID() != nUserID)

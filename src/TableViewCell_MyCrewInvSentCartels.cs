@@ -43,7 +43,7 @@ public class TableViewCell_MyCrewInvSentCartels : TableViewCell_General, IDownlo
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		double nCartelID = (int)GetIntegerForKey(cellDetails, "cartel_id");
+		double nCartelID = GetIntegerForKey(cellDetails, "cartel_id");
 		
 		// The comparison is string-based: the parsed id turned back to text must equal
 		// UserManager.cartelID exactly, e.g. 12 gives "12". Leading zeros in the stored id would

@@ -43,7 +43,7 @@ public class TableViewCell_MyCrewInvSentPlayer : TableViewCell_General, IDownloa
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		double nUserID = (int)GetIntegerForKey(cellDetails, "users_id");
+		double nUserID = GetIntegerForKey(cellDetails, "users_id");
 		
 		// Tapping the current player's own row does nothing.
 		if(nUserID > 0 && UserManager.instance.GetUserID() != nUserID)

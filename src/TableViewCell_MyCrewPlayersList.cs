@@ -179,7 +179,7 @@ public class TableViewCell_MyCrewPlayersList : TableViewCell_General, IDownloadI
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		int nUserID = (int)GetIntegerForKey(cellDetails, "id");
+		int nUserID = GetIntegerForKey(cellDetails, "id");
 		int nCurrentUserID = UserManager.instance.GetUserID();
 		
 		if(nUserID > 0 && nUserID != nCurrentUserID)

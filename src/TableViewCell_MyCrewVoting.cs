@@ -48,7 +48,7 @@ public class TableViewCell_MyCrewVoting : TableViewCell_General, IDownloadImage
 	void UpdateIcons()
 	{
 		// Any nonzero is_capo shows the capo icon.
-		if((int)GetIntegerForKey(cellDetails, "is_capo") == 0)
+		if(GetIntegerForKey(cellDetails, "is_capo") == 0)
 		{
 			isCapoSprite.SetActive(false);
 		}

@@ -43,7 +43,7 @@ public class TableViewCell_MyCrewlInvReceivedCartels : TableViewCell_General, ID
 	#region Tap events
 	public void GoToProfileButtonPushed()
 	{
-		double nCartelID = (int)GetIntegerForKey(cellDetails, "cartel_id");
+		double nCartelID = GetIntegerForKey(cellDetails, "cartel_id");
 		
 		// The player's own cartel is not opened. The match is on the id's text form.
 		if(nCartelID > 0 && !UserManager.instance.cartelID.Equals(nCartelID.ToString()))

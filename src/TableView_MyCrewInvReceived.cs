@@ -11,7 +11,7 @@ public class TableView_MyCrewInvReceived : GeneralTableWithArray {
 			foreach (JSONObject requiredObj in serverData) {
 				int cellTypeIndex = 0;
 
-				cellTypeIndex = (int) GetIntegerForKey(requiredObj, "cell_type");
+				cellTypeIndex = GetIntegerForKey(requiredObj, "cell_type");
 
 				RequestCellType requestCellType = (RequestCellType) cellTypeIndex;
 

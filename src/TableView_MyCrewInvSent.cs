@@ -14,7 +14,7 @@ public class TableView_MyCrewInvSent : GeneralTableWithArray
             {
                 int cellTypeIndex = 0;
 
-                cellTypeIndex = (int)GetIntegerForKey(requiredObj, "cell_type");
+                cellTypeIndex = GetIntegerForKey(requiredObj, "cell_type");
 
                 RequestCellType requestCellType = (RequestCellType)cellTypeIndex;
 
