@@ -33,13 +33,13 @@ public class BlockTile : GeneralScript,IPopup {
 
         // Unowned blocks can be bought, the player's own can be abandoned, and any other can be
         // attacked; AttackBuyButtonPressed uses the same three cases and must match.
-        if ((int)GetIntegerForKey(blockDetails, "owned") == 0)
+        if (GetIntegerForKey(blockDetails, "owned") == 0)
         {
             attackBuyButton.GetComponentInChildren<UILabel>().text = "Buy";
             ownerLbl.color = Color.white;
             ownerLbl.text = Translate("FREE: $" + GetIntegerForKey(blockDetails, "buy_price").ToString("N0"));
         }
-        else if ((int)GetIntegerForKey(blockDetails, "owner_id") == UserManager.instance.GetUserID())
+        else if (GetIntegerForKey(blockDetails, "owner_id") == UserManager.instance.GetUserID())
         {
             attackBuyButton.GetComponentInChildren<UILabel>().text = "Abandon";
             ownerLbl.color = Color.white;
@@ -73,13 +73,13 @@ public class BlockTile : GeneralScript,IPopup {
 
     public void AttackBuyButtonPressed()
     {
-        if ((int)GetIntegerForKey(blockDetails, "owned") == 0)
+        if (GetIntegerForKey(blockDetails, "owned") == 0)
         {
             Dictionary<string, string> paramsDict = new Dictionary<string, string>();
             paramsDict.Add("blocks_id", GetStringForKey(blockDetails, "id"));
             ServerManager.instance.DoRequest(gameObject, "MWarsHoodsBlocks", "buy_block", paramsDict);
         }
-        else if ((int)GetIntegerForKey(blockDetails, "owner_id") == UserManager.instance.GetUserID())
+        else if (GetIntegerForKey(blockDetails, "owner_id") == UserManager.instance.GetUserID())
         {
             Dictionary<string, string> paramsDict = new Dictionary<string, string>();
             paramsDict.Add("blocks_id", GetStringForKey(blockDetails, "id"));
@@ -101,7 +101,7 @@ public class BlockTile : GeneralScript,IPopup {
         }
         // After an attack the server may offer to buy the block; the popup answer returns in
         // ConfirmButtonClicked as "buy_block".
-        if ((int)GetIntegerForKey(serverData, "choose_buy") == 1)
+        if (GetIntegerForKey(serverData, "choose_buy") == 1)
         {
             ConfirmPopup popupConfirm = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm,
                                                 GetStringForKey(serverData, "details"), "buy_block", 

@@ -156,13 +156,13 @@ public class TableViewCell_WConfigurationEdit : TableViewCell_General, IDownload
     private void UpdateUtilsVariables()
     {
         itemID = GetStringForKey(cellDetails, "items_id");
-        slotsPerItem = (int)GetIntegerForKey(cellDetails, "slots");
-        totalOwnItems = (int)GetIntegerForKey(cellDetails, "total_amount");
-        currentUsedItems = (int)GetIntegerForKey(cellDetails, "amount");
+        slotsPerItem = GetIntegerForKey(cellDetails, "slots");
+        totalOwnItems = GetIntegerForKey(cellDetails, "total_amount");
+        currentUsedItems = GetIntegerForKey(cellDetails, "amount");
         // Editing starts from the amount the loadout already uses.
         newUsedItems = currentUsedItems;
-        attackValue = (int)GetIntegerForKey(cellDetails, "attack");
-        defenceValue = (int)GetIntegerForKey(cellDetails, "defence");
+        attackValue = GetIntegerForKey(cellDetails, "attack");
+        defenceValue = GetIntegerForKey(cellDetails, "defence");
     }
 
     private void CalculatingInterfaceValues(int multiplierValue)

@@ -113,11 +113,11 @@ public class WeaponsConfigurationEditPanel : GeneralPanel, IWepConfigEditCell, I
 	}
 
 	private void UpdateConfigurationInfoPanelValues(JSONObject configInfoData){
-		attackValue = (int)GetIntegerForKey(configInfoData, "attack");
-		defenceValue = (int)GetIntegerForKey(configInfoData, "defence");
-		inJailAttackValue = (int)GetIntegerForKey(configInfoData, "jail_attack");
-		inJailDefenceValue = (int)GetIntegerForKey(configInfoData, "jail_defence");
-		usedSlotsValue = (int)GetIntegerForKey(configInfoData, "slots");
+		attackValue = GetIntegerForKey(configInfoData, "attack");
+		defenceValue = GetIntegerForKey(configInfoData, "defence");
+		inJailAttackValue = GetIntegerForKey(configInfoData, "jail_attack");
+		inJailDefenceValue = GetIntegerForKey(configInfoData, "jail_defence");
+		usedSlotsValue = GetIntegerForKey(configInfoData, "slots");
 		UpdateConfigurationInfoPanel();
 	}
 
