@@ -58,7 +58,7 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 
 	public void CellClicked()
 	{
-		((Component)parentTable).gameObject.SendMessage("CellClicked", this);
+		parentTable.gameObject.SendMessage("CellClicked", this);
 	}
 
 	/// <summary>
@@ -73,20 +73,20 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 			return total_price;
 		}
 		// startNO / range is integer division, so the floor call changes nothing.
-		int num = Mathf.FloorToInt(startNO / range);
+		int tier = Mathf.FloorToInt(startNO / range);
 		// Troops left before the next tier starts.
-		int num2 = range * (num + 1) - startNO;
-		if (hoodlumsBuy <= num2)
+		int leftInTier = range * (tier + 1) - startNO;
+		if (hoodlumsBuy <= leftInTier)
 		{
-			num2 = hoodlumsBuy;
+			leftInTier = hoodlumsBuy;
 		}
 		// The product is computed in int before widening to double, so large prices or counts can
 		// overflow.
-		double total_price2 = total_price + (num + 1) * basicPrice * num2;
-		hoodlumsBuy -= num2;
-		startNO += num2;
+		double totalWithTier = total_price + (tier + 1) * basicPrice * leftInTier;
+		hoodlumsBuy -= leftInTier;
+		startNO += leftInTier;
 		// Recursion ends once hoodlumsBuy reaches zero; each call consumes at least one tier.
-		return totalPriceHoodlums(basicPrice, startNO, hoodlumsBuy, range, total_price2);
+		return totalPriceHoodlums(basicPrice, startNO, hoodlumsBuy, range, totalWithTier);
 	}
 
 	public void BuyHooslumsPressed()
@@ -95,10 +95,10 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 		{
 			// The current amount owned is the starting point, so the price depends on what is
 			// already held.
-			double num = totalPriceHoodlums((int)GetIntegerForKey(cellDetails, "basic_price"), (int)GetIntegerForKey(cellDetails, "amount"), sliderValue1 + sliderValue2, 100, 0.0);
-			int num2 = sliderValue1 + sliderValue2;
+			double totalPrice = totalPriceHoodlums(GetIntegerForKey(cellDetails, "basic_price"), GetIntegerForKey(cellDetails, "amount"), sliderValue1 + sliderValue2, 100, 0.0);
+			int hireAmount = sliderValue1 + sliderValue2;
 			// Diamonds are cp_price per troop rounded up, with no tiers.
-			ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, Translate("Are you sure you want to hire ") + num2 + " " + Translate(GetStringForKey(cellDetails, "name")) + Translate(" for ") + num.ToString("C0") + " / " + Mathf.CeilToInt((sliderValue1 + sliderValue2) * (float)GetFloatForKey(cellDetails, "cp_price")) + Translate(" Diamonds"));
+			ConfirmPopup confirmPopup = (ConfirmPopup)PanelsManager.instance.ShowPopup(PopupType.PopupTypeConfirm, Translate("Are you sure you want to hire ") + hireAmount + " " + Translate(GetStringForKey(cellDetails, "name")) + Translate(" for ") + totalPrice.ToString("C0") + " / " + Mathf.CeilToInt((sliderValue1 + sliderValue2) * GetFloatForKey(cellDetails, "cp_price")) + Translate(" Diamonds"));
 			confirmPopup.popupInterface = this;
 		}
 	}
@@ -109,7 +109,7 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 		dictionary.Add("hoodlums_id", cellID);
 		// Only the total of both sliders is sent; the server computes the real price.
 		dictionary.Add("amount", (sliderValue1 + sliderValue2).ToString());
-		ServerManager.instance.DoRequest(base.gameObject, "MWarsHoodlums", "buy_hoodlums", dictionary, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MWarsHoodlums", "buy_hoodlums", dictionary, string.Empty);
 	}
 
 	public void MWarsHoodlums_buy_hoodlums(JSONObject serverData)
@@ -119,8 +119,8 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 
 	private void UpdateCostLabel()
 	{
-		double num = totalPriceHoodlums((int)GetIntegerForKey(cellDetails, "basic_price"), (int)GetIntegerForKey(cellDetails, "amount"), sliderValue1 + sliderValue2, 100, 0.0);
-		costLabel.text = sliderValue1 + sliderValue2 + " " + Translate(GetStringForKey(cellDetails, "name")) + ": " + num.ToString("C0") + " / " + Mathf.CeilToInt((sliderValue1 + sliderValue2) * (float)GetFloatForKey(cellDetails, "cp_price")) + Translate(" Diamonds");
+		double totalPrice = totalPriceHoodlums(GetIntegerForKey(cellDetails, "basic_price"), GetIntegerForKey(cellDetails, "amount"), sliderValue1 + sliderValue2, 100, 0.0);
+		costLabel.text = sliderValue1 + sliderValue2 + " " + Translate(GetStringForKey(cellDetails, "name")) + ": " + totalPrice.ToString("C0") + " / " + Mathf.CeilToInt((sliderValue1 + sliderValue2) * GetFloatForKey(cellDetails, "cp_price")) + Translate(" Diamonds");
 	}
 
 	private void UpdateSlider1()
@@ -134,8 +134,8 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 		// Slider positions are snapped to the increment; with step 10, 0.347 gives 347, then 35*10
 		// = 350.
 		sliderValue1 = (int)(value * (float)maxValue1);
-		float num = Mathf.Round((float)sliderValue1 / (float)incrementValue1);
-		sliderValue1 = (int)num * incrementValue1;
+		float steps = Mathf.Round((float)sliderValue1 / (float)incrementValue1);
+		sliderValue1 = (int)steps * incrementValue1;
 		UpdateCostLabel();
 	}
 
@@ -176,8 +176,8 @@ public class TableViewCell_MyGang : TableViewCell_General, IDownloadImage, IPopu
 	public void SliderMoved2(float value)
 	{
 		sliderValue2 = (int)(value * (float)maxValue2);
-		float num = Mathf.Round((float)sliderValue2 / (float)incrementValue2);
-		sliderValue2 = (int)num * incrementValue2;
+		float steps = Mathf.Round((float)sliderValue2 / (float)incrementValue2);
+		sliderValue2 = (int)steps * incrementValue2;
 		UpdateCostLabel();
 	}
 
