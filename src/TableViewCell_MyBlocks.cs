@@ -33,7 +33,7 @@ public class TableViewCell_MyBlocks : TableViewCell_General, IPopup
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		// The request key is "blocks_id" while the row key is "block_id".
 		dictionary.Add("blocks_id", GetStringForKey(cellDetails, "block_id"));
-		ServerManager.instance.DoRequest(base.gameObject, "MWarsHoodsBlocks", "abandon_block", dictionary, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MWarsHoodsBlocks", "abandon_block", dictionary, string.Empty);
 	}
 
 	public void MWarsHoodsBlocks_abandon_block(JSONObject serverData)
@@ -45,10 +45,10 @@ public class TableViewCell_MyBlocks : TableViewCell_General, IPopup
 
 	public void AttacksLogPressed()
 	{
-		JSONObject jSONObject = new JSONObject();
-		jSONObject.AddField("block_id", GetStringForKey(cellDetails, "block_id"));
+		JSONObject logFilter = new JSONObject();
+		logFilter.AddField("block_id", GetStringForKey(cellDetails, "block_id"));
 		// The attack log panel is filtered by the block id passed in the JSON.
-		PanelsManager.instance.ShowPanel(PanelType.PanelTypeCartelWarsAttacksLog, null, true, jSONObject);
+		PanelsManager.instance.ShowPanel(PanelType.PanelTypeCartelWarsAttacksLog, null, true, logFilter);
 	}
 
 	public void AbandonPressed()

@@ -33,7 +33,7 @@ public class TableViewCell_MyHoods : TableViewCell_General, IPopup
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		// The request key is "hoods_id" while the row key is "hood_id".
 		dictionary.Add("hoods_id", GetStringForKey(cellDetails, "hood_id"));
-		ServerManager.instance.DoRequest(base.gameObject, "MWarsHoodsBlocks", "abandon_hood", dictionary, string.Empty);
+		ServerManager.instance.DoRequest(gameObject, "MWarsHoodsBlocks", "abandon_hood", dictionary, string.Empty);
 	}
 
 	public void MWarsHoodsBlocks_abandon_hood(JSONObject serverData)
@@ -44,10 +44,10 @@ public class TableViewCell_MyHoods : TableViewCell_General, IPopup
 
 	public void AttacksLogPressed()
 	{
-		JSONObject jSONObject = new JSONObject();
-		jSONObject.AddField("hood_id", GetStringForKey(cellDetails, "hood_id"));
+		JSONObject logFilter = new JSONObject();
+		logFilter.AddField("hood_id", GetStringForKey(cellDetails, "hood_id"));
 		// The attack log panel is filtered by the hood id passed in the JSON.
-		PanelsManager.instance.ShowPanel(PanelType.PanelTypeCartelWarsAttacksLog, null, true, jSONObject);
+		PanelsManager.instance.ShowPanel(PanelType.PanelTypeCartelWarsAttacksLog, null, true, logFilter);
 	}
 
 	public void AbandonPressed()
