@@ -30,7 +30,7 @@ public class PVP_Hall_Of_Fame_Panel : GeneralPanel
 		// A reply that is not an array leaves the table and the label as they were.
 		if(serverInfo.list != null)
 		{
-			base.GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(serverInfo.list, this.gameObject);
+			GetComponentInChildren<GeneralTableView>().TableView_UpdatTableWithOwnerRef(serverInfo.list, this.gameObject);
 			if(serverInfo.list.Count == 0)
 			{
 				noCompetitionsLabel.gameObject.SetActive(true);
