@@ -74,12 +74,12 @@ public class TableViewCell_WConfigurationList : TableViewCell_General
 
 	public void UseButtonPushed()//a configuration was actived??
 	{
-		Dictionary<string, string> value = new Dictionary<string, string>();
-		value.Add("config_id",configID);
-		value.Add("active","1");
+		Dictionary<string, string> serverRequestDict = new Dictionary<string, string>();
+		serverRequestDict.Add("config_id",configID);
+		serverRequestDict.Add("active","1");
                         
 		// The owner gets config_id with active "1" in its own UseButtonPushed and must define that
 		// method.
-		tableOwner.SendMessage("UseButtonPushed",value);
+		tableOwner.SendMessage("UseButtonPushed",serverRequestDict);
 	}
 }
