@@ -360,9 +360,9 @@ public class WeaponsConfigurationEditPanel : GeneralPanel, IWepConfigEditCell, I
 				serverRequestDict.Add("config_details", configDetails.ToString());
 				DoSaveConfiguration(serverRequestDict);
 			} else if (sender.identifier == "reset") {
-				Dictionary<string, string> serverRequestDict2 = new Dictionary<string, string>();
-				serverRequestDict2.Add("config_id", this.configID);
-				ServerManager.instance.DoRequest(gameObject, "MSetupConfig", "reset_configuration", serverRequestDict2, string.Empty, true);
+				Dictionary<string, string> resetRequestDict = new Dictionary<string, string>();
+				resetRequestDict.Add("config_id", this.configID);
+				ServerManager.instance.DoRequest(gameObject, "MSetupConfig", "reset_configuration", resetRequestDict, string.Empty, true);
 			}
 		}
 	}
