@@ -113,11 +113,11 @@ public class WeaponsConfigurationEditPanel : GeneralPanel, IWepConfigEditCell, I
 	}
 
 	private void UpdateConfigurationInfoPanelValues(JSONObject configInfoData){
-		attackValue = (int)GetIntegerForKey(configInfoData, "attack");
-		defenceValue = (int)GetIntegerForKey(configInfoData, "defence");
-		inJailAttackValue = (int)GetIntegerForKey(configInfoData, "jail_attack");
-		inJailDefenceValue = (int)GetIntegerForKey(configInfoData, "jail_defence");
-		usedSlotsValue = (int)GetIntegerForKey(configInfoData, "slots");
+		attackValue = GetIntegerForKey(configInfoData, "attack");
+		defenceValue = GetIntegerForKey(configInfoData, "defence");
+		inJailAttackValue = GetIntegerForKey(configInfoData, "jail_attack");
+		inJailDefenceValue = GetIntegerForKey(configInfoData, "jail_defence");
+		usedSlotsValue = GetIntegerForKey(configInfoData, "slots");
 		UpdateConfigurationInfoPanel();
 	}
 
@@ -360,9 +360,9 @@ public class WeaponsConfigurationEditPanel : GeneralPanel, IWepConfigEditCell, I
 				serverRequestDict.Add("config_details", configDetails.ToString());
 				DoSaveConfiguration(serverRequestDict);
 			} else if (sender.identifier == "reset") {
-				Dictionary<string, string> serverRequestDict2 = new Dictionary<string, string>();
-				serverRequestDict2.Add("config_id", this.configID);
-				ServerManager.instance.DoRequest(gameObject, "MSetupConfig", "reset_configuration", serverRequestDict2, string.Empty, true);
+				Dictionary<string, string> resetRequestDict = new Dictionary<string, string>();
+				resetRequestDict.Add("config_id", this.configID);
+				ServerManager.instance.DoRequest(gameObject, "MSetupConfig", "reset_configuration", resetRequestDict, string.Empty, true);
 			}
 		}
 	}
