@@ -64,20 +64,20 @@ namespace UnityEngine
 		{
 			if (IsAsset(go))
 				return;
-			bool now = go.activeInHierarchy;
-			if (now != go.wasActive) {
-				go.wasActive = now;
+			bool active = go.activeInHierarchy;
+			if (active != go.wasActive) {
+				go.wasActive = active;
 				foreach (Component c in go.components.ToArray()) {
 					if (c is Transform || c.destroyed)
 						continue;
-					if (now && !c.awoken) {
+					if (active && !c.awoken) {
 						c.awoken = true;
 						CallHook(c, "Awake");
 					}
-					if (c is Behaviour b && b.enabled && c.awoken && go.activeInHierarchy == now)
-						CallHook(c, now ? "OnEnable" : "OnDisable");
+					if (c is Behaviour b && b.enabled && c.awoken && go.activeInHierarchy == active)
+						CallHook(c, active ? "OnEnable" : "OnDisable");
 				}
-				if (!now)
+				if (!active)
 					coroutines.RemoveAll(r => r.owner.gameObject == go);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
