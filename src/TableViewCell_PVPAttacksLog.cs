@@ -33,8 +33,8 @@ public class TableViewCell_PVPAttacksLog : TableViewCell_General, IDownloadImage
 		subTitleText.text = GetStringForKey(cellDetails,"text");
 		// Each avatar has its own identifier so ImageLoaded can route the texture to the correct
 		// slot.
-		imageTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"user_1_avatar"),(IDownloadImage) this,true,"user_1_avatar");
-		imageTexture2.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"user_2_avatar"),(IDownloadImage) this,true,"user_2_avatar");
+		imageTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"user_1_avatar"),this,true,"user_1_avatar");
+		imageTexture2.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"user_2_avatar"),this,true,"user_2_avatar");
 	}
 	
 	/// <summary>

@@ -43,7 +43,7 @@ public class TableViewCell_PVPPlayer : TableViewCell_General, IDownloadImage {
 		pointsLabel.text = GetStringForKey(cellDetails,"total_points");
 		totalAttacksLabel.text = GetStringForKey(cellDetails,"total_fights");
 		wonAttacksLabel.text = GetStringForKey(cellDetails,"won_fights");
-		imageTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"avatar"),(IDownloadImage) this);
+		imageTexture.mainTexture = GameManager.instance.GetImage(GetStringForKey(cellDetails,"avatar"),this);
 	}
 	
 	void LateUpdate() {
