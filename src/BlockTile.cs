@@ -17,10 +17,7 @@ public class BlockTile : GeneralScript,IPopup {
 	    mapPanel = GetComponentInParent<MapPanel>();
 	}
 
-    /// <summary>
-    /// Returns the block's own "id", not its "hood_id".
-    /// </summary>
-    public string GetHoodID()
+    public string GetBlockID()
     {
         return GetStringForKey(blockDetails, "id");
     }
