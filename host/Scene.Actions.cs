@@ -13,30 +13,30 @@ public static partial class Scene
 
 		TheActionPanelEarnCash cash = On<TheActionPanelEarnCash>(actions.theActionEarnCashPanel);
 		GameObject cashCell = Prefab<TableViewCell_TheActionsEarnCash>("CashActionCell");
-		ActGroups(cashCell.GetComponent<TableViewCell_TheActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
+		SlotGroups(cashCell.GetComponent<TableViewCell_TheActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
 		ServerLabel(cashCell, "action_name");
 		ServerLabel(cashCell, "action_stamina");
-		Table<TableView_TheActionsEarnCash>(ActScrollTable(cash.gameObject), ActCell(cashCell));
+		Table<TableView_TheActionsEarnCash>(ScrollTableObject(cash.gameObject), WidgetCell(cashCell));
 
 		TheActionPanelEarnReputation rep = On<TheActionPanelEarnReputation>(actions.theActionEarnReputationPanel);
 		Link(rep, "actionsEarnRepStatusPanel", Add<ActionsEarnRepStatusPanel>(rep.gameObject, "actionsEarnRepStatusPanel"));
 		GameObject repCell = Prefab<TableViewCell_TheActionsEarnRep>("RepActionCell");
-		ActGroups(repCell.GetComponent<TableViewCell_TheActionsEarnRep>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
+		SlotGroups(repCell.GetComponent<TableViewCell_TheActionsEarnRep>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
 		ServerLabel(repCell, "action_name");
-		GameObject repTable = ActScrollTable(rep.gameObject);
-		Link(Table<TableView_TheActionsEarnReputation>(repTable, ActCell(repCell), ActCell(Prefab<TableViewCell_TheActionsEarnRepHeader>("RepHeaderCell"))), "scrollView", repTable.GetComponent<UIScrollView>());
+		GameObject repTable = ScrollTableObject(rep.gameObject);
+		Link(Table<TableView_TheActionsEarnReputation>(repTable, WidgetCell(repCell), WidgetCell(Prefab<TableViewCell_TheActionsEarnRepHeader>("RepHeaderCell"))), "scrollView", repTable.GetComponent<UIScrollView>());
 
 		JailActionsPanelEarnCash jail = On<JailActionsPanelEarnCash>(actions.jailActionsEarnCashPanel);
 		GameObject jailCell = Prefab<TableViewCell_JailActionsEarnCash>("JailActionCell");
-		ActGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
-		ActGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionCommoditiesGroupList", "ActionCommoditiesGroupOverlayButtonPushed", 2);
+		SlotGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionItemsGroupList", "ActionItemsGroupOverlayButtonPushed", 3);
+		SlotGroups(jailCell.GetComponent<TableViewCell_JailActionsEarnCash>(), "actionCommoditiesGroupList", "ActionCommoditiesGroupOverlayButtonPushed", 2);
 		ServerLabel(jailCell, "action_name");
-		GameObject jailTable = ActScrollTable(jail.gameObject);
-		Link(Table<TableView_JailActionsEarnCash>(jailTable, ActCell(jailCell)), "scrollView", jailTable.GetComponent<UIScrollView>());
+		GameObject jailTable = ScrollTableObject(jail.gameObject);
+		Link(Table<TableView_JailActionsEarnCash>(jailTable, WidgetCell(jailCell)), "scrollView", jailTable.GetComponent<UIScrollView>());
 	}
 
 	/// <summary>A child "Table" with a scroll view and a panel (the cells' parentTable is read from it).</summary>
-	static GameObject ActScrollTable(GameObject parent)
+	static GameObject ScrollTableObject(GameObject parent)
 	{
 		var go = new GameObject("Table");
 		go.transform.SetParent(parent.transform, false);
@@ -46,7 +46,7 @@ public static partial class Scene
 	}
 
 	/// <summary>A cell prefab gets its root widget (table views anchor it).</summary>
-	static GameObject ActCell(GameObject prefab)
+	static GameObject WidgetCell(GameObject prefab)
 	{
 		prefab.AddComponent<UIWidget>();
 		return prefab;
@@ -54,7 +54,7 @@ public static partial class Scene
 
 	/// <summary>Fills the cell's list of serializable slot groups: each field gets a child (widgets under groupContainerGO),
 	/// and each slot's overlayButton calls the cell's method with itself.</summary>
-	static void ActGroups(Component cell, string listField, string method, int count)
+	static void SlotGroups(Component cell, string listField, string method, int count)
 	{
 		FieldInfo lf = cell.GetType().GetField(listField);
 		var list = (IList)Activator.CreateInstance(lf.FieldType);

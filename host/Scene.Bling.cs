@@ -14,8 +14,8 @@ public static partial class Scene
 		upgrades.blingUpgradeGroupList = new BlingUpgradesPanel.BlingUpgradeGroupAttributes[kinds.Length];
 		for (int i = 0; i < kinds.Length; i++) {
 			BlingUpgradesGroup group = Add<BlingUpgradesGroup>(upgrades.gameObject, kinds[i]);
-			BlgSubgroup<BlingUpgradesSubGroupCurrent>(group.currentSubgroup);
-			BlgSubgroup<BlingUpgradesSubGroupNext>(group.nextSubgroup);
+			BlingSubgroup<BlingUpgradesSubGroupCurrent>(group.currentSubgroup);
+			BlingSubgroup<BlingUpgradesSubGroupNext>(group.nextSubgroup);
 			upgrades.blingUpgradeGroupList[i] = new BlingUpgradesPanel.BlingUpgradeGroupAttributes { blingUpgradeGroup = group.gameObject, serverKey = kinds[i], blingUpgratesType = (BlingUpgratesType)i };
 		}
 
@@ -30,7 +30,7 @@ public static partial class Scene
 		Table<TableView_Reputation>(Child(reputation.gameObject, "Table"), item, Cell<TableViewCell_ReputationHeader>("text"));
 	}
 
-	static void BlgSubgroup<T>(GameObject go) where T : BlingUpgradesSubGroupBase
+	static void BlingSubgroup<T>(GameObject go) where T : BlingUpgradesSubGroupBase
 	{
 		Fill(go.AddComponent<T>());
 		ServerLabel(go, "name");

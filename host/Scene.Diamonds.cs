@@ -19,7 +19,7 @@ public static partial class Scene
 		Link(iapCell.GetComponent<TableViewCell_IAP>(), "iapManager", purchaser);
 		ServerLabel(packCell, "value");
 		ServerLabel(packCell, "diamonds");
-		Table<TableView_BuyDiamonds>(EcoScrollView(buy.gameObject), iapCell, packCell);
+		Table<TableView_BuyDiamonds>(TableUnderScrollView(buy.gameObject), iapCell, packCell);
 
 		SpendRCPanel spend = Add<SpendRCPanel>(panels, "SpendRC");
 		TopMenu(spend.TopMenu);
@@ -30,12 +30,12 @@ public static partial class Scene
 		}
 		TableViewCell_SpendRC spendSlider = sliderCell.GetComponent<TableViewCell_SpendRC>();
 		Slides(spendSlider.mainSlider, spendSlider, "SliderMoved");
-		GameObject spendScroll = EcoScrollView(spend.gameObject);
+		GameObject spendScroll = TableUnderScrollView(spend.gameObject);
 		Link(Table<TableView_SpendRC>(spendScroll, fixedCell, sliderCell), "scrollView", spendScroll.transform.parent.GetComponent<UIScrollView>());
 	}
 
 	/// <summary>A UIScrollView child of the panel and, under it, the object for a table view (returned).</summary>
-	static GameObject EcoScrollView(GameObject panel)
+	static GameObject TableUnderScrollView(GameObject panel)
 	{
 		var scroll = new GameObject("ScrollView");
 		scroll.transform.SetParent(panel.transform, false);

@@ -8,7 +8,7 @@ public static partial class Scene
 		CommoditiesMarketplace market = Add<CommoditiesMarketplace>(panels, "CommoditiesMarketplace");
 		market.noDataFoundLabel.AddComponent<UILabel>().text = "No offers found.";
 		market.availableCommoditiesTable.transform.SetParent(market.commoditiesMainViewGroup.transform, false);
-		Link(Table<TableView_CommoditiesMarketplace>(EcoScrollView(market.availableCommoditiesTable), EcoOffer<TableViewCell_CommoditiesMarketplace>("commodity_name", "quantity", "unit_price", "owner_name")),
+		Link(Table<TableView_CommoditiesMarketplace>(TableUnderScrollView(market.availableCommoditiesTable), OfferCell<TableViewCell_CommoditiesMarketplace>("commodity_name", "quantity", "unit_price", "owner_name")),
 			"scrollView", market.availableCommoditiesTable.GetComponentInChildren<UIScrollView>(true));
 
 		// the filter view: owner name, the commodity checklist, and the order (field, then direction)
@@ -16,7 +16,7 @@ public static partial class Scene
 		Fill(filter);
 		filter.parentReference = market.gameObject;
 		GameObject filterCell = Cell<TableViewCell_CommoditiesMarketplaceFilter>("text");
-		GameObject filterTable = EcoScrollView(filter.gameObject);
+		GameObject filterTable = TableUnderScrollView(filter.gameObject);
 		filter.commoditiesMarketplaceFilterTableScript = Table<TableView_CommoditiesMarketplaceFilter>(filterTable, filterCell);
 		Link(filter.commoditiesMarketplaceFilterTableScript, "scrollView", filterTable.transform.parent.GetComponent<UIScrollView>());
 		filter.oppositeCheckboxGroupObjects = new[] {
@@ -28,12 +28,12 @@ public static partial class Scene
 
 		WeaponsMarketplace weapons = Add<WeaponsMarketplace>(panels, "WeaponsMarket");
 		weapons.noDataFoundLabel.AddComponent<UILabel>().text = "No weapons found.";
-		Link(Table<TableView_WeaponsMarket>(EcoScrollView(weapons.availableWeaponsTable), EcoOffer<TableViewCell_WeaponsMarket>("item_name", "price", "owner_name")),
+		Link(Table<TableView_WeaponsMarket>(TableUnderScrollView(weapons.availableWeaponsTable), OfferCell<TableViewCell_WeaponsMarket>("item_name", "price", "owner_name")),
 			"scrollView", weapons.availableWeaponsTable.GetComponentInChildren<UIScrollView>(true));
 	}
 
 	/// <summary>An offer row: reply fields shown by GeneralLabels, its Buy and Cancel buttons labelled.</summary>
-	static GameObject EcoOffer<T>(params string[] serverKeys) where T : Component
+	static GameObject OfferCell<T>(params string[] serverKeys) where T : Component
 	{
 		GameObject cell = Cell<T>(serverKeys);
 		foreach (string button in new[] { "buyButton", "cancelButton" })

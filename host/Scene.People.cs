@@ -53,11 +53,11 @@ public static partial class Scene
 		ScrollTable<TableView_TheWorldCartels>(cartels.gameObject, Cell<TableViewCell_TheWorldCartels>("name", "crews"));
 		TheWorldPanelPlayersFilter filter = On<TheWorldPanelPlayersFilter>(world.playersFilterPanel);
 		filter.parentReference = world.gameObject;
-		filter.oppositeCheckboxGroupObjects = new[] { SocPair(filter, "online", "1", "2"), SocPair(filter, "in_jail", "1", "2") };
+		filter.oppositeCheckboxGroupObjects = new[] { CheckboxPair(filter, "online", "1", "2"), CheckboxPair(filter, "in_jail", "1", "2") };
 	}
 
 	/// <summary>A pair of exclusive filter checkboxes giving the key's left or right value, or "0".</summary>
-	static TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects SocPair(TheWorldPanelPlayersFilter filter, string key, string left, string right)
+	static TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects CheckboxPair(TheWorldPanelPlayersFilter filter, string key, string left, string right)
 	{
 		var pair = new TheWorldPanelPlayersFilter.OppositeCheckboxGroupObjects { requestKey = key, leftCheckboxValue = left, rightCheckboxValue = right };
 		pair.leftCheckboxGO = Add<UIToggle>(filter.gameObject, key + left);

@@ -29,11 +29,11 @@ public static partial class Scene
 		HoodsBlocks hoods = Add<HoodsBlocks>(panels, "HoodsBlocks");
 		TopMenu(hoods.topMenu);
 		hoods.noDataFoundLabelGO.AddComponent<UILabel>().text = "No hoods or blocks.";
-		GameObject hoodsTable = ActScrollTable(hoods.gameObject);
-		Link(Table<GeneralTableWithArray>(hoodsTable, ActCell(Prefab<TableViewCell_HoodsBlocks>("HoodBlockCell"))), "scrollView", hoodsTable.GetComponent<UIScrollView>());
+		GameObject hoodsTable = ScrollTableObject(hoods.gameObject);
+		Link(Table<GeneralTableWithArray>(hoodsTable, WidgetCell(Prefab<TableViewCell_HoodsBlocks>("HoodBlockCell"))), "scrollView", hoodsTable.GetComponent<UIScrollView>());
 
 		OtherPlayerBlings blings = Add<OtherPlayerBlings>(panels, "OtherPlayerBlings");
-		ActGroups(blings, "groupsList", null, 4);
+		SlotGroups(blings, "groupsList", null, 4);
 
 		FightResultPopup fight = Add<FightResultPopup>(popups, "FightResultPopup");
 		foreach (UILabel label in fight.GetComponentsInChildren<UILabel>(true))

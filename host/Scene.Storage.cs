@@ -7,16 +7,16 @@ public static partial class Scene
 	{
 		StoragePanel storage = Add<StoragePanel>(panels, "Storage");
 		Label(storage.hiredHustlersButton.gameObject, "Hired hustlers");
-		Table<TableView_StorageCommodities>(EcoScrollView(storage.gameObject), Cell<TableViewCell_StorageCommodity>());
+		Table<TableView_StorageCommodities>(TableUnderScrollView(storage.gameObject), Cell<TableViewCell_StorageCommodity>());
 
 		HireHustlersPopup hire = Add<HireHustlersPopup>(popups, "HireHustlersPopup");
 		hire.hustlersNumberTextField.onChange.Add(new EventDelegate(() => hire.TextFieldValueChanged(hire.hustlersNumberTextField.value)));
 		HiredHustlersListPopup hired = Add<HiredHustlersListPopup>(popups, "HiredHustlersListPopup");
-		Table<TableView_HiredHustlersList>(EcoScrollView(hired.gameObject), Cell<TableViewCell_HiredHustlers>());
+		Table<TableView_HiredHustlersList>(TableUnderScrollView(hired.gameObject), Cell<TableViewCell_HiredHustlers>());
 		UseCommodityPopup use = Add<UseCommodityPopup>(popups, "UseCommodityPopup");
-		Table<TableView_UseCommodities>(EcoScrollView(use.gameObject), Cell<TableViewCell_UseCommodities>("text"));
+		Table<TableView_UseCommodities>(TableUnderScrollView(use.gameObject), Cell<TableViewCell_UseCommodities>("text"));
 		TradeCommoditiesPopup trade = Add<TradeCommoditiesPopup>(popups, "TradeCommoditiesPopup");
-		Table<TableView_Commodities>(EcoScrollView(trade.gameObject), Cell<TableViewCell_Commodities>());
+		Table<TableView_Commodities>(TableUnderScrollView(trade.gameObject), Cell<TableViewCell_Commodities>());
 
 		GrowHousePanel grow = Add<GrowHousePanel>(panels, "GrowHousePanel");
 		Label(grow.upgradeGrowHouseButton.gameObject, "");
