@@ -43,7 +43,9 @@ namespace UnityEngine
 
 	public class WWW : YieldInstruction, IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		// The stand-in server's HttpListener closes a kept-alive connection after 15 s without a request,
+		// so a connection idle for 10 s is dropped rather than sent on as the listener closes it.
+		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { PooledConnectionIdleTimeout = TimeSpan.FromSeconds(10) }) { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
 
 		public string url { get; private set; }
